@@ -1,0 +1,117 @@
+using UnityEngine;
+using System.Collections;
+
+public class AnimationObjectsScript : MonoBehaviour
+{
+    #region define
+    private MeshFilter display;
+    private int frameIndex;
+    private float _time;
+    private WaitForSeconds _waitForSecond;
+    private bool _corutineIsRunning;
+    #endregion
+
+    public float fps = 30;
+    public bool _loopAnimation;
+    public Frames frames;
+
+    public Mesh[] _sequence;
+
+    #region getters
+    public WaitForSeconds WaitForSecond
+    {
+        get
+        {
+            return _waitForSecond;
+        }
+    }
+    #endregion
+
+    #region frames
+    public enum Frames
+    {
+        _32_Frames,
+        _16_Frames,
+        _11_Framse
+    }
+    #endregion
+
+    void Start()
+    {
+        TmpFrameSetUp();
+        _time = 1 / fps;
+        _waitForSecond = new WaitForSeconds(_time);
+        display = GetComponent<MeshFilter>();
+        display.mesh = null;
+    }
+
+    IEnumerator PlayAnimation_Coroutine()
+    {
+        _corutineIsRunning = true;
+        frameIndex = 0;
+        bool loop = true;
+        while (loop)
+        {
+            while (frameIndex < _sequence.Length)
+            {
+                display.mesh = _sequence[frameIndex];//show frames
+                frameIndex++;
+                TmpFrameSetUp02();
+                yield return WaitForSecond;
+            }
+            //end animation checker
+            loop = _loopAnimation ? true : false;
+            frameIndex = 0;
+            yield return WaitForSecond;
+        }
+        //reset animation to zero
+        _corutineIsRunning = false;
+        display.mesh = null;
+    }
+
+    public void PlayAnimation()
+    {
+        if (_corutineIsRunning == false)
+        {
+            if (_sequence.Length > -1)
+            {
+                StartCoroutine(PlayAnimation_Coroutine());
+            }
+        }
+    }
+
+    void TmpFrameSetUp()
+    {
+        switch (frames)
+        {
+            case Frames._32_Frames:
+                fps *= 2;
+                break;
+
+            case Frames._11_Framse:
+                fps /= 2;
+                break;
+
+            default:
+                break;
+        }
+    }
+
+    void TmpFrameSetUp02()
+    {
+        switch (frames)
+        {
+
+            case Frames._11_Framse:
+                frameIndex += 2;
+                break;
+
+            case Frames._16_Frames:
+                frameIndex += 1;
+                break;
+
+            default:
+                break;
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ChangeDifficulPause : MonoBehaviour
+{
+    public Image icons;
+    public Sprite normal;
+    public Sprite hard;
+    public Sprite insane;
+
+    
+
+    int diff;
+    GlobalPrefs diffPrefss;
+
+    void Awake()
+    {
+        diffPrefss = GlobalPrefs.Instance;
+        diff = diffPrefss.GlobalDifficult;
+        switch(diff)
+        {
+            case 1:
+                icons.sprite = normal;
+                break;
+            case 2:
+                icons.sprite = hard;
+                break;
+            case 3:
+                icons.sprite = insane;
+                break;
+        }
+    }
+
+    void OnDisable()
+    {
+        diffPrefss.GlobalDifficult = diff;
+    }
+
+    public void ChangeDifficult(int number)
+    {
+       diff = number;
+    }
+}

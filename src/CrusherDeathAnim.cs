@@ -1,0 +1,66 @@
+using UnityEngine;
+using System.Collections;
+
+public class CrusherDeathAnim : MonoBehaviour, IDeath
+{
+    public Transform explosiveMesh;
+    public Transform deathMesh;
+    private MeshRenderer deathMeshRenderer;
+    public float offset = 0.2f;
+    public float explositonPower = 2f;
+    private Vector3 enemyPos;
+
+    private ExplosionAnimation explosion;
+
+    private void OnEnable()
+    {
+        EventManager.onEnemyPosition += EnemyPosition;
+        CrusherEnemy.onTopRotator += LinkToEnemy;
+    }
+
+    private void OnDisable()
+    {
+        EventManager.onEnemyPosition -= EnemyPosition;
+        CrusherEnemy.onTopRotator -= LinkToEnemy;
+    }
+
+    private void Awake()
+    {
+        explosion = explosiveMesh.GetComponent<ExplosionAnimation>();
+        deathMeshRenderer = deathMesh.GetComponent<MeshRenderer>();
+        deathMeshRenderer.enabled = false;
+    }
+
+    public void PlayAnimation()
+    {
+        transform.position = PlayerInfo.position;
+        deathMeshRenderer.enabled = true;
+        StartCoroutine(GEtVectorPosition());
+    }
+
+    private void EnemyPosition(Vector3 number)
+    {
+        enemyPos = number;
+    }
+
+    private void LinkToEnemy(Transform transform)
+    {
+        StartCoroutine(Link(transform));
+    }
+
+    IEnumerator GEtVectorPosition()
+    {
+        while (deathMesh.position.y - offset > enemyPos.y)
+        {
+            yield return null;
+        }
+        deathMeshRenderer.enabled = false;
+        explosion.PlayAnimation(deathMesh.position, deathMesh.rotation, new Vector3(enemyPos.x + explositonPower, enemyPos.y - explositonPower));
+    }
+
+    IEnumerator Link(Transform transform)
+    {
+        yield return null;
+        deathMesh.parent = transform;
+    }
+}

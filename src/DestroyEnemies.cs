@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class DestroyEnemies : MonoBehaviour, IEnemy {
+
+    public GameObject[] enemies;
+    Collider2D[] enemiesColliders;
+    Renderer[] enemiesRendrers;
+
+    public Vector3 Position
+    {
+        get;
+        set;
+    }
+
+    void Awake ()
+    {
+        enemiesColliders = new Collider2D[enemies.Length];
+        enemiesRendrers = new Renderer[enemies.Length];
+
+        for (int i = 0; i < enemies.Length; i++)
+        {
+            enemiesColliders[i] = enemies[i].GetComponent<Collider2D>();
+        }
+
+        for (int i = 0; i < enemies.Length; i++)
+        {
+            enemiesRendrers[i] = enemies[i].GetComponent<Renderer>();
+        }
+    }
+
+    public void StartDeathAction ()
+    {
+
+        for (int i = 0; i < enemies.Length; i++)
+        {
+            enemiesRendrers[i].enabled = false;
+            enemiesColliders[i].enabled = false;
+        }
+    }
+
+    public int DeathNumber ()
+    {
+        return 0;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class FireOnAboutScreenEvent : MonoBehaviour
+{
+	void OnEnable(){
+		EventManager.OnAboutScreen();
+	}
+}

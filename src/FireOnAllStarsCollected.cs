@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class FireOnAllStarsCollected : MonoBehaviour
+{
+	void Awake(){
+
+	}
+	
+	void Start () {
+	
+
+	}
+
+	void Update () {
+	}
+}

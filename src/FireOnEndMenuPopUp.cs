@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FireOnEndMenuPopUp : MonoBehaviour {
+    private void OnEnable() {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class FirePause : MonoBehaviour {
+
+    public void PauseGame() {
+        EventManager.OnPauseGameButton();
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class HideNextLevelButton : MonoBehaviour {
+    public GameObject nextLevelButton;
+
+    private void Awake() {
+        int levelID = LevelsList.Instance.GetSceneID(SceneManager.GetActiveScene().buildIndex);
+
+        if (levelID >= LevelsList.Instance.lastLevelindex) {
+            nextLevelButton.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * Declares one parameterless PlayAnimation call.
+ */
+using UnityEngine;
+
+public interface IAnimated
+{
+    void PlayAnimation();
+}

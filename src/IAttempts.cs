@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class IAttempts : MonoBehaviour {
+
+    void Awake()
+    {
+    }
+
+    void Start () {
+
+    }
+	
+	void Update () {
+        
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * Declares a single parameterless ChangeUI call.
+ */
+using UnityEngine;
+
+public interface IChangeUI
+{
+    void ChangeUI();
+}

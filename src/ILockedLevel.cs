@@ -1,0 +1,9 @@
+/*
+ * Declares LevelLocked, which takes a bool locked flag.
+ */
+using UnityEngine;
+
+public interface ILockedLevel
+{
+    void LevelLocked(bool locked);
+}

@@ -1,0 +1,9 @@
+/*
+ * Declares one parameterless Move call.
+ */
+using UnityEngine;
+
+public interface IMoveableEnemy
+{
+    void Move ();
+}

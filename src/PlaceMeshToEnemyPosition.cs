@@ -1,0 +1,93 @@
+using UnityEngine;
+
+public class PlaceMeshToEnemyPosition : MonoBehaviour, IDeath {
+
+    public GameObject mesh;
+
+    Vector3 enemyPos;
+
+    MeshRenderer[] meshRenderer;
+
+    public bool randomRotation;
+
+    public float y_Offset;
+
+    Vector3 position;
+
+    public bool onPlayerPlace;
+
+    public float delay;
+
+    void OnEnable()
+    {
+        EventManager.onEnemyPosition += OnPlayerPosition;
+    }
+
+    void OnDisable()
+    {
+        EventManager.onEnemyPosition -= OnPlayerPosition;
+    }
+
+    void Awake()
+    {
+        mesh = Instantiate(mesh);
+
+        meshRenderer = mesh.GetComponentsInChildren<MeshRenderer>();
+
+        for (int i = 0; i < meshRenderer.Length; i++)
+        {
+            meshRenderer[i].enabled = false;
+        }
+    }
+
+    public void PlayAnimation ()
+    {
+        Invoke("Animation", delay);
+	}
+
+    void OnPlayerPosition(Vector3 number)
+    {
+        enemyPos = number;
+    }
+
+    void RandomRotation ()
+    {
+        if (randomRotation)
+        {
+            float random = Random.Range(0f, 359f);
+            mesh.transform.rotation = Quaternion.Euler(mesh.transform.rotation.x, random, 
+                mesh.transform.rotation.z);
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (mesh != null)
+        {
+            Destroy(mesh);
+        }
+    }
+
+
+    void Animation()
+    {
+        for (int i = 0; i < meshRenderer.Length; i++)
+        {
+            meshRenderer[i].enabled = true;
+        }
+
+        position = enemyPos;
+        position.x += mesh.transform.position.x;
+        position.y += mesh.transform.position.y;
+        position.z += mesh.transform.position.z;
+        position.y += y_Offset;
+
+        if (onPlayerPlace)
+        {
+            position.x = PlayerInfo.position.x;
+        }
+
+        mesh.transform.position = position;
+        RandomRotation();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlatformCollider
+{
+    public CircleCollider2D sda;
+}

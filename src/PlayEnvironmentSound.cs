@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Set3DSounds))]
+public class PlayEnvironmentSound : MonoBehaviour
+{
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class PlayerDeath : MonoBehaviour {
+
+    public GameObject mesh;
+    public Projector projector;
+    Collider2D colliderr;
+    Renderer[] meshRenderer;
+
+    EnemyCollision enemyCollistion;
+    PlatformCollision platformCollision;
+
+    void Awake()
+    {
+        colliderr = GetComponent<Collider2D>();
+        meshRenderer = mesh.GetComponentsInChildren<Renderer>();
+        enemyCollistion = GetComponent<EnemyCollision>();
+        platformCollision = GetComponent<PlatformCollision>();
+    }
+    void OnEnable()
+    {
+        EventManager.onPlayerDeath += OnPlayerDeath;
+        EventManager.onReloadAfterSec += ChangeRealoadTime;
+    }
+    void OnDisable()
+    {
+        EventManager.onPlayerDeath -= OnPlayerDeath;
+        EventManager.onReloadAfterSec -= ChangeRealoadTime;
+    }
+    void OnPlayerDeath(int number)
+    {
+        if(number != 0)//if fell out of platform number = 0. It has own coroutine
+        {
+            foreach (var item in meshRenderer)
+            {
+                item.enabled = false;
+            }
+            colliderr.enabled = false;
+            enemyCollistion.enabled = false;
+            platformCollision.enabled = false;
+            projector.enabled = false;
+        }
+    }
+
+    void ReloadLevel()
+    {
+        EventManager.OnLevelReload(DeathCounter.quickReload);
+    }
+    void FireVideAds()
+    {
+        EventManager.OnFireVideoAd(true);
+    }
+    void ChangeRealoadTime(float time)
+    {
+        float delayFromVideoToDeath = 0.15f;
+        if(time < delayFromVideoToDeath)
+        {
+            time = delayFromVideoToDeath;
+        }
+        Invoke("FireVideAds", time-delayFromVideoToDeath);
+        Invoke("ReloadLevel", time);
+    }
+}

@@ -1,0 +1,120 @@
+using UnityEngine;
+
+
+public class Rewind : MonoBehaviour 
+{
+	public int rewindRange = 60;
+	Vector2[] positionBuffer;
+	int positionBufferIndex;
+	int rewindIndex;
+	PlayerMove playerMove;
+    bool disableButton;
+    bool movingForeward = true;
+
+
+	void Awake()
+	{
+		InitializeBuffer();
+		playerMove = GetComponent<PlayerMove>();
+	}
+
+
+	void Update()
+	{
+		if(positionBuffer == null || positionBuffer.Length != rewindRange)
+		{
+			InitializeBuffer();
+		}
+
+		if(movingForeward)
+		{
+			UpdateBuffer();
+		}
+
+		if(Input.GetKey(KeyCode.M) && !disableButton)
+		{            
+            if (movingForeward)
+            {
+				if(positionBufferIndex <= 0)
+				{
+					positionBufferIndex = rewindRange - 1;
+				}
+
+				else
+				{
+					positionBufferIndex--;
+				}
+                playerMove.enabled = false;
+                movingForeward = false;
+                rewindIndex = 0;
+
+            }
+
+            RewindPosition();            
+		}
+
+		if(Input.GetKeyUp(KeyCode.M))
+		{
+			movingForeward = true;
+            disableButton = false;
+			MoveForeward();
+		}
+
+		if(Input.GetKeyDown(KeyCode.A))
+		{
+			Debug.Break();
+			foreach (Vector2 item in positionBuffer)
+			{
+				print(item);
+			}
+		}
+	}
+
+
+	void InitializeBuffer()
+	{
+		if(rewindRange <= 0)
+		{
+			rewindRange = 60;
+		}
+
+		positionBuffer = new Vector2[rewindRange];
+		positionBufferIndex = 0;
+	}
+
+
+	void UpdateBuffer()
+	{
+		positionBuffer[positionBufferIndex++] = transform.position;
+		if(positionBufferIndex >= rewindRange)
+		{
+			positionBufferIndex = 0;
+		}
+	}
+
+
+	void RewindPosition()
+	{		
+		transform.position = positionBuffer[positionBufferIndex--];
+		if(positionBufferIndex <= 0)
+		{
+			positionBufferIndex = rewindRange - 1;
+		}
+
+		rewindIndex++;
+
+		if(rewindIndex >= rewindRange - 1)
+		{			
+			MoveForeward();
+            disableButton = true;
+		}
+	}
+
+
+	void MoveForeward()
+	{
+		playerMove.enabled = true;
+		playerMove.StartMove();
+		movingForeward = true;
+	}
+}

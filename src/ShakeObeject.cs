@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections;
+
+public class ShakeObeject : MonoBehaviour {
+
+    IEnumerator Shake_Coroutine()
+    {
+        Vector3 startPos = transform.position;
+        float time = 2.0f;
+        float amout = 0.1f;
+
+        while (time > 0f)
+        {
+            time -= Time.deltaTime;
+
+            transform.position = Random.insideUnitCircle * time * amout;
+
+            yield return null;
+        }
+
+        transform.position = startPos;
+    }
+
+
+}

@@ -1,0 +1,8 @@
+/*
+ * An empty MonoBehaviour; attaching it adds no behaviour to the object.
+ */
+using UnityEngine;
+
+public class TestExtensionMethods : MonoBehaviour
+{
+}

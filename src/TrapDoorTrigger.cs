@@ -1,0 +1,67 @@
+using UnityEngine;
+
+public class TrapDoorTrigger : MonoBehaviour, IVisualizable {
+
+    public Transform door;
+    public Tweener.EaseType ease = Tweener.EaseType.EaseOutBounce;
+    private float time = 0.5f;
+    private Quaternion endRotation = Quaternion.Euler(0, 0, 90);
+    private Quaternion startRotation;
+    private SoundPlayerSimple soundPlayer;
+    private float lerpTime;
+    private bool playSound;
+
+    public Vector2 TransformPosition
+    {
+        get
+        {
+            return transform.position;
+        }
+    }
+
+    void Awake()
+    {
+        soundPlayer = GetComponent<SoundPlayerSimple>();
+        AddToTheVisibleList();
+        startRotation = transform.rotation;
+    }
+
+    public void ObjectIsVisible()
+    {
+        if (PlayerInfo.position.x +1.75f < transform.position.x)
+        {
+            return;
+        }
+        if (!playSound)
+        {
+            playSound = true;
+            soundPlayer.PlaySound();
+        }
+        if (lerpTime < time)
+        {
+            lerpTime += Time.deltaTime;
+            float percetnage = (lerpTime / time);
+            percetnage = Tweener.Interpolation(percetnage, ease);
+            Quaternion rot = door.rotation;
+            rot = Quaternion.LerpUnclamped(startRotation, endRotation, percetnage);
+            door.rotation = rot;
+        }
+        else
+        {
+            door.rotation = endRotation;
+        }
+    }
+
+    public void ObjectIsInvisilbe()
+    {
+
+    }
+
+    public void AddToTheVisibleList()
+    {
+        GameObject man = GameObject.FindGameObjectWithTag("VisibleManager");
+        VisibleObjectsManager scr = man.GetComponent<VisibleObjectsManager>();
+        scr.Add(this);
+    }
+
+}

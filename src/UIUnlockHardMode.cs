@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIUnlockHardMode : MonoBehaviour {
+    private void Start() {
+        if (!WinManager.hardUnlocked || LockedLevels.Instance.AllLevelsUnlocked) {
+            gameObject.SetActive(false);
+        }
+    }
+}
