@@ -80,7 +80,7 @@ public static class ExtensionMethods
         return transform;
     }
 
-    public static Transform LerpPositionY(this Transform transform, ref float lerpTime, float time, float from, float to, Tweener.EaseType ease)
+    public static Transform LerpPositionY(this Transform transform, ref float lerpTime, float time, float from, float to, Tweener.EaseType ease = Tweener.EaseType.Linear)
     {
         lerpTime += Time.deltaTime;
         float t = lerpTime / time;
