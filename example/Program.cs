@@ -55,6 +55,14 @@ public static class ExampleGame
         play.stopMoveTime = 0.3f;
     }
 
+    static Transform Point(Transform player, string name, float x)
+    {
+        var point = new GameObject(name).transform;
+        point.SetParent(player, false);
+        point.localPosition = new Vector3(x, -0.5f);
+        return point;
+    }
+
     /// <summary>A short sector: a run, a step down, a saw, a star, a gap to jump and the level end.
     /// Returns the player.</summary>
     public static GameObject BuildSector()
@@ -84,7 +92,9 @@ public static class ExampleGame
         player.AddComponent<EnemyCollision>();
         player.AddComponent<PickUpStars>();
         player.AddComponent<PlatformCollision>();
-        player.AddComponent<PlayerMove>();
+        var move = player.AddComponent<PlayerMove>();
+        move.bottomLeftPoint = Point(player.transform, "BottomLeft", -0.5f);
+        move.bottomRightPoint = Point(player.transform, "BottomRight", 0.5f);
         var mesh = new GameObject("Mesh");
         mesh.transform.SetParent(player.transform, false);
         mesh.AddComponent<MeshRenderer>();
@@ -121,7 +131,7 @@ public static class Program
         EventManager.onPlayerLanding += () => Say("landing");
         EventManager.onPickUpStar += position => Say("star");
         EventManager.onPlayerDeath += number => Say("death " + number);
-        EventManager.onPlayerWin += win => Say("win, sector " + win.sceneID + ", stars " + win.stars);
+        EventManager.onPlayerWin += win => Say("win, stars " + win.stars);
 
         UnityHost.Start(0);
         while (clock < PlaySeconds && UnityHost.UnbuiltSceneRequested == null)

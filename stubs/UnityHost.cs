@@ -62,8 +62,8 @@ namespace UnityEngine
         /// <summary>Registers the code that fills build index <paramref name="index"/>.</summary>
         public static void AddScene(int index, string name, Action build) { scenes[index] = (name, build); }
 
-        /// <summary>Loads the first scene at once, as the player does on launch.</summary>
-        public static void Start(int index) => LoadNow(index);
+        /// <summary>Loads the first scene of a launch at once.</summary>
+        public static void Start(int index) => LoadNow(index, false);
 
         /// <summary>Runs <paramref name="fill"/> as a scene file is read: the objects it makes get
         /// Awake and OnEnable only when it has finished, after their fields are set.</summary>
@@ -91,7 +91,7 @@ namespace UnityEngine
             RunCoroutines(true);
             foreach (Object o in pendingDestroy.ToList()) DestroyNow(o);
             pendingDestroy.Clear();
-            if (pendingLoad is int index) { pendingLoad = null; LoadNow(index); }
+            if (pendingLoad is int index) { pendingLoad = null; LoadNow(index, true); }
         }
 
         /// <summary>Steps frames for <paramref name="seconds"/> of unscaled time.</summary>
@@ -462,7 +462,7 @@ namespace UnityEngine
 
         internal static void RequestLoad(int index) => pendingLoad = index;
 
-        static void LoadNow(int index)
+        static void LoadNow(int index, bool levelWasLoaded)
         {
             foreach (GameObject g in SceneObjects().Where(g => g.transform.parent == null && !g.dontDestroyOnLoad)) DestroyNow(g);
             ActiveSceneIndex = index;
@@ -478,9 +478,11 @@ namespace UnityEngine
                 UnbuiltSceneRequested = index;
                 Debug.Log("Scene " + index + " is not built by the host");
             }
-            foreach (GameObject g in SceneObjects())
-                foreach (MonoBehaviour mb in g.Live.OfType<MonoBehaviour>().ToList())
-                    if (mb.live) Send(mb, "OnLevelWasLoaded", index);
+            // As in Unity, the first scene of a launch gets no OnLevelWasLoaded.
+            if (levelWasLoaded)
+                foreach (GameObject g in SceneObjects())
+                    foreach (MonoBehaviour mb in g.Live.OfType<MonoBehaviour>().ToList())
+                        if (mb.live) Send(mb, "OnLevelWasLoaded", index);
             SceneLoaded?.Invoke(index);
         }
     }

@@ -78,6 +78,7 @@ namespace UnityEngine
         }
         static Store store;
         static string file;
+        static readonly string freshDir = Path.Combine(Path.GetTempPath(), "playerprefs-" + Guid.NewGuid().ToString("N"));
 
         static Store Data
         {
@@ -92,7 +93,7 @@ namespace UnityEngine
                 if (file == null)
                 {
                     string dir = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS_DIR");
-                    if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Path.GetTempPath(), "playerprefs-" + Guid.NewGuid().ToString("N"));
+                    if (string.IsNullOrEmpty(dir)) dir = freshDir;
                     Directory.CreateDirectory(dir);
                     file = Path.Combine(dir, "playerprefs.json");
                 }
