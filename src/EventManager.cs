@@ -113,6 +113,7 @@ public static class EventManager
     public static event Action onStartWinAnim;
     public static event Action onPlayerIsTeleported;
     public static event Action<Vector3> onPickUpStar;
+    public static event Action onCoinCollected;
     public static event Action onNewRecord;
     public static event Action onNewLevelUnlocked;
     public static event Action onHardUnlocked;
@@ -176,6 +177,11 @@ public static class EventManager
     public static void OnPickUpStar(Vector3 pos)
     {
         onPickUpStar?.Invoke(pos);
+    }
+
+    public static void OnCoinCollected()
+    {
+        onCoinCollected?.Invoke();
     }
 
     public static void OnNewRecord()

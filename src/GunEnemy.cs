@@ -18,6 +18,11 @@ public class GunEnemy : MonoBehaviour, IEnemy {
         set;
     }
 
+    void Awake()
+    {
+        Position = transform.position;
+    }
+
     public void StartDeathAction()
     {
         StartCoroutine(ShootCoroutine(leftGun, righttGun));

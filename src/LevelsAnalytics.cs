@@ -148,12 +148,11 @@ public class LevelsAnalytics : MonoBehaviour
                 if (deathNumber != 0)
                 {
                     // A death with deathNumber 1 reports the player's x position truncated to
-                    // whole metres, so 12.7 becomes "12 m"; the hit uses value -1 and false as its
-                    // last argument.
+                    // whole metres, so 12.7 becomes "12 m".
                     if (deathNumber == 1) // Platform deaths
                     {
                         SA.Analytics.Google.Manager.Client.SendEventHit(death, string.Format("{0} {1}",causeOfDeath,death),
-                            string.Format("{0} m", (int)PlayerInfo.position.x, 0, true), -1, false);
+                            string.Format("{0} m", (int)PlayerInfo.position.x), 0, true);
                     }
                     else 
                     {

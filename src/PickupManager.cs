@@ -2,9 +2,8 @@
  * Keeps only coinsCount coin objects alive and recycles them along the level. Awake reads every
  * coin position placed under the CoinManager object, sorts them by x, hides the placed coins, and
  * clones the coinObject template onto the first coinsCount positions. A coroutine then watches
- * this object's x. When x plus offset passes the position at the current index, the index advances
- * and the oldest clone, collected or not, moves to the position at the new index and is shown
- * again.
+ * this object's x. When x plus offset passes the position at the current index, the oldest clone,
+ * collected or not, moves to that position and is shown again, and the index advances.
  */
 using UnityEngine;
 using System;
@@ -62,18 +61,19 @@ public class PickupManager : MonoBehaviour
         if (other.gameObject.CompareTag("Coin"))
         {
             other.gameObject.SetActive(false);
+            EventManager.OnCoinCollected();
 	    }
     }
 
     IEnumerator CheckPlayerPosition(float offset)
     {
         int lastCoinPosition = coinsCount;
-        // Runs until the index reaches the last position, then the coroutine ends; when coinsCount
+        // Runs until the last position has had its coin, then the coroutine ends; when coinsCount
         // equals the number of positions it never runs.
         while (lastCoinPosition < coinsPosition.Length - 1)
         {
             // Example: offset 10, this object at x 45 and the position at the index at x 52: 55 >
-            // 52, so the next position gets the oldest coin. At most one coin moves per frame.
+            // 52, so that position gets the oldest coin. At most one coin moves per frame.
             if (transform.position.x + offset > coinsPosition[lastCoinPosition].x)
             {
                 lastCoinPosition = increaseLastCoinPosition(lastCoinPosition);

@@ -65,11 +65,11 @@ public class PlayerSoundsSteps : MonoBehaviour
         }
         else
         {
-            if (rightFoot.isPlaying)
+            if (!rightFoot.isPlaying)
             {
                 rightFoot.UnPause();
             }
-            if (leftFoot.isPlaying)
+            if (!leftFoot.isPlaying)
             {
                 leftFoot.UnPause();
             }

@@ -31,6 +31,7 @@ public class ProgressManager : MonoBehaviour
         EventManager.onPlayerJump += OnJump;
         EventManager.onPlayerWin += OnWin;
         EventManager.onPickUpStar += OnPickUpStar;
+        EventManager.onCoinCollected += OnCoinCollected;
         
 		EventManager.onAudioMaster += AudioMaster;
 
@@ -41,6 +42,7 @@ public class ProgressManager : MonoBehaviour
         EventManager.onPlayerJump -= OnJump;
         EventManager.onPlayerWin -= OnWin;
         EventManager.onPickUpStar -= OnPickUpStar;
+        EventManager.onCoinCollected -= OnCoinCollected;
 
         EventManager.onAudioMaster -= AudioMaster;
 	}

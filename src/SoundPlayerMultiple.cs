@@ -97,7 +97,7 @@ public class SoundPlayerMultiple : MonoBehaviour {
     {
         for (int i = 0; i < audioSourcesArray.Length; i++)
         {
-            if (audioSourcesArray[i].isPlaying)
+            if (!audioSourcesArray[i].isPlaying)
             {
                 audioSourcesArray[i].UnPause();
             }

@@ -92,7 +92,7 @@ public class SoundPlayerSimple : MonoBehaviour
     /// </summary>
     public void UnPause ()
     {
-        if (source.isPlaying)
+        if (!source.isPlaying)
         {
             source.UnPause();
         }

@@ -51,10 +51,12 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         /// <summary>How many times Play() was called (the stand-in makes no sound).</summary>
         public int playCount { get; private set; }
-        public void Play() { isPlaying = true; playCount++; }
-        public void Pause() => isPlaying = false;
-        public void UnPause() { if (clip != null) isPlaying = true; }
-        public void Stop() => isPlaying = false;
+        /// <summary>Set by Pause() on a playing source; UnPause() plays it on, Play() and Stop() end it.</summary>
+        public bool isPaused { get; private set; }
+        public void Play() { isPlaying = true; isPaused = false; playCount++; }
+        public void Pause() { isPaused |= isPlaying; isPlaying = false; }
+        public void UnPause() { isPlaying |= isPaused; isPaused = false; }
+        public void Stop() => isPlaying = isPaused = false;
     }
 
     public class Animator : Behaviour

@@ -1,10 +1,10 @@
 // Stand-in for the Unity engine's player loop. UnityHost plays the part of the engine and of the
 // scene files: the host (the example or a test) registers the code that fills each build index,
-// starts a scene and steps frames at a fixed step. Per frame, in Unity's order: Start for new
-// scripts, 2D trigger messages, Update, Invoke calls, coroutines, LateUpdate, WaitForEndOfFrame,
-// then Destroy and a requested scene load (which sends OnLevelWasLoaded). Messages are found by
-// name on each MonoBehaviour whatever their access; an exception in one is logged and kept in
-// Errors, and the frame goes on, as in Unity.
+// starts a scene and steps frames at a fixed step. Per frame, in Unity's order: the SDK stand-ins'
+// queued answers, Start for new scripts, 2D trigger messages, Update, Invoke calls, coroutines,
+// LateUpdate, WaitForEndOfFrame, then Destroy and a requested scene load (which sends
+// OnLevelWasLoaded). Messages are found by name on each MonoBehaviour whatever their access; an
+// exception in one is logged and kept in Errors, and the frame goes on, as in Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +26,7 @@ namespace UnityEngine
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
         static int building, nextOrder;
         static int? pendingLoad;
+        static readonly List<Action> callbacks = new List<Action>();
 
         /// <summary>Seconds of one frame (unscaled).</summary>
         public static float FrameStep = 1f / 60f;
@@ -51,7 +52,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
             objects.Clear(); pendingWake.Clear(); startQueue.Clear(); coroutines.Clear(); invokes.Clear();
-            pendingDestroy.Clear(); scenes.Clear(); contacts.Clear();
+            pendingDestroy.Clear(); scenes.Clear(); contacts.Clear(); callbacks.Clear();
             building = 0; pendingLoad = null; UnbuiltSceneRequested = null; QuitRequested = false; OpenedUrl = null;
             ActiveSceneIndex = -1; ActiveSceneName = ""; SceneCount = 0; SceneLoaded = null;
             Errors.Clear();
@@ -82,6 +83,7 @@ namespace UnityEngine
         {
             Time.Advance(FrameStep);
             Input.NextFrame();
+            foreach (Action callback in callbacks.ToList()) { callbacks.Remove(callback); try { callback(); } catch (Exception e) { Report(e); } }
             RunStarts();
             if (Time.timeScale > 0) Triggers();
             SendAll("Update");
@@ -300,6 +302,8 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour mb, string method, float delay) => invokes.Add((mb, method, Time.time + delay));
         internal static void CancelInvoke(MonoBehaviour mb) => invokes.RemoveAll(i => i.owner == mb);
+        /// <summary>Queues an SDK's answer for the next frame, as a native plugin answers later.</summary>
+        internal static void Later(Action callback) => callbacks.Add(callback);
 
         static void RunInvokes()
         {

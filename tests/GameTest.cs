@@ -18,6 +18,7 @@ public abstract class GameTest
     {
         PlayerPrefs.DeleteAll();
         PlayerPrefs.Save();
+        UM_InAppPurchaseManager.Purchased.Clear();
         Relaunch();
     }
 

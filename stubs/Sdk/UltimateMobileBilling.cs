@@ -1,5 +1,6 @@
 // Stand-in for the Stan's Assets Ultimate Mobile in-app billing client (UM_InAppPurchaseManager,
-// UM_PurchaseResult, UM_BillingConnectionResult). Connect always succeeds. The store answers unpaid:
+// UM_PurchaseResult, UM_BillingConnectionResult). Connect always succeeds, answering on the next frame
+// as the store service does (a new launch starts disconnected). The store answers unpaid:
 // a purchase fails and nothing becomes purchased. Only the tests may set AnswersPaid, which makes a
 // purchase succeed and be remembered for the rest of the process, as a real store remembers it
 // across restarts of the app.
@@ -31,13 +32,17 @@ public class UM_InAppPurchaseManager
     public event Action<UM_BillingConnectionResult> OnServiceConnected;
     public event Action<UM_PurchaseResult> OnPurchaseFinished;
 
-    public bool IsConnected { get; private set; }
+    static bool connected;
+    public bool IsConnected => connected;
 
     public void Connect()
     {
-        IsConnected = true;
-        Debug.Log("[Billing] connected");
-        OnServiceConnected?.Invoke(new UM_BillingConnectionResult { isSuccess = true });
+        UnityHost.Later(() =>
+        {
+            connected = true;
+            Debug.Log("[Billing] connected");
+            OnServiceConnected?.Invoke(new UM_BillingConnectionResult { isSuccess = true });
+        });
     }
 
     public bool IsProductPurchased(string productId) => Purchased.Contains(productId);

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A sector built in code as the Unity scene holds it (platforms under "GroundColliders",
+/// the player with its movement, collision and death parts), and a log of the player's events.</summary>
+public abstract class J03Sector : GameTest
+{
+    protected GameObject player;
+    protected readonly List<string> log = new List<string>();
+    protected readonly List<Vector3> enemyPositions = new List<Vector3>();
+    protected static readonly int Enemies = LayerMask.NameToLayer("Enemies");
+    protected float X => player.transform.position.x;
+    protected float Y => player.transform.position.y;
+    protected int Count(string e) => log.Count(l => l == e);
+
+    protected J03Sector()
+    {
+        EventManager.onPlayerJump += repeated => log.Add("jump");
+        EventManager.onPlayerBigJump += () => log.Add("big jump");
+        EventManager.onPlayerLanding += () => log.Add("landing");
+        EventManager.onPlayerDeath += number => log.Add("death " + number);
+        EventManager.onEnemyPosition += enemyPositions.Add;
+    }
+
+    protected static GameObject Box(string name, float x, float y, float width, float height, bool trigger, Transform parent = null)
+    {
+        var go = new GameObject(name);
+        go.transform.position = new Vector3(x, y);
+        if (parent != null) go.transform.SetParent(parent);
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        box.isTrigger = trigger;
+        return go;
+    }
+
+    protected static GameObject Trap<T>(float x, float y = 0.5f, float size = 0.6f) where T : Component
+    {
+        var trap = Box(typeof(T).Name, x, y, size, size, true);
+        trap.layer = Enemies;
+        trap.AddComponent<T>();
+        return trap;
+    }
+
+    /// <summary>Loads sector 01 with platforms given as (left, right, top) triples; the player starts at x 0 on
+    /// the first one. <paramref name="more"/> adds the objects a test needs to the same scene.</summary>
+    protected void Sector(Action more, params float[] platforms)
+    {
+        StartScene(21, () =>
+        {
+            var ground = new GameObject("GroundColliders") { tag = "GroundColliders" }.transform;
+            for (int i = 0; i < platforms.Length; i += 3)
+            {
+                float left = platforms[i], right = platforms[i + 1], top = platforms[i + 2];
+                Box("Platform", (left + right) / 2, top - 0.5f, right - left, 1, false, ground).AddComponent<PlatformEnemy>();
+            }
+            new GameObject("VisibleManager") { tag = "VisibleManager" }.AddComponent<VisibleObjectsManager>();
+            new GameObject("LevelEndPoint") { tag = "LevelEndPoint" }.transform.position = new Vector3(1000, 0);
+
+            player = Box("Player", 8, 0.5f, 1, 1, false);
+            player.tag = "Player";
+            player.AddComponent<PlayerSpeed>();
+            player.AddComponent<InputManager>();
+            player.AddComponent<PlayerInfo>();
+            player.AddComponent<EnemyCollision>();
+            player.AddComponent<PlatformCollision>();
+            var move = player.AddComponent<PlayerMove>();
+            move.bottomLeftPoint = Point("BottomLeft", -0.5f);
+            move.bottomRightPoint = Point("BottomRight", 0.5f);
+            var mesh = new GameObject("Mesh");
+            mesh.transform.SetParent(player.transform, false);
+            mesh.AddComponent<MeshRenderer>();
+            var death = player.AddComponent<PlayerDeath>();
+            death.mesh = mesh;
+            death.projector = player.AddComponent<Projector>();
+            more?.Invoke();
+        });
+    }
+
+    Transform Point(string name, float x)
+    {
+        var point = new GameObject(name).transform;
+        point.SetParent(player.transform, false);
+        point.localPosition = new Vector3(x, -0.5f);
+        return point;
+    }
+
+    protected void Tap(Func<bool> from)
+    {
+        Assert.True(UnityHost.RunUntil(from, 10));
+        Input.SetMouseButton(0, true);
+        int jumps = Count("jump");
+        Assert.True(UnityHost.RunUntil(() => Count("jump") > jumps, 1));
+        Input.SetMouseButton(0, false);
+    }
+}
+
+/// <summary>Records what VisibleObjectsManager tells it, with the player's x at that moment.</summary>
+public class J03Visual : MonoBehaviour, IVisualizable
+{
+    public readonly List<(string call, float playerX)> calls = new List<(string, float)>();
+    public Vector2 TransformPosition => transform.position;
+    public void ObjectIsVisible() => calls.Add(("visible", PlayerInfo.position.x));
+    public void ObjectIsInvisilbe() => calls.Add(("invisible", PlayerInfo.position.x));
+    public void AddToTheVisibleList() => GameObject.FindWithTag("VisibleManager").GetComponent<VisibleObjectsManager>().Add(this);
+    void Awake() => AddToTheVisibleList();
+}
+
+// J3 run and jump, J4 traps, J5 death and reload, J10 objects by distance: one run of each job.
+public class J03PlaySectorTests : J03Sector
+{
+    [Fact]
+    public void J3_RunsAtItsSpeedStepsDownJumpsAGapOnATapAndDiesOnceOffTheLastPlatform()
+    {
+        Transform camera = null;
+        Sector(() => camera = new GameObject("Camera").AddComponent<CameraMove>().transform, -12, 30, 0, 30, 50, -2, 54, 70, -2);
+        Assert.Equal(0, X);
+        UnityHost.Run(1);
+        Assert.InRange(X, 10.8f, 11.2f); // sector 01 on normal: 11 a second
+        Assert.Equal(0.5f, Y);
+
+        Assert.True(UnityHost.RunUntil(() => Count("landing") == 1, 3), string.Join(",", log) + " x " + X);
+        Assert.InRange(X, 30, 34);
+        Assert.Equal(-1.5f, Y, 3);
+        Assert.DoesNotContain("jump", log);
+
+        Tap(() => X > 48.7f);
+        Assert.True(UnityHost.RunUntil(() => Count("landing") == 2, 1));
+        Assert.InRange(X, 53.5f, 55);
+        Assert.Equal(-1.5f, Y, 3);
+        Assert.Equal(X, camera.position.x);
+
+        Assert.True(UnityHost.RunUntil(() => log.Any(l => l.StartsWith("death")), 3));
+        Assert.True(X > 70);
+        UnityHost.Run(1);
+        Assert.Equal(new[] { "landing", "jump", "landing", "death 1" }, log);
+        NoScriptErrors();
+    }
+
+    [Fact]
+    public void J4_AGunOnTheWayKillsWithItsNumberAndReportsItsOwnPosition()
+    {
+        GunEnemy gun = null;
+        Sector(() =>
+        {
+            gun = Trap<GunEnemy>(15).GetComponent<GunEnemy>();
+            gun.leftGun = new GameObject("Left").transform;
+            gun.righttGun = new GameObject("Right").transform;
+        }, -12, 20, 0, 20, 40, 0);
+        var shots = new List<int>();
+        GunEnemy.onShot += shots.Add;
+        Assert.True(UnityHost.RunUntil(() => log.Count > 0, 2));
+        Assert.InRange(X, 13.5f, 15);
+        Assert.Equal(new[] { "death 13" }, log);
+        Assert.Equal(new[] { new Vector3(15, 0.5f) }, enemyPositions);
+        Assert.True(PlayerInfo.death);
+        UnityHost.Run(1);
+        Assert.Equal(new[] { 1, 2, 1, 2, 1, 2, 1, 2, 1, 2 }, shots);
+        NoScriptErrors();
+    }
+
+    [Fact]
+    public void J5_TheExampleSawDeathPlaysItsEffectStopsAndHidesThePlayerAndReloadsTheSector()
+    {
+        StartScene(21, () => player = ExampleGame.BuildSector());
+        var loads = new List<int>();
+        UnityHost.SceneLoaded += loads.Add;
+        Assert.True(UnityHost.RunUntil(() => log.Contains("death 9"), 4));
+        var first = player;
+        UnityHost.Step();
+        UnityHost.Step();
+        var playing = UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Where(p => p.isPlaying).ToList();
+        Assert.Equal("Death 9(Clone)", Assert.Single(playing).transform.parent.name);
+        Assert.False(first.GetComponent<PlayerDeath>().mesh.GetComponent<MeshRenderer>().enabled);
+        Assert.False(first.GetComponent<Collider2D>().enabled);
+
+        UnityHost.Run(0.35f);
+        float stoppedAt = X;
+        UnityHost.Run(0.3f);
+        Assert.Equal(stoppedAt, X);
+        Assert.Equal(0f, PlayerMove.speed);
+        Assert.Empty(loads);
+
+        UnityHost.Run(0.4f);
+        Assert.Equal(new[] { 21 }, loads);
+        Assert.False(first);
+        player = GameObject.FindWithTag("Player");
+        Assert.InRange(X, 0, 1);
+        Assert.False(PlayerInfo.death);
+        NoScriptErrors();
+    }
+
+    [Fact]
+    public void J10_ObjectsAreToldVisibleWithinThirtyAndInvisibleTwentyBehind()
+    {
+        J03Visual near = null, far = null;
+        Sector(() =>
+        {
+            near = new GameObject("Near").AddComponent<J03Visual>();
+            far = new GameObject("Far").AddComponent<J03Visual>();
+            near.transform.position = new Vector3(20, 0);
+            far.transform.position = new Vector3(45, 0);
+        }, -12, 20, 0, 20, 80, 0);
+        UnityHost.Run(5);
+        Assert.InRange(near.calls.First().playerX, -0.2f, 0.2f);
+        Assert.InRange(far.calls.First().playerX, 15, 15.4f);
+        Assert.Equal(("invisible", 1), (near.calls.Last().call, near.calls.Count(c => c.call == "invisible")));
+        Assert.InRange(near.calls.Last().playerX, 40, 40.4f);
+        Assert.DoesNotContain(far.calls, c => c.call == "invisible");
+        Assert.True(far.calls.Count(c => c.call == "visible") > 100);
+        NoScriptErrors();
+    }
+}
