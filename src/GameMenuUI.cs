@@ -68,7 +68,7 @@ public class GameMenuUI : MonoBehaviour {
     public void LoadNextLevelDiffMenu() {
         SA.Analytics.Google.Manager.Client.SendEventHit("Pause Menu", "Load next level button", MainGameInfo.levelName, 0, true);
 
-        int sceneNumber = currentSceneBuildIndex + 1;
+        int sceneNumber = LevelsList.Instance.NextSceneBuildIndex(currentSceneBuildIndex);
         if (LockedLevels.Instance.PayToContinue_CompareBuildIndex(sceneNumber)) {
             EventManager.OnShopingMenu(true, ShowInAppScreen.Screen.FullVersion);
             return;

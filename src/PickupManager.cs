@@ -70,15 +70,15 @@ public class PickupManager : MonoBehaviour
         int lastCoinPosition = coinsCount;
         // Runs until the last position has had its coin, then the coroutine ends; when coinsCount
         // equals the number of positions it never runs.
-        while (lastCoinPosition < coinsPosition.Length - 1)
+        while (lastCoinPosition < coinsPosition.Length)
         {
             // Example: offset 10, this object at x 45 and the position at the index at x 52: 55 >
             // 52, so that position gets the oldest coin. At most one coin moves per frame.
             if (transform.position.x + offset > coinsPosition[lastCoinPosition].x)
             {
-                lastCoinPosition = increaseLastCoinPosition(lastCoinPosition);
                 GameObject movedCoin = allCoins.Dequeue();
                 movedCoin.transform.position = coinsPosition[lastCoinPosition]; 
+                lastCoinPosition = increaseLastCoinPosition(lastCoinPosition);
                 movedCoin.SetActive(true);
                 
                 allCoins.Enqueue(movedCoin);

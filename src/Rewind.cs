@@ -96,7 +96,7 @@ public class Rewind : MonoBehaviour
 	void RewindPosition()
 	{		
 		transform.position = positionBuffer[positionBufferIndex--];
-		if(positionBufferIndex <= 0)
+		if(positionBufferIndex < 0)
 		{
 			positionBufferIndex = rewindRange - 1;
 		}

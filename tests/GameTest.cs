@@ -16,6 +16,7 @@ public abstract class GameTest
 
     protected GameTest()
     {
+        UnityHost.Reset(); // the last test's world goes first: its scripts save as they are destroyed
         PlayerPrefs.DeleteAll();
         PlayerPrefs.Save();
         UM_InAppPurchaseManager.Purchased.Clear();

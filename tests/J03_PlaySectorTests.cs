@@ -4,8 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>A sector built in code as the Unity scene holds it (platforms under "GroundColliders",
-/// the player with its movement, collision and death parts), and a log of the player's events.</summary>
+/// <summary>A sector built in code as the Unity scene holds it, and a log of the player's events.</summary>
 public abstract class J03Sector : GameTest
 {
     protected GameObject player;
@@ -69,11 +68,9 @@ public abstract class J03Sector : GameTest
             var move = player.AddComponent<PlayerMove>();
             move.bottomLeftPoint = Point("BottomLeft", -0.5f);
             move.bottomRightPoint = Point("BottomRight", 0.5f);
-            var mesh = new GameObject("Mesh");
-            mesh.transform.SetParent(player.transform, false);
-            mesh.AddComponent<MeshRenderer>();
             var death = player.AddComponent<PlayerDeath>();
-            death.mesh = mesh;
+            death.mesh = Point("Mesh", 0).gameObject;
+            death.mesh.AddComponent<MeshRenderer>();
             death.projector = player.AddComponent<Projector>();
             more?.Invoke();
         });
@@ -121,7 +118,7 @@ public class J03PlaySectorTests : J03Sector
         Assert.InRange(X, 10.8f, 11.2f); // sector 01 on normal: 11 a second
         Assert.Equal(0.5f, Y);
 
-        Assert.True(UnityHost.RunUntil(() => Count("landing") == 1, 3), string.Join(",", log) + " x " + X);
+        Assert.True(UnityHost.RunUntil(() => Count("landing") == 1, 3));
         Assert.InRange(X, 30, 34);
         Assert.Equal(-1.5f, Y, 3);
         Assert.DoesNotContain("jump", log);
@@ -195,21 +192,13 @@ public class J03PlaySectorTests : J03Sector
     [Fact]
     public void J10_ObjectsAreToldVisibleWithinThirtyAndInvisibleTwentyBehind()
     {
-        J03Visual near = null, far = null;
-        Sector(() =>
-        {
-            near = new GameObject("Near").AddComponent<J03Visual>();
-            far = new GameObject("Far").AddComponent<J03Visual>();
-            near.transform.position = new Vector3(20, 0);
-            far.transform.position = new Vector3(45, 0);
-        }, -12, 20, 0, 20, 80, 0);
-        UnityHost.Run(5);
-        Assert.InRange(near.calls.First().playerX, -0.2f, 0.2f);
-        Assert.InRange(far.calls.First().playerX, 15, 15.4f);
-        Assert.Equal(("invisible", 1), (near.calls.Last().call, near.calls.Count(c => c.call == "invisible")));
-        Assert.InRange(near.calls.Last().playerX, 40, 40.4f);
-        Assert.DoesNotContain(far.calls, c => c.call == "invisible");
-        Assert.True(far.calls.Count(c => c.call == "visible") > 100);
+        J03Visual saw = null;
+        Sector(() => (saw = new GameObject("Saw").AddComponent<J03Visual>()).transform.position = new Vector3(45, 0), -12, 20, 0, 20, 80, 0);
+        UnityHost.Run(6.5f);
+        Assert.InRange(saw.calls.First().playerX, 15, 15.4f);
+        Assert.Equal(("invisible", 1), (saw.calls.Last().call, saw.calls.Count(c => c.call == "invisible")));
+        Assert.InRange(saw.calls.Last().playerX, 65, 65.4f);
+        Assert.True(saw.calls.Count > 200);
         NoScriptErrors();
     }
 }

@@ -11,15 +11,6 @@ public class J04StarsCoinsWinProgressTests : GameTest
 {
     const int Sector01 = 21;
 
-    // GameTest empties PlayerPrefs before it quits the last test's scene, whose ProgressManager then
-    // saves into them as it is destroyed: empty them again once that scene is gone.
-    public J04StarsCoinsWinProgressTests()
-    {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.Save();
-        Relaunch();
-    }
-
     /// <summary>Steps the example sector, holding the tap over the saw (x 20) and the gap (x 50).</summary>
     static bool Play(Func<bool> until, bool jump = true, float max = 20) => UnityHost.RunUntil(() =>
     {
@@ -113,6 +104,7 @@ public class J04StarsCoinsWinProgressTests : GameTest
         Play(() => PlayerInfo.position.x > 18);
         Assert.Equal(4, collected);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Coin"));
+        NoScriptErrors();
 
         Relaunch();
         GameObject[] digits = null;
@@ -218,6 +210,7 @@ public class J04StarsCoinsWinProgressTests : GameTest
         Assert.True(Play(() => events.Count == 3));
         UnityHost.Step();
         Assert.Equal("2", attempt.text);
+        NoScriptErrors();
 
         Relaunch();
         var saved = new LevelPrefs(Sector01, 1);
@@ -236,10 +229,11 @@ public class J04StarsCoinsWinProgressTests : GameTest
         Assert.True(Play(() => newRecord.textRenderer.enabled));
         Assert.InRange(PlayerInfo.position.x, deathX + 10, deathX + 11);
         Assert.True(Play(() => PlayerInfo.win));
+        NoScriptErrors();
 
         Relaunch();
         saved = new LevelPrefs(Sector01, 1);
-        Assert.Equal((3, 1, 1, 100), (saved.Attempt, saved.LevelCompleted, saved.Stars, saved.RecordDistance));
+        Assert.Equal((3, 2, 1, 1, 100), (saved.Attempt, saved.Jumps, saved.LevelCompleted, saved.Stars, saved.RecordDistance));
         Assert.Equal((1, 1), (new LevelPrefs(Sector01).Stars, new LevelPrefs(Sector01).levelDif));
         Assert.Equal(22, LockedLevels.Instance.LockedLevelBuildIndex);
         NoScriptErrors();
@@ -304,6 +298,7 @@ public class J04StarsCoinsWinProgressTests : GameTest
         });
         UnityHost.Step();
         EventManager.OnPlayerDeath(deathNumber);
+        NoScriptErrors();
         Relaunch();
     }
 

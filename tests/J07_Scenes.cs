@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
@@ -111,12 +112,16 @@ sealed class J07_Web : IDisposable
             {
                 using TcpClient client = await listener.AcceptTcpClientAsync();
                 NetworkStream stream = client.GetStream();
-                await stream.ReadAsync(new byte[8192]);
+                await stream.ReadAtLeastAsync(new byte[8192], 1, false);
                 await stream.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok"));
             }
         }
         catch (Exception) { } // stopped
     }
+
+    /// <summary>Steps frames until <paramref name="done"/> holds, giving the request real time.</summary>
+    public static bool RunUntil(Func<bool> done) =>
+        SpinWait.SpinUntil(() => { UnityHost.Step(); Thread.Sleep(1); return done(); }, 10000);
 
     public void Dispose()
     {

@@ -28,7 +28,10 @@ public class Everyplay : MonoBehaviour
         ReadyForRecording?.Invoke(enabled);
     }
 
-    public static bool IsSupported() => true;
+    /// <summary>Whether the device can record; a host may play one that cannot.</summary>
+    public static bool Supported { get; set; } = true;
+
+    public static bool IsSupported() => Supported;
 
     /// <summary>A paused recording still counts as recording.</summary>
     public static bool IsRecording() => recording;

@@ -1,0 +1,194 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// J13 Main menu.
+public class J05_MainMenuTests : GameTest
+{
+    ShowPanelsUI panels;
+    GameObject[] menus;
+    GameStatistics statistics;
+
+    // The main menu canvas: main screen 0, sub-screens 1 to 6 (6 the statistics), exit screen 7 and the
+    // Greenlight banner 8.
+    void MainMenu()
+    {
+        var canvas = J05.Go("Canvas");
+        menus = Enumerable.Range(0, 9).Select(i => J05.Go("Menu " + i, canvas)).ToArray();
+        panels = canvas.AddComponent<ShowPanelsUI>();
+        panels.allMenus = menus;
+        statistics = menus[6].AddComponent<GameStatistics>();
+        (statistics._jumps, statistics._deaths, statistics._time, statistics._distance) =
+            (J05.Txt("Jumps", menus[6]), J05.Txt("Deaths", menus[6]), J05.Txt("Time", menus[6]), J05.Txt("Distance", menus[6]));
+        menus[7].AddComponent<QuitApplication>();
+    }
+
+    int[] Shown => Enumerable.Range(0, menus.Length).Where(i => menus[i].activeSelf).ToArray();
+
+    [Fact]
+    public void ButtonsShowTheirPanelsBackWalksTheHistoryToTheExitScreenAndQuitQuits()
+    {
+        StartScene(2, MainMenu);
+        UnityHost.Step();
+        Assert.Equal(new[] { 0 }, Shown);
+        panels.ShowOneScreenSlow(3);
+        panels.ShowOneScreenQuick(4);
+        panels.ShowScreen(5);
+        Assert.Equal(new[] { 4, 5 }, Shown);
+        panels.MoveBack();
+        Assert.Equal(new[] { 4 }, Shown);
+        J05.Press(KeyCode.Escape);
+        Assert.Equal(new[] { 3 }, Shown);
+        J05.Press(KeyCode.Escape);
+        Assert.Equal(new[] { 0 }, Shown);
+        J05.Press(KeyCode.Escape);
+        Assert.Equal(new[] { 0, 7 }, Shown);
+        J05.Press(KeyCode.Escape);
+        Assert.Equal(new[] { 0 }, Shown);
+        J05.Press(KeyCode.Escape);
+        panels.CloseExitScreen();
+        Assert.Equal(new[] { 0 }, Shown);
+        J05.Press(KeyCode.Escape);
+        menus[7].GetComponent<QuitApplication>().Quit();
+        Assert.True(UnityHost.QuitRequested);
+
+        panels.LoadLevelMenu();
+        UnityHost.Step();
+        Assert.Equal(3, J05.Active);
+        StartScene(3, MainMenu);
+        panels.LoadMainMenu();
+        UnityHost.Step();
+        Assert.Equal(2, J05.Active);
+        NoScriptErrors();
+    }
+
+    [Fact]
+    public void StatisticsShowTheSavedTotalsAndGreenlightShowsFromTheThirdLaunchUntilOpened()
+    {
+        GlobalPrefs prefs = GlobalPrefs.Instance;
+        (prefs.Jumps, prefs.Deaths, prefs.TotalDistance, prefs.GameTime, prefs.Launch) = (12, 3, 1234.5f, 3725.4f, 2);
+        prefs.Save();
+        Relaunch();
+        StartScene(2, MainMenu);
+        Assert.Equal(new[] { 0 }, Shown);
+        panels.ShowOneScreenQuick(6);
+        Assert.Equal(new[] { "12", "3", "01:02:05", $"{1.23:0.00} km" },
+            new[] { statistics._jumps.text, statistics._deaths.text, statistics._time.text, statistics._distance.text });
+
+        GlobalPrefs.Instance.Launch = 3;
+        StartScene(2, MainMenu);
+        Assert.Equal(new[] { 0, 8 }, Shown);
+        panels.GreenLight();
+        Assert.Equal(new[] { 0 }, Shown);
+        Assert.Contains("steam", UnityHost.OpenedUrl);
+        Relaunch();
+        Assert.True(GlobalPrefs.Instance.Greenlight);
+        StartScene(2, MainMenu);
+        Assert.Equal(new[] { 0 }, Shown);
+        NoScriptErrors();
+    }
+
+    [Fact]
+    public void IntroAnimationsBringEachPartFromItsStartToItsPlace()
+    {
+        RectTransform canvas = null, title = null, logo = null, button = null;
+        Image fade = null, badge = null;
+        StartScene(2, () =>
+        {
+            canvas = J05.Go("Canvas").GetComponent<RectTransform>();
+            canvas.offsetMax = new Vector2(900, 500);
+            canvas.gameObject.AddComponent<PlayInitSceneAnimation>();
+            canvas.gameObject.AddComponent<UITransform>();
+            var color = canvas.gameObject.AddComponent<UIColor>();
+            title = J05.Go("Title", canvas).GetComponent<RectTransform>();
+            title.localPosition = new Vector3(10, 100);
+            var move = title.gameObject.AddComponent<UIMoveFromSide>();
+            (move.side, move.delay) = (UIMoveFromSide.Side.Top, 0.1f);
+            logo = J05.Go("Logo", canvas).GetComponent<RectTransform>();
+            var rotate = logo.gameObject.AddComponent<UIRotate>();
+            (rotate.angels, rotate.delay) = (90, 0.1f);
+            button = J05.Go("Button", canvas).GetComponent<RectTransform>();
+            button.gameObject.AddComponent<UIScale>().delay = 0.2f;
+            fade = J05.Img("Fade", canvas);
+            var fader = fade.gameObject.AddComponent<UIFadeImageAlpha>();
+            (fader.fadeIn, fader.uIColor, fader.delay) = (true, color, 0.1f);
+            badge = J05.Img("Badge", canvas);
+            badge.gameObject.AddComponent<UISetActiveImage>().delay = 0.3f;
+        });
+        UnityHost.Step();
+        Assert.True(title.localPosition == new Vector3(10, 500));
+        Assert.Equal(90f, logo.rotation.eulerAngles.z, 3);
+        Assert.Equal(0f, button.localScale.x);
+        Assert.Equal(0f, fade.color.a);
+        Assert.False(badge.enabled);
+        UnityHost.Run(0.25f);
+        Assert.True(title.localPosition.y < 500);
+        Assert.False(badge.enabled);
+        UnityHost.Run(0.5f);
+        Assert.True(title.localPosition == new Vector3(10, 100));
+        Assert.Equal(0f, logo.rotation.eulerAngles.z, 3);
+        Assert.True(button.localScale == Vector3.one);
+        Assert.Equal(1f, fade.color.a);
+        Assert.True(badge.enabled);
+        NoScriptErrors();
+    }
+
+    [Fact]
+    public void ButtonEffectsAndDecorationsRunOverTheFrames()
+    {
+        PulseButton pulse = null;
+        BounceButton bounce = null;
+        Image flicker = null;
+        GameObject tom = null, norlenor = null, menu = null, cameraObject = null;
+        ParticleSystemRenderer particle = null;
+        Canvas canvas = null;
+        StartScene(2, () =>
+        {
+            cameraObject = new GameObject("Main Camera") { tag = "MainCamera" };
+            cameraObject.AddComponent<Camera>();
+            canvas = J05.Go("Canvas").AddComponent<Canvas>();
+            canvas.gameObject.AddComponent<UISetCamera>().planeDistance = 12;
+            pulse = J05.Go("Play", canvas).AddComponent<PulseButton>();
+            bounce = J05.Go("Options", canvas).AddComponent<BounceButton>();
+            var flickering = canvas.gameObject.AddComponent<FlickeringBackgroundUi>();
+            flicker = flickering.flickeringImange = J05.Img("Background", canvas);
+            (flickering.time, flickering.fromValue, flickering.toValue) = (new Vector2(0.5f, 0.5f), 0.2f, 0.8f);
+            var top = J05.Go("OnTop", canvas);
+            tom = J05.Go("Tom", top);
+            norlenor = J05.Go("Norlenor", top);
+            var random = top.AddComponent<ShowTextOnTopRandom>();
+            (random.tomOnTop, random.norlenorOnTop) = (tom, norlenor);
+            menu = J05.Go("Options menu", canvas);
+            var particles = J05.Go("Particles", canvas);
+            particle = J05.Go("Sparks", particles).AddComponent<ParticleSystemRenderer>();
+            particles.AddComponent<UIHideParticle>().menuToShowParticle = menu;
+        });
+        Assert.Same(cameraObject.GetComponent<Camera>(), canvas.worldCamera);
+        Assert.Equal(12f, canvas.planeDistance);
+        Assert.True(tom.activeSelf != norlenor.activeSelf);
+
+        UnityHost.Run(0.25f);
+        Assert.True(pulse.transform.localScale != Vector3.one);
+        Assert.InRange(flicker.color.a, 0.3f, 0.7f);
+        Assert.True(particle.enabled);
+        pulse.OnPointerDown(new UnityEngine.EventSystems.PointerEventData());
+        bounce.OnPointerDown(new UnityEngine.EventSystems.PointerEventData());
+        Vector3 stopped = pulse.transform.localScale;
+        UnityHost.Run(0.3f);
+        Assert.True(pulse.transform.localScale == stopped);
+        Assert.Equal(1.1f, bounce.transform.localScale.x, 1);
+        Assert.Equal(0.85f, bounce.transform.localScale.y, 1);
+        Assert.InRange(flicker.color.a, 0.7f, 0.8f);
+        bounce.OnPointerExit(new UnityEngine.EventSystems.PointerEventData());
+        menu.SetActive(false);
+        UnityHost.Run(0.3f);
+        Assert.Equal(1f, bounce.transform.localScale.x, 1);
+        Assert.False(particle.enabled);
+        Assert.InRange(flicker.color.a, 0.3f, 0.7f);
+        menu.SetActive(true);
+        UnityHost.Step();
+        Assert.True(particle.enabled);
+        NoScriptErrors();
+    }
+}

@@ -1,0 +1,253 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// J11 Pause menu and J12 How to play.
+public class J05_PauseMenuTests : GameTest
+{
+    GameMenuUI menu;
+    PauseGame pause;
+    FirePause pauseButton;
+    ShowHideDifficultyMenu difficultyMenu;
+    ChangeDifficulPause difficultyIcons;
+    GameObject pauseMenu, nextMenu, difficultyPanel, nextButton;
+    readonly Sprite normal = J05.Art(), hard = J05.Art(), insane = J05.Art();
+
+    // The sector's menu canvas: pause button, pause menu (next button, difficulty icons), next-level
+    // menu and difficulty menu.
+    void Sector()
+    {
+        var ui = J05.Go("GameMenuUI");
+        pauseMenu = J05.Go("PauseMenu", ui.transform);
+        nextMenu = J05.Go("NextLevelMenu", ui.transform);
+        difficultyPanel = J05.Go("DifficultyMenu", ui.transform);
+        nextButton = J05.Go("NextLevelButton", pauseMenu.transform);
+        menu = ui.AddComponent<GameMenuUI>();
+        menu._pauseMenu = pauseMenu;
+        menu._nextLevelMenu = nextMenu;
+        pause = ui.AddComponent<PauseGame>();
+        pause._nextLevelMenu = nextMenu;
+        difficultyMenu = ui.AddComponent<ShowHideDifficultyMenu>();
+        difficultyMenu._difficultyMenu = difficultyPanel;
+        ui.AddComponent<HideNextLevelButton>().nextLevelButton = nextButton;
+        difficultyIcons = pauseMenu.AddComponent<ChangeDifficulPause>();
+        difficultyIcons.icons = J05.Img("Icon", pauseMenu.transform);
+        (difficultyIcons.normal, difficultyIcons.hard, difficultyIcons.insane) = (normal, hard, insane);
+        pauseButton = J05.Go("PauseButton", ui.transform).AddComponent<FirePause>();
+    }
+
+    [Fact]
+    public void PauseButtonStopsTheSectorAndResumeBringsItBackAfterTheCleanUpFrames()
+    {
+        var banner = new List<bool>();
+        EventManager.onShowAdMobBanner += banner.Add;
+        StartScene(21, Sector);
+        UnityHost.Run(0.5f);
+        Assert.False(pauseMenu.activeSelf);
+
+        pauseButton.PauseGame();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(pauseMenu.activeSelf);
+        Assert.Equal(new[] { true }, banner);
+        float time = Time.time;
+        UnityHost.Run(1);
+        Assert.Equal(time, Time.time);
+
+        pause.UnPause();
+        UnityHost.Step();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(UnityHost.RunUntil(() => Time.timeScale == 1f, 0.2f));
+        Assert.False(pauseMenu.activeSelf);
+        Assert.Equal(new[] { true, false }, banner);
+
+        J05.Press(KeyCode.Escape);
+        Assert.Equal(0f, Time.timeScale);
+        J05.Press(KeyCode.Escape);
+        Assert.True(UnityHost.RunUntil(() => Time.timeScale == 1f, 0.2f));
+        NoScriptErrors();
+    }
+
+    [Fact]
+    public void EscapeFirstClosesTheOpenMenusAndIsIgnoredWhileResuming()
+    {
+        StartScene(21, Sector);
+        UnityHost.Step();
+        menu.OpenDifficultyMenu();
+        Assert.True(difficultyPanel.activeSelf);
+        J05.Press(KeyCode.Escape);
+        Assert.False(difficultyPanel.activeSelf);
+        menu.ShowNextLevelMenu();
+        J05.Press(KeyCode.Escape);
+        Assert.False(nextMenu.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+
+        J05.Press(KeyCode.Escape);
+        Assert.True(pauseMenu.activeSelf);
+        J05.Press(KeyCode.Escape); // resume starts
+        J05.Press(KeyCode.Escape); // during the clean-up: ignored
+        UnityHost.Run(0.5f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(pauseMenu.activeSelf);
+        NoScriptErrors();
+    }
+
+    [Fact]
+    public void RestartLevelMenuAndDifficultyChangeLoadWhatTheySay()
+    {
+        StartScene(22, Sector);
+        UnityHost.Step();
+        pauseButton.PauseGame();
+        Assert.Same(normal, difficultyIcons.icons.sprite);
+        difficultyIcons.ChangeDifficult(3);
+        GameObject before = pauseMenu;
+        menu.ChangeIndextToRealodLevel();
+        difficultyMenu.LoadLevel();
+        UnityHost.Step();
+        Assert.Equal(22, J05.Active);
+        Assert.False(before);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(3, GlobalPrefs.Instance.GlobalDifficult);
+        pauseButton.PauseGame();
+        Assert.Same(insane, difficultyIcons.icons.sprite);
+
+        menu.LoadLevelMenu();
+        UnityHost.Step();
+        Assert.Equal(3, J05.Active);
+        Assert.Equal(1f, Time.timeScale);
+        NoScriptErrors();
+    }
+
+    [Fact]
+    public void NextSectorNeedsItOpenAndPaidForAndTheLastSectorHasNoNextButton()
+    {
+        var shop = new List<ShowInAppScreen.Screen>();
+        EventManager.onShopingMenu += (open, screen) => shop.Add(screen);
+        int chosen = 0;
+        EventManager.onChangeSceneIndex += index => chosen = index;
+        StartScene(21, Sector);
+        menu.LoadNextLevelDiffMenu(); // sector 02 not won yet
+        Assert.True(nextMenu.activeSelf);
+        Assert.False(difficultyPanel.activeSelf);
+        menu.HideNextLevelMenu();
+
+        LockedLevels.Instance.UnlockLevel(); // sector 01 won on normal
+        StartScene(21, Sector);
+        menu.LoadNextLevelDiffMenu();
+        Assert.Equal(22, chosen);
+        Assert.True(difficultyPanel.activeSelf);
+        difficultyMenu.LoadLevel();
+        UnityHost.Step();
+        Assert.Equal(22, J05.Active);
+
+        StartScene(26, Sector); // sector 06 won: sector 07 is open but not paid for
+        LockedLevels.Instance.UnlockLevel();
+        StartScene(26, Sector);
+        Assert.True(nextButton.activeSelf);
+        menu.LoadNextLevelDiffMenu();
+        Assert.Equal(new[] { ShowInAppScreen.Screen.FullVersion }, shop);
+        Assert.False(difficultyPanel.activeSelf);
+
+        UM_InAppPurchaseManager.Purchased.Add(InAppManager.fullVersionString); // bought earlier
+        StartScene(26, () => { Sector(); Shop(); });
+        UnityHost.Run(0.1f);
+        System.Console.WriteLine("DBG " + LockedLevels.Instance.PayToContinue_CompareBuildIndex(8) + " " + LockedLevels.Instance.LockedLevelBuildIndex + " " + string.Join(",", shop) + " " + nextMenu.activeSelf);
+        menu.LoadNextLevelDiffMenu();
+        System.Console.WriteLine("DBG " + string.Join(",", shop) + " " + nextMenu.activeSelf + " " + chosen + " " + difficultyPanel.activeSelf + " " + J05.Active);
+        Assert.Equal(8, chosen);
+        Assert.True(difficultyPanel.activeSelf);
+
+        StartScene(20, Sector); // sector 19, the last
+        Assert.False(nextButton.activeSelf);
+        NoScriptErrors();
+    }
+
+    // The shop's billing check and the product setter, as the sector holds them.
+    static void Shop()
+    {
+        var shop = J05.Go("InAppManager");
+        var inApp = shop.AddComponent<InAppManager>();
+        (inApp.disabaleAds_GO, inApp.unlockAll_GO, inApp.fullVersion_GO) = (J05.Go("a", shop.transform), J05.Go("b", shop.transform), J05.Go("c", shop.transform));
+        inApp.disableAds_button = J05.Go("d", shop.transform).AddComponent<Button>();
+        inApp.unlockLevlesDisableAds_button = J05.Go("e", shop.transform).AddComponent<Button>();
+        inApp.fullVersion_button = J05.Go("f", shop.transform).AddComponent<Button>();
+        var product = shop.AddComponent<SetProduct>();
+        (product.adCollony, product.adMob, product.adCanvas) = (J05.Go("g", shop.transform), J05.Go("h", shop.transform), J05.Go("i", shop.transform));
+    }
+
+    HowToPlay howTo;
+    Image overlay;
+    AudioSource music;
+
+    void HowToPlaySector()
+    {
+        var musicObject = new GameObject("Music") { tag = "Music" };
+        music = musicObject.AddComponent<AudioSource>();
+        musicObject.AddComponent<MusicManager>();
+        new GameObject("LevelIsLoaded").AddComponent<LevelIsLoadedScript>();
+        new GameObject("AttemptCounter").AddComponent<AttemptCounter>();
+        var canvas = J05.Go("HowToPlay");
+        var color = canvas.AddComponent<UIColor>();
+        howTo = canvas.AddComponent<HowToPlay>();
+        howTo.button = J05.Go("CloseButton", canvas.transform);
+        howTo.background_GO = J05.Go("Background", canvas.transform);
+        howTo.bannerHowToPlay_GO = J05.Go("Banner", canvas.transform);
+        foreach (GameObject part in new[] { howTo.background_GO, howTo.bannerHowToPlay_GO })
+        {
+            var fade = part.AddComponent<UIFadeImageAlpha>();
+            (fade.fadeIn, fade.uIColor, fade.image) = (true, color, part.AddComponent<Image>());
+        }
+        overlay = howTo.background_GO.GetComponent<Image>();
+    }
+
+    // The sector is started this many times (LevelIsLoadedScript raises it once the player runs).
+    static void Started(int attempts)
+    {
+        for (int i = 0; i < attempts; i++) EventManager.OnGameStarted();
+    }
+
+    [Fact]
+    public void HowToPlayShowsOnTheFirstAttemptPausesAndItsCloseButtonResumes()
+    {
+        Everyplay.StartRecording();
+        StartScene(21, HowToPlaySector);
+        Started(1);
+        UnityHost.Run(0.9f);
+        Assert.False(howTo.background_GO.activeSelf);
+        UnityHost.Run(0.2f);
+        Assert.True(howTo.background_GO.activeSelf && howTo.button.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(music.isPaused);
+        Assert.True(Everyplay.IsPaused());
+        UnityHost.Run(0.6f);
+        Assert.Equal(1f, overlay.color.a);
+
+        howTo.PlayAnimationReverse();
+        Assert.False(Everyplay.IsPaused());
+        UnityHost.Run(0.3f);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.InRange(overlay.color.a, 0.01f, 0.99f);
+        UnityHost.Run(0.3f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(music.isPlaying);
+        Assert.False(howTo.gameObject.activeSelf);
+        NoScriptErrors();
+    }
+
+    [Fact]
+    public void HowToPlayShowsOnlyOnNormalOnEveryFifthAttemptAndGoesOnPause()
+    {
+        foreach (var (difficulty, attempts, shows) in new[] { (1, 2, false), (2, 1, false), (1, 5, true) })
+        {
+            GlobalPrefs.Instance.GlobalDifficult = difficulty;
+            StartScene(21, HowToPlaySector);
+            Started(attempts);
+            UnityHost.Run(1.1f);
+            Assert.Equal(shows, howTo.background_GO.activeSelf);
+            Assert.Equal(shows ? 0f : 1f, Time.timeScale);
+        }
+        EventManager.OnPauseGame(true);
+        Assert.False(howTo.gameObject.activeSelf);
+        NoScriptErrors();
+    }
+}
