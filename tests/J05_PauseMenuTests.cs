@@ -151,9 +151,7 @@ public class J05_PauseMenuTests : GameTest
         UM_InAppPurchaseManager.Purchased.Add(InAppManager.fullVersionString); // bought earlier
         StartScene(26, () => { Sector(); Shop(); });
         UnityHost.Run(0.1f);
-        System.Console.WriteLine("DBG " + LockedLevels.Instance.PayToContinue_CompareBuildIndex(8) + " " + LockedLevels.Instance.LockedLevelBuildIndex + " " + string.Join(",", shop) + " " + nextMenu.activeSelf);
         menu.LoadNextLevelDiffMenu();
-        System.Console.WriteLine("DBG " + string.Join(",", shop) + " " + nextMenu.activeSelf + " " + chosen + " " + difficultyPanel.activeSelf + " " + J05.Active);
         Assert.Equal(8, chosen);
         Assert.True(difficultyPanel.activeSelf);
 

@@ -17,7 +17,7 @@ using Mail = UM_ShareUtility.Mail;
 using Object = UnityEngine.Object;
 
 // J23-J29: achievements, leaderboards, sign-in, analytics, replay recording, internet check, share.
-public class J08ServicesTests : GameTest
+public class J08ServicesTests : GameTest, IDisposable
 {
     static GooglePlayManager Play => Singleton<GooglePlayManager>.Instance;
     static UM_GameServiceManager Services => Singleton<UM_GameServiceManager>.Instance;
@@ -32,6 +32,13 @@ public class J08ServicesTests : GameTest
         // The game's ids as the Play Console would hold them, with no progress yet.
         for (int i = 1; i <= 31; i++) GooglePlayManager.DefineAchievement($"ACHIEVEMENT_ID_{i:00}");
         GooglePlayManager.DefineLeaderBoard(LeaderboardsList.master_of_traps, "Master of traps");
+    }
+
+    /// <summary>Takes the ids off the service again, as other tests expect to declare their own.</summary>
+    public void Dispose()
+    {
+        foreach (var field in typeof(GooglePlayManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+            (field.GetValue(null) as System.Collections.IDictionary)?.Clear();
     }
 
     static T Make<T>(string name = null, GameObject parent = null) where T : Component
