@@ -137,8 +137,8 @@ internal sealed class AchPrefs
     
     public AchPrefs(int difficulty)
     {
-        allLevels = new bool[0x12];
-        allStars = new bool[0x12];
+        allLevels = new bool[0x13];
+        allStars = new bool[0x13];
         Difficulty = difficulty;
         Load();
     }

@@ -177,6 +177,7 @@ public class J08ServicesTests : GameTest, IDisposable
         Assert.Equal("11 15 +06 +29", Win(12, 1, 2));
         Assert.Equal("26 12 +07 +31 +30", Win(14, 3, 3));
         Assert.Equal("+07 +31 +04 +30", Win(7, 2, 3));
+        Assert.Equal("+05 +28", Win(19, 1, 1)); // the last sector has its place in AchPrefs too
         NoScriptErrors();
     }
 

@@ -108,7 +108,7 @@ public class J09_DebugToolsTests : GameTest
         EventManager.onPlayerWin += w => won = w;
         string timed = Logged(() => cheat.Win(3));
         Assert.True(PlayerInfo.win);
-        Assert.Equal(Enumerable.Repeat("False", 18), Logged(cheat.PrintAch).Split('\n', StringSplitOptions.RemoveEmptyEntries));
+        Assert.Equal(Enumerable.Repeat("False", 19), Logged(cheat.PrintAch).Split('\n', StringSplitOptions.RemoveEmptyEntries));
         Assert.Equal((1, 3, 21, 8), (won.difficutly, won.stars, won.sceneBuildIndex, won.sceneID));
         Assert.Equal(Time.time.ToString(), timed.Trim());
 
