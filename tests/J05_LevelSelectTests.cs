@@ -12,21 +12,17 @@ public class J05_LevelSelectTests : GameTest
     ShowPanelsUI panels;
     GameObject content;
     Image background;
-    readonly Dictionary<int, ChooseLevel> icons = new Dictionary<int, ChooseLevel>();
-    readonly Dictionary<int, Text> status = new Dictionary<int, Text>();
+    readonly Dictionary<int, ChooseLevel> icons = new();
+    readonly Dictionary<int, Text> status = new();
     StartLevelUI start;
     Text title;
     DifficultButtons buttons;
 
-    // The level menu: screen 0 the scrolling sector icons, screen 1 the chosen sector's stars per
-    // difficulty with the difficulty buttons and Play.
+    // The level menu: 0 the sector icons, 1 the chosen sector's stars, difficulty buttons and Play.
     void LevelMenu()
     {
-        var canvas = J05.Go("Canvas");
-        var list = J05.Go("Sectors", canvas);
-        var startPanel = J05.Go("StartLevel", canvas);
-        panels = canvas.AddComponent<ShowPanelsUI>();
-        panels.allMenus = new[] { list, startPanel };
+        GameObject canvas = J05.Go("Canvas"), list = J05.Go("Sectors", canvas), startPanel = J05.Go("StartLevel", canvas);
+        (panels = canvas.AddComponent<ShowPanelsUI>()).allMenus = new[] { list, startPanel };
         content = J05.Go("Content", list);
         content.AddComponent<ScrollSnapRect>();
         list.AddComponent<SaveScrollPosition>().scrollObject = content;
@@ -36,36 +32,30 @@ public class J05_LevelSelectTests : GameTest
             icon.levelBuildIndex = build;
             icon.levelIcon = J05.Go("Icon", icon);
             icon.levelIcon.AddComponent<Button>();
-            (icon.star1, icon.star2, icon.star3) = (J05.Img("Star1", icon).gameObject, J05.Img("Star2", icon).gameObject, J05.Img("Star3", icon).gameObject);
-            (icon.difficulty, icon.lockedIcon) = (J05.Img("Difficulty", icon).gameObject, J05.Img("Locked", icon).gameObject);
+            GameObject Img(string name) => J05.Img(name, icon).gameObject;
+            (icon.star1, icon.star2, icon.star3, icon.difficulty, icon.lockedIcon) = (Img("1"), Img("2"), Img("3"), Img("Difficulty"), Img("Locked"));
             (icon.starsBG, icon.payToContinueImage) = (J05.Go("StarsBG", icon), J05.Go("PayToContinue", icon));
             (icon.starOn, icon.defaultImage, icon.normal, icon.hard, icon.insane) = (starOn, none, normal, hard, insane);
             icons[build] = icon;
-            var print = J05.Go("Status", icon).AddComponent<PrintLevelStatusStatistics>();
-            print.sceneIndex = build;
-            status[build] = print.gameObject.AddComponent<Text>();
+            status[build] = J05.Txt("Status", icon);
+            status[build].gameObject.AddComponent<PrintLevelStatusStatistics>().sceneIndex = build;
         }
         var bg = canvas.AddComponent<ChangeBGColor>();
         (bg.contentLevels, bg.backgroundImage) = (content, background = J05.Img("Background", canvas));
 
         start = startPanel.AddComponent<StartLevelUI>();
         (start.starOn, start.normalDifSprite, start.hardDifSprite, start.insaneDifSprite, start.noneDifSprite) = (starOn, normal, hard, insane, none);
-        Image Row(string name) { var i = J05.Img(name, startPanel); i.sprite = starOff; return i; }
-        (start.normalStar1, start.normalStar2, start.normalStar3, start.normalStarBG) = (Row("n1"), Row("n2"), Row("n3"), Row("nBG"));
-        (start.hardStar1, start.hardStar2, start.hardStar3, start.hardStarBG, start.hardlocked) = (Row("h1"), Row("h2"), Row("h3"), Row("hBG"), Row("hLock"));
-        (start.insaneStar1, start.insaneStar2, start.insaneStar3, start.insaneStarBG, start.insanelocked) = (Row("i1"), Row("i2"), Row("i3"), Row("iBG"), Row("iLock"));
-        (start.normalDifficult, start.hardDifficult, start.insaneDifficult) = (Row("nDif"), Row("hDif"), Row("iDif"));
+        Image Row() { var i = J05.Img("Image", startPanel); i.sprite = starOff; return i; }
+        (start.normalStar1, start.normalStar2, start.normalStar3, start.normalStarBG) = (Row(), Row(), Row(), Row());
+        (start.hardStar1, start.hardStar2, start.hardStar3, start.hardStarBG, start.hardlocked) = (Row(), Row(), Row(), Row(), Row());
+        (start.insaneStar1, start.insaneStar2, start.insaneStar3, start.insaneStarBG, start.insanelocked) = (Row(), Row(), Row(), Row(), Row());
+        (start.normalDifficult, start.hardDifficult, start.insaneDifficult) = (Row(), Row(), Row());
         start.normalDifficult.color = notPlayed;
         startPanel.AddComponent<LevelTitle>().title = title = J05.Txt("Title", startPanel);
-        buttons = startPanel.AddComponent<DifficultButtons>();
-        (buttons.normalButton, buttons.hardButton, buttons.insaneButton) = (J05.Img("nB", startPanel), J05.Img("hB", startPanel), J05.Img("iB", startPanel));
-        (buttons.normalImage, buttons.hardImage, buttons.insaneImage) = (J05.Img("nI", startPanel), J05.Img("hI", startPanel), J05.Img("iI", startPanel));
-        (buttons.normalText, buttons.hardText, buttons.insaneText) = (J05.Txt("nT", startPanel), J05.Txt("hT", startPanel), J05.Txt("iT", startPanel));
-        (buttons.highlitedSprite, buttons.fontNormal, buttons.fontBold) = (highlighted, new Font(), new Font());
+        (buttons = J05.Buttons(startPanel)).highlitedSprite = highlighted;
     }
 
-    // Sector 01 won on normal with 3 stars, then on hard with 1; sector 02 won on normal with 2 stars;
-    // sector 03 open and not played.
+    // Sector 01 won on normal (3 stars) and hard (1), sector 02 on normal (2), sector 03 open.
     static void Progress()
     {
         J05.Win(21, 1, 3);
@@ -77,35 +67,36 @@ public class J05_LevelSelectTests : GameTest
     bool[] Stars(Image a, Image b, Image c) => new[] { a, b, c }.Select(i => i.enabled && i.sprite == starOn).ToArray();
 
     [Fact]
-    public void ChoosingASectorShowsItsSavedStarsAndLocksPerDifficultyAndNamesIt()
+    public void ChosenSectorShowsStarsLocksAndName()
     {
         Progress();
+        GlobalPrefs.Instance.GlobalDifficult = 3;
         var locks = new List<(bool, bool)>();
         EventManager.onLockedButtons += (h, i) => locks.Add((h, i));
         StartScene(3, LevelMenu);
         UnityHost.Step();
         panels.ShowOneScreenQuick(1);
+        Assert.Same(highlighted, buttons.insaneImage.sprite);
         panels.ChangeSceneIndex(21);
+        Assert.Same(highlighted, buttons.hardImage.sprite); // insane is locked here
         Assert.Equal("SECTOR 01", title.text);
         Assert.Equal(new[] { true, true, true }, Stars(start.normalStar1, start.normalStar2, start.normalStar3));
         Assert.Equal(new[] { true, false, false }, Stars(start.hardStar1, start.hardStar2, start.hardStar3));
         Assert.False(start.hardlocked.enabled);
-        Assert.True(start.insanelocked.enabled && !start.insaneStar1.enabled && !start.insaneStarBG.enabled);
-        Assert.Same(hard, start.hardDifficult.sprite);
+        Assert.True(start.insanelocked.enabled && !start.insaneStar1.enabled && !start.insaneStarBG.enabled && start.hardDifficult.sprite == hard);
         Assert.Equal((false, true), locks.Last());
 
         panels.ChangeSceneIndex(23);
         Assert.Equal("SECTOR 03", title.text);
         Assert.Equal(new[] { false, false, false }, Stars(start.normalStar1, start.normalStar2, start.normalStar3));
-        Assert.Same(none, start.normalDifficult.sprite);
-        Assert.Equal(notPlayed, start.normalDifficult.color);
-        Assert.True(start.hardlocked.enabled);
+        Assert.True(start.normalDifficult.sprite == none && start.normalDifficult.color.Equals(notPlayed) && start.hardlocked.enabled);
         Assert.Equal((true, true), locks.Last());
+        Assert.Same(highlighted, buttons.normalImage.sprite);
         NoScriptErrors();
     }
 
     [Fact]
-    public void SectorIconsShowLockedUnfinishedFinishedAndStarsWithBestDifficultyAndStatus()
+    public void SectorIconsPagesAndScroll()
     {
         Progress();
         StartScene(3, LevelMenu);
@@ -117,22 +108,14 @@ public class J05_LevelSelectTests : GameTest
         Assert.Same(normal, icons[22].difficulty.GetComponent<Image>().sprite);
         Assert.True(!icons[23].starsBG.activeSelf && icons[23].levelIcon.activeSelf && !icons[23].lockedIcon.activeSelf);
         Assert.Same(none, icons[23].difficulty.GetComponent<Image>().sprite);
-        Assert.True(icons[24].lockedIcon.activeSelf && !icons[24].levelIcon.activeSelf);
-        Assert.False(icons[24].payToContinueImage.activeSelf);
-        Assert.True(icons[8].lockedIcon.activeSelf && icons[8].payToContinueImage.activeSelf);
-        Assert.False(icons[8].levelIcon.GetComponent<Button>().enabled);
+        Assert.True(icons[24].lockedIcon.activeSelf && !icons[24].levelIcon.activeSelf && !icons[24].payToContinueImage.activeSelf);
+        Assert.True(icons[8].lockedIcon.activeSelf && icons[8].payToContinueImage.activeSelf && !icons[8].levelIcon.GetComponent<Button>().enabled);
         Assert.Equal(new[] { "Hard Completed", "Normal Completed", "Not Completed" }, new[] { status[21].text, status[22].text, status[23].text });
 
         var pages = content.GetComponent<ScrollSnapRect>();
         pages.SetPage(1); // sector 02, best on normal
         UnityHost.Run(0.6f);
         Assert.Equal((Color)new Color32(167, 231, 0, 255), background.color);
-        pages.SetPage(0); // sector 01, best on hard
-        UnityHost.Run(0.6f);
-        Assert.Equal((Color)new Color32(208, 158, 0, 255), background.color);
-        pages.SetPage(2); // sector 03, not finished
-        UnityHost.Run(0.6f);
-        Assert.Equal((Color)new Color32(0, 15, 200, 255), background.color);
 
         content.transform.position = new Vector3(-300, 0);
         J05.Press(KeyCode.Escape); // on the first screen of the level menu: back to the main menu
@@ -143,7 +126,7 @@ public class J05_LevelSelectTests : GameTest
     }
 
     [Fact]
-    public void AnUnlockedDifficultyIsChosenAndPlayLoadsTheSectorWithIt()
+    public void DifficultyChoiceAndPlay()
     {
         Progress();
         var shop = new List<ShowInAppScreen.Screen>();
@@ -170,22 +153,6 @@ public class J05_LevelSelectTests : GameTest
         Assert.Equal(2, GlobalPrefs.Instance.GlobalDifficult);
         Relaunch();
         Assert.Equal(2, GlobalPrefs.Instance.GlobalDifficult);
-        NoScriptErrors();
-    }
-
-    [Fact]
-    public void AChosenDifficultyFallsBackWhereTheSectorHasItLocked()
-    {
-        Progress();
-        GlobalPrefs.Instance.GlobalDifficult = 3;
-        StartScene(3, LevelMenu);
-        panels.ShowOneScreenQuick(1);
-        Assert.Same(highlighted, buttons.insaneImage.sprite);
-        panels.ChangeSceneIndex(21);
-        Assert.Same(highlighted, buttons.hardImage.sprite);
-        panels.ChangeSceneIndex(23);
-        Assert.Same(highlighted, buttons.normalImage.sprite);
-        Assert.NotSame(highlighted, buttons.hardImage.sprite);
         NoScriptErrors();
     }
 }

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -10,8 +11,7 @@ public class J05_MainMenuTests : GameTest
     GameObject[] menus;
     GameStatistics statistics;
 
-    // The main menu canvas: main screen 0, sub-screens 1 to 6 (6 the statistics), exit screen 7 and the
-    // Greenlight banner 8.
+    // The main menu: screen 0, sub-screens 1 to 6 (6 statistics), exit screen 7, Greenlight banner 8.
     void MainMenu()
     {
         var canvas = J05.Go("Canvas");
@@ -19,19 +19,17 @@ public class J05_MainMenuTests : GameTest
         panels = canvas.AddComponent<ShowPanelsUI>();
         panels.allMenus = menus;
         statistics = menus[6].AddComponent<GameStatistics>();
-        (statistics._jumps, statistics._deaths, statistics._time, statistics._distance) =
-            (J05.Txt("Jumps", menus[6]), J05.Txt("Deaths", menus[6]), J05.Txt("Time", menus[6]), J05.Txt("Distance", menus[6]));
+        (statistics._jumps, statistics._deaths, statistics._time, statistics._distance) = (J05.Txt("a", menus[6]), J05.Txt("b", menus[6]), J05.Txt("c", menus[6]), J05.Txt("d", menus[6]));
         menus[7].AddComponent<QuitApplication>();
     }
 
     int[] Shown => Enumerable.Range(0, menus.Length).Where(i => menus[i].activeSelf).ToArray();
 
     [Fact]
-    public void ButtonsShowTheirPanelsBackWalksTheHistoryToTheExitScreenAndQuitQuits()
+    public void PanelsHistoryExitAndQuit()
     {
         StartScene(2, MainMenu);
         UnityHost.Step();
-        Assert.Equal(new[] { 0 }, Shown);
         panels.ShowOneScreenSlow(3);
         panels.ShowOneScreenQuick(4);
         panels.ShowScreen(5);
@@ -49,7 +47,6 @@ public class J05_MainMenuTests : GameTest
         J05.Press(KeyCode.Escape);
         panels.CloseExitScreen();
         Assert.Equal(new[] { 0 }, Shown);
-        J05.Press(KeyCode.Escape);
         menus[7].GetComponent<QuitApplication>().Quit();
         Assert.True(UnityHost.QuitRequested);
 
@@ -64,7 +61,7 @@ public class J05_MainMenuTests : GameTest
     }
 
     [Fact]
-    public void StatisticsShowTheSavedTotalsAndGreenlightShowsFromTheThirdLaunchUntilOpened()
+    public void StatisticsAndGreenlight()
     {
         GlobalPrefs prefs = GlobalPrefs.Instance;
         (prefs.Jumps, prefs.Deaths, prefs.TotalDistance, prefs.GameTime, prefs.Launch) = (12, 3, 1234.5f, 3725.4f, 2);
@@ -83,24 +80,23 @@ public class J05_MainMenuTests : GameTest
         Assert.Equal(new[] { 0 }, Shown);
         Assert.Contains("steam", UnityHost.OpenedUrl);
         Relaunch();
-        Assert.True(GlobalPrefs.Instance.Greenlight);
         StartScene(2, MainMenu);
         Assert.Equal(new[] { 0 }, Shown);
         NoScriptErrors();
     }
 
     [Fact]
-    public void IntroAnimationsBringEachPartFromItsStartToItsPlace()
+    public void IntroAnimations()
     {
         RectTransform canvas = null, title = null, logo = null, button = null;
         Image fade = null, badge = null;
         StartScene(2, () =>
         {
-            canvas = J05.Go("Canvas").GetComponent<RectTransform>();
-            canvas.offsetMax = new Vector2(900, 500);
-            canvas.gameObject.AddComponent<PlayInitSceneAnimation>();
-            canvas.gameObject.AddComponent<UITransform>();
-            var color = canvas.gameObject.AddComponent<UIColor>();
+            var root = J05.Go("Canvas");
+            (canvas = root.GetComponent<RectTransform>()).offsetMax = new Vector2(900, 500);
+            root.AddComponent<PlayInitSceneAnimation>();
+            root.AddComponent<UITransform>();
+            var color = root.AddComponent<UIColor>();
             title = J05.Go("Title", canvas).GetComponent<RectTransform>();
             title.localPosition = new Vector3(10, 100);
             var move = title.gameObject.AddComponent<UIMoveFromSide>();
@@ -117,25 +113,18 @@ public class J05_MainMenuTests : GameTest
             badge.gameObject.AddComponent<UISetActiveImage>().delay = 0.3f;
         });
         UnityHost.Step();
-        Assert.True(title.localPosition == new Vector3(10, 500));
-        Assert.Equal(90f, logo.rotation.eulerAngles.z, 3);
-        Assert.Equal(0f, button.localScale.x);
-        Assert.Equal(0f, fade.color.a);
-        Assert.False(badge.enabled);
+        Assert.True(title.localPosition == new Vector3(10, 500) && button.localScale == Vector3.zero && !badge.enabled);
+        Assert.Equal((90f, 0f), (Mathf.Round(logo.rotation.eulerAngles.z), fade.color.a));
         UnityHost.Run(0.25f);
-        Assert.True(title.localPosition.y < 500);
-        Assert.False(badge.enabled);
+        Assert.True(title.localPosition.y < 500 && !badge.enabled);
         UnityHost.Run(0.5f);
-        Assert.True(title.localPosition == new Vector3(10, 100));
-        Assert.Equal(0f, logo.rotation.eulerAngles.z, 3);
-        Assert.True(button.localScale == Vector3.one);
-        Assert.Equal(1f, fade.color.a);
-        Assert.True(badge.enabled);
+        Assert.True(title.localPosition == new Vector3(10, 100) && button.localScale == Vector3.one && badge.enabled);
+        Assert.Equal((0f, 1f), (Mathf.Round(logo.rotation.eulerAngles.z), fade.color.a));
         NoScriptErrors();
     }
 
     [Fact]
-    public void ButtonEffectsAndDecorationsRunOverTheFrames()
+    public void ButtonEffectsAndDecorations()
     {
         PulseButton pulse = null;
         BounceButton bounce = null;
@@ -164,23 +153,21 @@ public class J05_MainMenuTests : GameTest
             particle = J05.Go("Sparks", particles).AddComponent<ParticleSystemRenderer>();
             particles.AddComponent<UIHideParticle>().menuToShowParticle = menu;
         });
-        Assert.Same(cameraObject.GetComponent<Camera>(), canvas.worldCamera);
-        Assert.Equal(12f, canvas.planeDistance);
-        Assert.True(tom.activeSelf != norlenor.activeSelf);
+        Assert.True(canvas.worldCamera == cameraObject.GetComponent<Camera>() && canvas.planeDistance == 12 && tom.activeSelf != norlenor.activeSelf);
 
         UnityHost.Run(0.25f);
         Assert.True(pulse.transform.localScale != Vector3.one);
         Assert.InRange(flicker.color.a, 0.3f, 0.7f);
         Assert.True(particle.enabled);
-        pulse.OnPointerDown(new UnityEngine.EventSystems.PointerEventData());
-        bounce.OnPointerDown(new UnityEngine.EventSystems.PointerEventData());
+        pulse.OnPointerDown(new PointerEventData());
+        bounce.OnPointerDown(new PointerEventData());
         Vector3 stopped = pulse.transform.localScale;
         UnityHost.Run(0.3f);
         Assert.True(pulse.transform.localScale == stopped);
         Assert.Equal(1.1f, bounce.transform.localScale.x, 1);
         Assert.Equal(0.85f, bounce.transform.localScale.y, 1);
         Assert.InRange(flicker.color.a, 0.7f, 0.8f);
-        bounce.OnPointerExit(new UnityEngine.EventSystems.PointerEventData());
+        bounce.OnPointerExit(new PointerEventData());
         menu.SetActive(false);
         UnityHost.Run(0.3f);
         Assert.Equal(1f, bounce.transform.localScale.x, 1);

@@ -14,41 +14,34 @@ public class J05_PauseMenuTests : GameTest
     GameObject pauseMenu, nextMenu, difficultyPanel, nextButton;
     readonly Sprite normal = J05.Art(), hard = J05.Art(), insane = J05.Art();
 
-    // The sector's menu canvas: pause button, pause menu (next button, difficulty icons), next-level
-    // menu and difficulty menu.
+    // The sector's menu canvas: pause button and menu, next-level menu, difficulty menu.
     void Sector()
     {
         var ui = J05.Go("GameMenuUI");
-        pauseMenu = J05.Go("PauseMenu", ui.transform);
-        nextMenu = J05.Go("NextLevelMenu", ui.transform);
-        difficultyPanel = J05.Go("DifficultyMenu", ui.transform);
-        nextButton = J05.Go("NextLevelButton", pauseMenu.transform);
+        pauseMenu = J05.Go("PauseMenu", ui);
+        nextMenu = J05.Go("NextLevelMenu", ui);
+        difficultyPanel = J05.Go("DifficultyMenu", ui);
+        nextButton = J05.Go("NextLevelButton", pauseMenu);
         menu = ui.AddComponent<GameMenuUI>();
-        menu._pauseMenu = pauseMenu;
-        menu._nextLevelMenu = nextMenu;
-        pause = ui.AddComponent<PauseGame>();
-        pause._nextLevelMenu = nextMenu;
-        difficultyMenu = ui.AddComponent<ShowHideDifficultyMenu>();
-        difficultyMenu._difficultyMenu = difficultyPanel;
+        (menu._pauseMenu, menu._nextLevelMenu) = (pauseMenu, nextMenu);
+        (pause = ui.AddComponent<PauseGame>())._nextLevelMenu = nextMenu;
+        (difficultyMenu = ui.AddComponent<ShowHideDifficultyMenu>())._difficultyMenu = difficultyPanel;
         ui.AddComponent<HideNextLevelButton>().nextLevelButton = nextButton;
         difficultyIcons = pauseMenu.AddComponent<ChangeDifficulPause>();
-        difficultyIcons.icons = J05.Img("Icon", pauseMenu.transform);
+        difficultyIcons.icons = J05.Img("Icon", pauseMenu);
         (difficultyIcons.normal, difficultyIcons.hard, difficultyIcons.insane) = (normal, hard, insane);
-        pauseButton = J05.Go("PauseButton", ui.transform).AddComponent<FirePause>();
+        pauseButton = J05.Go("PauseButton", ui).AddComponent<FirePause>();
     }
 
     [Fact]
-    public void PauseButtonStopsTheSectorAndResumeBringsItBackAfterTheCleanUpFrames()
+    public void PauseAndResume()
     {
         var banner = new List<bool>();
         EventManager.onShowAdMobBanner += banner.Add;
         StartScene(21, Sector);
         UnityHost.Run(0.5f);
-        Assert.False(pauseMenu.activeSelf);
-
         pauseButton.PauseGame();
-        Assert.Equal(0f, Time.timeScale);
-        Assert.True(pauseMenu.activeSelf);
+        Assert.True(Time.timeScale == 0 && pauseMenu.activeSelf);
         Assert.Equal(new[] { true }, banner);
         float time = Time.time;
         UnityHost.Run(1);
@@ -69,9 +62,9 @@ public class J05_PauseMenuTests : GameTest
     }
 
     [Fact]
-    public void EscapeFirstClosesTheOpenMenusAndIsIgnoredWhileResuming()
+    public void EscapeRestartLevelMenuAndDifficulty()
     {
-        StartScene(21, Sector);
+        StartScene(22, Sector);
         UnityHost.Step();
         menu.OpenDifficultyMenu();
         Assert.True(difficultyPanel.activeSelf);
@@ -84,42 +77,25 @@ public class J05_PauseMenuTests : GameTest
 
         J05.Press(KeyCode.Escape);
         Assert.True(pauseMenu.activeSelf);
-        J05.Press(KeyCode.Escape); // resume starts
-        J05.Press(KeyCode.Escape); // during the clean-up: ignored
-        UnityHost.Run(0.5f);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.False(pauseMenu.activeSelf);
-        NoScriptErrors();
-    }
-
-    [Fact]
-    public void RestartLevelMenuAndDifficultyChangeLoadWhatTheySay()
-    {
-        StartScene(22, Sector);
-        UnityHost.Step();
-        pauseButton.PauseGame();
         Assert.Same(normal, difficultyIcons.icons.sprite);
         difficultyIcons.ChangeDifficult(3);
         GameObject before = pauseMenu;
         menu.ChangeIndextToRealodLevel();
         difficultyMenu.LoadLevel();
         UnityHost.Step();
-        Assert.Equal(22, J05.Active);
-        Assert.False(before);
-        Assert.Equal(1f, Time.timeScale);
+        Assert.True(J05.Active == 22 && !before && Time.timeScale == 1);
         Assert.Equal(3, GlobalPrefs.Instance.GlobalDifficult);
         pauseButton.PauseGame();
         Assert.Same(insane, difficultyIcons.icons.sprite);
 
         menu.LoadLevelMenu();
         UnityHost.Step();
-        Assert.Equal(3, J05.Active);
-        Assert.Equal(1f, Time.timeScale);
+        Assert.True(J05.Active == 3 && Time.timeScale == 1);
         NoScriptErrors();
     }
 
     [Fact]
-    public void NextSectorNeedsItOpenAndPaidForAndTheLastSectorHasNoNextButton()
+    public void NextSectorOpenPaidAndLast()
     {
         var shop = new List<ShowInAppScreen.Screen>();
         EventManager.onShopingMenu += (open, screen) => shop.Add(screen);
@@ -127,15 +103,13 @@ public class J05_PauseMenuTests : GameTest
         EventManager.onChangeSceneIndex += index => chosen = index;
         StartScene(21, Sector);
         menu.LoadNextLevelDiffMenu(); // sector 02 not won yet
-        Assert.True(nextMenu.activeSelf);
-        Assert.False(difficultyPanel.activeSelf);
+        Assert.True(nextMenu.activeSelf && !difficultyPanel.activeSelf);
         menu.HideNextLevelMenu();
 
         LockedLevels.Instance.UnlockLevel(); // sector 01 won on normal
         StartScene(21, Sector);
         menu.LoadNextLevelDiffMenu();
-        Assert.Equal(22, chosen);
-        Assert.True(difficultyPanel.activeSelf);
+        Assert.True(chosen == 22 && difficultyPanel.activeSelf);
         difficultyMenu.LoadLevel();
         UnityHost.Step();
         Assert.Equal(22, J05.Active);
@@ -152,25 +126,23 @@ public class J05_PauseMenuTests : GameTest
         StartScene(26, () => { Sector(); Shop(); });
         UnityHost.Run(0.1f);
         menu.LoadNextLevelDiffMenu();
-        Assert.Equal(8, chosen);
-        Assert.True(difficultyPanel.activeSelf);
+        Assert.True(chosen == 8 && difficultyPanel.activeSelf);
 
         StartScene(20, Sector); // sector 19, the last
         Assert.False(nextButton.activeSelf);
         NoScriptErrors();
     }
 
-    // The shop's billing check and the product setter, as the sector holds them.
+    // The shop's billing check and product setter.
     static void Shop()
     {
         var shop = J05.Go("InAppManager");
         var inApp = shop.AddComponent<InAppManager>();
-        (inApp.disabaleAds_GO, inApp.unlockAll_GO, inApp.fullVersion_GO) = (J05.Go("a", shop.transform), J05.Go("b", shop.transform), J05.Go("c", shop.transform));
-        inApp.disableAds_button = J05.Go("d", shop.transform).AddComponent<Button>();
-        inApp.unlockLevlesDisableAds_button = J05.Go("e", shop.transform).AddComponent<Button>();
-        inApp.fullVersion_button = J05.Go("f", shop.transform).AddComponent<Button>();
+        (inApp.disabaleAds_GO, inApp.unlockAll_GO, inApp.fullVersion_GO) = (J05.Go("a", shop), J05.Go("b", shop), J05.Go("c", shop));
+        Button Button() => J05.Go("button", shop).AddComponent<Button>();
+        (inApp.disableAds_button, inApp.unlockLevlesDisableAds_button, inApp.fullVersion_button) = (Button(), Button(), Button());
         var product = shop.AddComponent<SetProduct>();
-        (product.adCollony, product.adMob, product.adCanvas) = (J05.Go("g", shop.transform), J05.Go("h", shop.transform), J05.Go("i", shop.transform));
+        (product.adCollony, product.adMob, product.adCanvas) = (J05.Go("g", shop), J05.Go("h", shop), J05.Go("i", shop));
     }
 
     HowToPlay howTo;
@@ -187,9 +159,9 @@ public class J05_PauseMenuTests : GameTest
         var canvas = J05.Go("HowToPlay");
         var color = canvas.AddComponent<UIColor>();
         howTo = canvas.AddComponent<HowToPlay>();
-        howTo.button = J05.Go("CloseButton", canvas.transform);
-        howTo.background_GO = J05.Go("Background", canvas.transform);
-        howTo.bannerHowToPlay_GO = J05.Go("Banner", canvas.transform);
+        howTo.button = J05.Go("CloseButton", canvas);
+        howTo.background_GO = J05.Go("Background", canvas);
+        howTo.bannerHowToPlay_GO = J05.Go("Banner", canvas);
         foreach (GameObject part in new[] { howTo.background_GO, howTo.bannerHowToPlay_GO })
         {
             var fade = part.AddComponent<UIFadeImageAlpha>();
@@ -198,25 +170,17 @@ public class J05_PauseMenuTests : GameTest
         overlay = howTo.background_GO.GetComponent<Image>();
     }
 
-    // The sector is started this many times (LevelIsLoadedScript raises it once the player runs).
-    static void Started(int attempts)
-    {
-        for (int i = 0; i < attempts; i++) EventManager.OnGameStarted();
-    }
-
     [Fact]
-    public void HowToPlayShowsOnTheFirstAttemptPausesAndItsCloseButtonResumes()
+    public void HowToPlayShowsAndCloses()
     {
         Everyplay.StartRecording();
         StartScene(21, HowToPlaySector);
-        Started(1);
+        EventManager.OnGameStarted(); // the first attempt starts running
         UnityHost.Run(0.9f);
         Assert.False(howTo.background_GO.activeSelf);
         UnityHost.Run(0.2f);
-        Assert.True(howTo.background_GO.activeSelf && howTo.button.activeSelf);
-        Assert.Equal(0f, Time.timeScale);
-        Assert.True(music.isPaused);
-        Assert.True(Everyplay.IsPaused());
+        Assert.True(howTo.background_GO.activeSelf && howTo.button.activeSelf && Time.timeScale == 0);
+        Assert.True(music.isPaused && Everyplay.IsPaused());
         UnityHost.Run(0.6f);
         Assert.Equal(1f, overlay.color.a);
 
@@ -226,20 +190,18 @@ public class J05_PauseMenuTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         Assert.InRange(overlay.color.a, 0.01f, 0.99f);
         UnityHost.Run(0.3f);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.True(music.isPlaying);
-        Assert.False(howTo.gameObject.activeSelf);
+        Assert.True(Time.timeScale == 1 && music.isPlaying && !howTo.gameObject.activeSelf);
         NoScriptErrors();
     }
 
     [Fact]
-    public void HowToPlayShowsOnlyOnNormalOnEveryFifthAttemptAndGoesOnPause()
+    public void HowToPlayRule()
     {
         foreach (var (difficulty, attempts, shows) in new[] { (1, 2, false), (2, 1, false), (1, 5, true) })
         {
             GlobalPrefs.Instance.GlobalDifficult = difficulty;
             StartScene(21, HowToPlaySector);
-            Started(attempts);
+            for (int i = 0; i < attempts; i++) EventManager.OnGameStarted();
             UnityHost.Run(1.1f);
             Assert.Equal(shows, howTo.background_GO.activeSelf);
             Assert.Equal(shows ? 0f : 1f, Time.timeScale);

@@ -2,12 +2,12 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// Scene pieces for the menu tests (issue 5): UI objects as the Unity scenes hold them, blank art.
+// Scene pieces for the menu tests: UI objects, blank art.
 static class J05
 {
     public static int Active => SceneManager.GetActiveScene().buildIndex;
 
-    /// <summary>A UI object (RectTransform) under <paramref name="parent"/>, a GameObject or a component.</summary>
+    /// <summary>A UI object under a GameObject or a component.</summary>
     public static GameObject Go(string name, Object parent = null)
     {
         var go = new GameObject(name);
@@ -21,7 +21,15 @@ static class J05
     public static Text Txt(string name, Object parent = null) => Go(name, parent).AddComponent<Text>();
     public static Sprite Art() => Sprite.Create(new Texture2D(1, 1, TextureFormat.RGB24, false), new Rect(0, 0, 1, 1), Vector2.zero);
 
-    /// <summary>A key pressed for one frame and released the next.</summary>
+    /// <summary>The difficulty buttons with their images and texts.</summary>
+    public static DifficultButtons Buttons(GameObject parent)
+    {
+        var b = parent.AddComponent<DifficultButtons>();
+        (b.normalButton, b.hardButton, b.insaneButton, b.normalImage, b.hardImage, b.insaneImage) = (Img("nB", parent), Img("hB", parent), Img("iB", parent), Img("n", parent), Img("h", parent), Img("i", parent));
+        (b.normalText, b.hardText, b.insaneText, b.fontNormal, b.fontBold) = (Txt("nT", parent), Txt("hT", parent), Txt("iT", parent), new Font(), new Font());
+        return b;
+    }
+
     public static void Press(KeyCode key)
     {
         Input.SetKey(key, true);
@@ -30,8 +38,7 @@ static class J05
         UnityHost.Step();
     }
 
-    /// <summary>Plays build <paramref name="build"/> on a difficulty, picks up stars and wins it through
-    /// Win_Debug, then leaves it, so ProgressManager saves the progress as a played sector does.</summary>
+    /// <summary>Wins a sector (Win_Debug) and leaves it: ProgressManager saves the progress.</summary>
     public static void Win(int build, int difficulty, int stars)
     {
         GlobalPrefs.Instance.GlobalDifficult = difficulty;
@@ -45,8 +52,6 @@ static class J05
         UnityHost.Step();
         for (int i = 0; i < stars; i++) EventManager.OnPickUpStar(Vector3.zero);
         win.Win(stars);
-        UnityHost.AddScene(1, "Empty", () => { });
-        SceneManager.LoadScene(1);
-        UnityHost.Step();
+        UnityHost.Start(1);
     }
 }
