@@ -14,6 +14,10 @@ public abstract class GameTest
 {
     static List<(FieldInfo field, object value)> initial;
 
+    // The tests' saves go to a fresh folder of their own, never to one that a setting names.
+    static GameTest() => Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS_DIR",
+        System.IO.Path.Combine(System.IO.Path.GetTempPath(), "playerprefs-tests-" + Guid.NewGuid().ToString("N")));
+
     protected GameTest()
     {
         UnityHost.Reset(); // the last test's world goes first: its scripts save as they are destroyed

@@ -17,7 +17,7 @@ public class J07_BannerTests : GameTest
     }
 
     [Fact]
-    public void Game_manager_makes_the_banner_object_once_and_its_banner_shows_and_hides_on_request()
+    public void GameManagerMakesTheBannerObjectOnceAndItsBannerShowsAndHidesOnRequest()
     {
         using var web = new J07_Web();
         GameObject prefab = null;
@@ -52,7 +52,7 @@ public class J07_BannerTests : GameTest
     }
 
     [Fact]
-    public void Sector_banner_keeps_its_cooldown_rolls_the_buy_panel_and_goes_for_good_once_ads_are_disabled()
+    public void SectorBannerKeepsItsCooldownRollsTheBuyPanelAndGoesForGoodOnceAdsAreDisabled()
     {
         using var web = new J07_Web();
         AdMobBannerGame game = StartSector();
@@ -82,7 +82,7 @@ public class J07_BannerTests : GameTest
     }
 
     [Fact]
-    public void Sector_banner_waits_for_internet_and_is_never_made_for_a_buyer()
+    public void SectorBannerWaitsForInternetAndIsNeverMadeForABuyer()
     {
         AdMobBannerGame game = StartSector();
         CheckInternetConnection check = game.transform.parent.GetComponent<CheckInternetConnection>();
@@ -111,7 +111,7 @@ public class J07_BannerTests : GameTest
     }
 
     [Fact]
-    public void Menu_banner_manager_creates_shows_and_hides_its_banner_as_show_hide_objects_enable()
+    public void MenuBannerManagerCreatesShowsAndHidesItsBannerAsShowHideObjectsEnable()
     {
         AdMobBannerManager manager = null;
         GameObject show = null, hide = null;
@@ -150,7 +150,7 @@ public class J07_BannerTests : GameTest
     }
 
     [Fact]
-    public void Main_menu_banner_is_made_only_with_the_menu_and_destroyed_with_its_object()
+    public void MainMenuBannerIsMadeOnlyWithTheMenuAndDestroyedWithItsObject()
     {
         MyAdMobBanner my = null;
         StartScene(2, () =>

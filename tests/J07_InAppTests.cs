@@ -29,7 +29,7 @@ public class J07_InAppTests : GameTest
         (LockedLevels.Instance.PayToContinue_CompareBuildIndex(8), LockedLevels.Instance.AllLevelsUnlocked);
 
     [Fact]
-    public void Unpaid_store_unlocks_nothing_keeps_the_ads_on_and_fails_each_purchase()
+    public void UnpaidStoreUnlocksNothingKeepsTheAdsOnAndFailsEachPurchase()
     {
         LockedLevels.Instance.UnlockAllLevels(); // saved without a store record
         LockedLevels.Instance.Save();
@@ -55,7 +55,7 @@ public class J07_InAppTests : GameTest
     }
 
     [Fact]
-    public void Paid_store_makes_each_product_take_effect_and_keeps_it_after_a_restart()
+    public void PaidStoreMakesEachProductTakeEffectAndKeepsItAfterARestart()
     {
         Launch();
         var purchases = new (Action buy, State state, bool[] offers, bool[] buttons, (bool, bool) locks)[]
@@ -86,7 +86,7 @@ public class J07_InAppTests : GameTest
     }
 
     [Fact]
-    public void Shop_opens_the_banner_of_each_screen_and_closes_it_by_event_cancel_or_button()
+    public void ShopOpensTheBannerOfEachScreenAndClosesItByEventCancelOrButton()
     {
         Launch();
         var screens = new[]

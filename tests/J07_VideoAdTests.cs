@@ -25,7 +25,7 @@ public class J07_VideoAdTests : GameTest
     }
 
     [Fact]
-    public void A_death_once_the_timer_allows_plays_a_video_then_the_sector_reloads_paused_and_the_timer_restarts()
+    public void ADeathOnceTheTimerAllowsPlaysAVideoThenTheSectorReloadsPausedAndTheTimerRestarts()
     {
         StartSector(() => ExampleGame.BuildSector());
         int shown = Advertisement.Shown;
@@ -40,7 +40,7 @@ public class J07_VideoAdTests : GameTest
     }
 
     [Fact]
-    public void Advert_timer_counts_real_time_30_6_s_on_a_first_run_60_s_after_it_and_90_s_after_a_reset()
+    public void AdvertTimerCountsRealTime30_6SOnAFirstRun60SAfterItAnd90SAfterAReset()
     {
         void Check(float seconds)
         {
@@ -65,7 +65,7 @@ public class J07_VideoAdTests : GameTest
     }
 
     [Fact]
-    public void Video_ads_wait_for_the_timer_skip_an_unlocked_game_and_prefer_unity_ads_to_the_interstitial()
+    public void VideoAdsWaitForTheTimerSkipAnUnlockedGameAndPreferUnityAdsToTheInterstitial()
     {
         StartSector();
         int unity = Advertisement.Shown, interstitials = UM_AdManager.InterstitialsShown;
@@ -96,7 +96,7 @@ public class J07_VideoAdTests : GameTest
     }
 
     [Fact]
-    public void AdColony_video_pauses_then_reloads_paused_and_a_video_not_shown_resumes_in_place()
+    public void AdColonyVideoPausesThenReloadsPausedAndAVideoNotShownResumesInPlace()
     {
         var pauses = new List<bool>();
         int resets = 0;
