@@ -27,7 +27,7 @@ public static class ExampleGame
         for (int i = PlayerInfo.firstLevelBuildIndex; i < SceneCount; i++) UnityHost.AddScene(i, "Sector", () => BuildSector());
     }
 
-    static GameObject Box(string name, string tag, Vector3 position, Vector2 size, bool trigger, Transform parent = null)
+    public static GameObject Box(string name, string tag, Vector3 position, Vector2 size, bool trigger, Transform parent = null)
     {
         var go = new GameObject(name) { tag = tag };
         go.transform.position = position;
@@ -38,7 +38,7 @@ public static class ExampleGame
         return go;
     }
 
-    static void Platform(Transform ground, float left, float right, float top) =>
+    public static void Platform(Transform ground, float left, float right, float top) =>
         Box("Platform", "Untagged", new Vector3((left + right) / 2, top - 0.5f), new Vector2(right - left, 1), false, ground)
             .AddComponent<PlatformEnemy>();
 
@@ -84,7 +84,12 @@ public static class ExampleGame
 
         new GameObject("ProgressManager").AddComponent<ProgressManager>();
         foreach (int death in new[] { 1, 7, 9 }) DeathEffect(death);
+        return Player();
+    }
 
+    /// <summary>The player at x 8 (PlayerMove starts it 8 to the left), its collider one unit wide.</summary>
+    public static GameObject Player()
+    {
         var player = Box("Player", "Player", new Vector3(8, 0.5f), new Vector2(1, 1), false);
         player.AddComponent<PlayerSpeed>();
         player.AddComponent<InputManager>();

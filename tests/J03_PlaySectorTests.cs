@@ -24,16 +24,8 @@ public abstract class J03Sector : GameTest
         EventManager.onEnemyPosition += enemyPositions.Add;
     }
 
-    protected static GameObject Box(string name, float x, float y, float width, float height, bool trigger, Transform parent = null)
-    {
-        var go = new GameObject(name);
-        go.transform.position = new Vector3(x, y);
-        if (parent != null) go.transform.SetParent(parent);
-        var box = go.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(width, height);
-        box.isTrigger = trigger;
-        return go;
-    }
+    protected static GameObject Box(string name, float x, float y, float width, float height, bool trigger, Transform parent = null) =>
+        ExampleGame.Box(name, "Untagged", new Vector3(x, y), new Vector2(width, height), trigger, parent);
 
     protected static GameObject Trap<T>(float x, float y = 0.5f, float size = 0.6f) where T : Component
     {
@@ -50,38 +42,13 @@ public abstract class J03Sector : GameTest
         StartScene(21, () =>
         {
             var ground = new GameObject("GroundColliders") { tag = "GroundColliders" }.transform;
-            for (int i = 0; i < platforms.Length; i += 3)
-            {
-                float left = platforms[i], right = platforms[i + 1], top = platforms[i + 2];
-                Box("Platform", (left + right) / 2, top - 0.5f, right - left, 1, false, ground).AddComponent<PlatformEnemy>();
-            }
+            for (int i = 0; i < platforms.Length; i += 3) ExampleGame.Platform(ground, platforms[i], platforms[i + 1], platforms[i + 2]);
             new GameObject("VisibleManager") { tag = "VisibleManager" }.AddComponent<VisibleObjectsManager>();
             new GameObject("LevelEndPoint") { tag = "LevelEndPoint" }.transform.position = new Vector3(1000, 0);
 
-            player = Box("Player", 8, 0.5f, 1, 1, false);
-            player.tag = "Player";
-            player.AddComponent<PlayerSpeed>();
-            player.AddComponent<InputManager>();
-            player.AddComponent<PlayerInfo>();
-            player.AddComponent<EnemyCollision>();
-            player.AddComponent<PlatformCollision>();
-            var move = player.AddComponent<PlayerMove>();
-            move.bottomLeftPoint = Point("BottomLeft", -0.5f);
-            move.bottomRightPoint = Point("BottomRight", 0.5f);
-            var death = player.AddComponent<PlayerDeath>();
-            death.mesh = Point("Mesh", 0).gameObject;
-            death.mesh.AddComponent<MeshRenderer>();
-            death.projector = player.AddComponent<Projector>();
+            player = ExampleGame.Player();
             more?.Invoke();
         });
-    }
-
-    Transform Point(string name, float x)
-    {
-        var point = new GameObject(name).transform;
-        point.SetParent(player.transform, false);
-        point.localPosition = new Vector3(x, -0.5f);
-        return point;
     }
 
     protected void Tap(Func<bool> from)
