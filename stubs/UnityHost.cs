@@ -222,8 +222,6 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Report(e.InnerException); return null; }
         }
 
-        internal static object Call(MonoBehaviour mb, string name) => Send(mb, name);
-
         static void Report(Exception e)
         {
             Errors.Add(e);

@@ -260,7 +260,7 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
         public Coroutine StartCoroutine(IEnumerator routine) => UnityHost.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName) =>
-            UnityHost.StartCoroutine(this, (IEnumerator)UnityHost.Call(this, methodName));
+            UnityHost.StartCoroutine(this, (IEnumerator)UnityHost.Send(this, methodName));
         public void StopCoroutine(IEnumerator routine) => UnityHost.StopCoroutines(c => c.owner == this && c.routine == routine);
         public void StopCoroutine(Coroutine routine) => UnityHost.StopCoroutines(c => c == routine);
         public void StopAllCoroutines() => UnityHost.StopCoroutines(c => c.owner == this);
