@@ -56,7 +56,7 @@ public class AchievementsProgressManager : MonoBehaviour
 			case 7: if(stars==3){Collect_all_stars_in_sector_07();} break;
 			case 8: if(stars==1){Complete_sector_08_with_only_one_star();} break;
 			case 9: if(stars==0){Complete_sector_09_without_stars();} break;
-			case 10: if(difficulty==1){Complete_sector_10_on_Normal_mode();} break;
+			case 10: if(difficulty==1){Complete_sector_10_on_Normal_mode();}if(stars==2){Complete_sector_10_with_two_stars();} break;
 			case 11: if(stars==3){Collect_all_stars_in_sector_11();} break;
 			case 12: if(difficulty==2){Complete_sector_12_on_Hard_mode();}if(stars==1){Complete_sector_12_with_only_one_star();} break;
 			case 13: if(stars==0){Complete_sector_13_without_stars();} break;
@@ -70,7 +70,7 @@ public class AchievementsProgressManager : MonoBehaviour
 			
 			int checkArrays = currentLevel-1;
 			if(difficulty == 1){
-				if(!achprefsNormal.allStars[checkArrays]){
+				if(stars==3 && !achprefsNormal.allStars[checkArrays]){
 					Collect_3_stars_in_5_sectors_on_Normal_mode();
 					achprefsNormal.allStars[checkArrays] = true;
 				}
@@ -88,7 +88,7 @@ public class AchievementsProgressManager : MonoBehaviour
 				}
 			}
 			if(difficulty == 2){
-				if(!achprefsHard.allStars[checkArrays]){
+				if(stars==3 && !achprefsHard.allStars[checkArrays]){
 					Collect_3_stars_in_7_sectors_on_Hard_mode();
 					achprefsHard.allStars[checkArrays] = true;
 				}
@@ -106,7 +106,7 @@ public class AchievementsProgressManager : MonoBehaviour
 				}
 			}
 			if(difficulty == 3){
-				if(!achprefsInsane.allStars[checkArrays]){
+				if(stars==3 && !achprefsInsane.allStars[checkArrays]){
 					Collect_3_stars_in_10_sectors_on_Insane_mode();
 					Collect_all_stars_in_18_sectors_on_Insane_mode();
 					achprefsInsane.allStars[checkArrays] = true;

@@ -2,9 +2,10 @@
  * Saved progress of which sectors are open. A sector opens when the one before it in LevelsList's
  * order is first won on normal (UnlockLevel), and buying "unlock all levels" opens every one.
  * Sectors 01 to 06 (builds 21 to 26) are the free part; the sectors after them must be paid for
- * with the full version, or with "unlock all levels", before they can be played. The purchase
- * flags are set only from the billing answer (SetProduct). Everything is kept as JSON under the
- * PlayerPrefs key "LockedLevels", the way savepref keeps its prefs.
+ * with the full version, or with "unlock all levels", before they can be played. The open sectors
+ * are kept as JSON under the PlayerPrefs key "LockedLevels", the way savepref keeps its prefs. The
+ * purchase flags are not kept: they start false on each launch and only the billing answer sets
+ * them (SetProduct).
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -19,8 +20,8 @@ public class LockedLevels
     private static LockedLevels instance;
 
     [SerializeField] private int unlockedBuildIndex = firstSectorBuildIndex;
-    [SerializeField] private bool allLevelsUnlocked;
-    [SerializeField] private bool fullVersion;
+    private bool allLevelsUnlocked;
+    private bool fullVersion;
 
     private LockedLevels()
     {

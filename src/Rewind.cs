@@ -56,8 +56,11 @@ public class Rewind : MonoBehaviour
 		if(Input.GetKeyUp(KeyCode.M))
 		{
 			movingForeward = true;
+			if(!disableButton)
+			{
+				MoveForeward();
+			}
             disableButton = false;
-			MoveForeward();
 		}
 
 		if(Input.GetKeyDown(KeyCode.A))

@@ -31,9 +31,11 @@ public class J07_InAppTests : GameTest
     [Fact]
     public void UnpaidStoreUnlocksNothingKeepsTheAdsOnAndFailsEachPurchase()
     {
-        LockedLevels.Instance.UnlockAllLevels(); // saved without a store record
-        LockedLevels.Instance.Save();
+        // sector 07 opened by progress, and purchase flags that no store answer backs
+        PlayerPrefs.SetString("LockedLevels", "{\"unlockedBuildIndex\":8,\"allLevelsUnlocked\":true,\"fullVersion\":true}");
+        PlayerPrefs.Save();
         Relaunch();
+        Assert.Equal((true, false), Locks());
         Launch();
         Assert.True(InAppManager.isConnected);
         Assert.Equal(State.NothnigBought, inApp.inAppPurchaseState);
@@ -50,7 +52,7 @@ public class J07_InAppTests : GameTest
         Assert.False(shop.itemBoughtPanel.activeSelf);
         Assert.Equal(State.NothnigBought, inApp.inAppPurchaseState);
         Assert.All(Ads.Concat(Offers).Concat(Buttons), Assert.True);
-        Assert.Equal((true, false), Locks());
+        Assert.Equal((true, false, 8), (Locks().sector7Paid, Locks().all, LockedLevels.Instance.LockedLevelBuildIndex));
         NoScriptErrors();
     }
 
@@ -79,7 +81,7 @@ public class J07_InAppTests : GameTest
                 Assert.Equal(p.locks, Locks());
                 NoScriptErrors();
                 Relaunch();
-                Assert.Equal(p.locks, Locks()); // saved before the store answers again
+                Assert.Equal((true, false), Locks()); // nothing is paid for before the store answers again
                 Launch();
             }
         }

@@ -143,13 +143,13 @@ public class J08ServicesTests : GameTest, IDisposable
         LoadSector(24);
         Assert.True(PlaySector());
         Assert.Equal(GPAchievementState.STATE_UNLOCKED, Ach(13).State);
-        Assert.Equal((1, 1, 0), (Ach(5).CurrentSteps, Ach(28).CurrentSteps, Ach(2).CurrentSteps));
+        Assert.Equal((0, 1, 0), (Ach(5).CurrentSteps, Ach(28).CurrentSteps, Ach(2).CurrentSteps));
 
         Relaunch();
         Launch();
         LoadSector(24);
         Assert.True(PlaySector());
-        Assert.Equal((1, 1), (Ach(5).CurrentSteps, Ach(28).CurrentSteps));
+        Assert.Equal((0, 1), (Ach(5).CurrentSteps, Ach(28).CurrentSteps));
         NoScriptErrors();
     }
 
@@ -168,16 +168,18 @@ public class J08ServicesTests : GameTest, IDisposable
         }
         Assert.Equal("", Win(6, 2, 1));
         Services.Connect();
-        Assert.Equal("21 +05 +28", Win(6, 2, 1));
+        Assert.Equal("21 +28", Win(6, 2, 1)); // stars count only on a three-star win
         Assert.Equal("21", Win(6, 2, 1));
-        Assert.Equal("+05 +28", Win(4, 2, 1));
+        Assert.Equal("+28", Win(4, 2, 1));
+        Assert.Equal("+05", Win(4, 3, 1));
+        Assert.Equal("", Win(4, 3, 1));
         Assert.Equal("+05 +02 +28", Win(1, 3, 1));
         Assert.Equal("13", Win(4, 1, 0));
-        Assert.Equal("10 +05 +28", Win(10, 2, 1));
-        Assert.Equal("11 15 +06 +29", Win(12, 1, 2));
+        Assert.Equal("10 22 +28", Win(10, 2, 1));
+        Assert.Equal("11 15 +29", Win(12, 1, 2));
         Assert.Equal("26 12 +07 +31 +30", Win(14, 3, 3));
-        Assert.Equal("+07 +31 +04 +30", Win(7, 2, 3));
-        Assert.Equal("+05 +28", Win(19, 1, 1)); // the last sector has its place in AchPrefs too
+        Assert.Equal("+04 +30", Win(7, 2, 3));
+        Assert.Equal("+28", Win(19, 1, 1)); // the last sector has its place in AchPrefs too
         NoScriptErrors();
     }
 

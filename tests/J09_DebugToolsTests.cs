@@ -38,7 +38,7 @@ public class J09_DebugToolsTests : GameTest
     Texture2D Drawn => graph.image.sprite.texture;
 
     [Fact]
-    public void InTheExampleSectorTheToolsSampleRewindTimeTheReloadsAndFakeAWin()
+    public void InTheExampleSectorTheToolsSampleTimeTheReloadsAndFakeAWin()
     {
         GameObject player = null, follower = null;
         FPS_PauseMenu pauseFps = null;
@@ -48,7 +48,6 @@ public class J09_DebugToolsTests : GameTest
         StartScene(21, () =>
         {
             player = ExampleGame.BuildSector();
-            player.AddComponent<Rewind>();
             new GameObject("LevelIsLoaded").AddComponent<LevelIsLoadedScript>();
             var tools = new GameObject("Tools");
             Graph(tools);
@@ -77,31 +76,18 @@ public class J09_DebugToolsTests : GameTest
         Assert.Equal(0, pauseFps.fpsBuffer[60]);
         Assert.InRange(follower.transform.position.x - player.transform.position.x, 3f, 5f);
 
-        float x = player.transform.position.x;
-        Input.SetKey(KeyCode.M, true);
-        UnityHost.Run(0.25f);
-        float back = player.transform.position.x;
-        Assert.InRange(x - back, 2.5f, 3f);
-        Input.SetKey(KeyCode.M, false);
-        UnityHost.Run(0.25f);
-        Assert.InRange(player.transform.position.x - back, 2.5f, 3f);
-
-        Input.SetKey(KeyCode.A, true);
-        string dump = Logged(() => UnityHost.Step());
-        Input.SetKey(KeyCode.A, false);
-        Assert.StartsWith("[Debug] Break", dump);
-        Assert.Equal(61, dump.Split('\n', StringSplitOptions.RemoveEmptyEntries).Length);
-
         int loads = 0;
         UnityHost.SceneLoaded += _ => loads++;
         string reload = Logged(() => UnityHost.RunUntil(() => loads == 1 && PlayerInfo.position.x > 2, 5f));
         Assert.Matches(@"Loading Time as Game Started = 0\.1", reload);
         Assert.Equal("1", UM_ExampleStatusBar.text);
 
+        int reloaded = loads;
         sounds.Reload20Times();
+        UnityHost.RunUntil(() => loads == reloaded + 20, 1f);
         UnityHost.Step();
-        UnityHost.Step();
-        Assert.InRange(float.Parse(sounds.textReloadTime.text), 1e-7f, 1f);
+        Assert.Equal(reloaded + 20, loads);
+        Assert.Equal(UnityHost.FrameStep, GetLoadingTIme.reloadTime, 1e-4f); // each reload takes a frame
         Assert.Equal(GetLoadingTIme.reloadTime.ToString(), sounds.textReloadTime.text);
 
         OnWin won = null;
@@ -171,7 +157,7 @@ public class J09_DebugToolsTests : GameTest
     }
 
     [Fact]
-    public void RewindGoesBackOneRecordedFrameAtATimeAndRunsAgainAtTheEndOfItsRange()
+    public void RewindGoesBackOneRecordedFrameAtATimeAndRunsAgainOnReleaseOrAtTheEndOfItsRange()
     {
         GameObject player = null;
         StartScene(21, () => (player = ExampleGame.BuildSector()).AddComponent<Rewind>());
@@ -187,6 +173,32 @@ public class J09_DebugToolsTests : GameTest
         Assert.All(moves.Take(59), d => Assert.InRange(d, -step - 1e-3f, 0));
         Assert.Equal(-57 * step, moves.Take(59).Sum(), 1e-2f);
         Assert.All(moves.Skip(60), d => Assert.Equal(step, d, 1e-3f));
+
+        Input.SetKey(KeyCode.M, false); // the range ran out and the player runs already
+        UnityHost.Step();
+        int jumps = 0, landings = 0;
+        EventManager.onPlayerJump += _ => jumps++;
+        EventManager.onPlayerLanding += () => landings++;
+        Input.SetMouseButton(0, true);
+        UnityHost.Step();
+        Input.SetMouseButton(0, false);
+        UnityHost.RunUntil(() => landings > 0, 2f);
+        Assert.Equal((1, 1), (jumps, landings));
+
+        float x = player.transform.position.x;
+        Input.SetKey(KeyCode.M, true);
+        UnityHost.Run(0.25f);
+        float back = player.transform.position.x;
+        Assert.InRange(x - back, 2.5f, 3f);
+        Input.SetKey(KeyCode.M, false);
+        UnityHost.Run(0.25f);
+        Assert.InRange(player.transform.position.x - back, 2.5f, 3f);
+
+        Input.SetKey(KeyCode.A, true);
+        string dump = Logged(() => UnityHost.Step());
+        Input.SetKey(KeyCode.A, false);
+        Assert.StartsWith("[Debug] Break", dump);
+        Assert.Equal(61, dump.Split('\n', StringSplitOptions.RemoveEmptyEntries).Length);
         NoScriptErrors();
     }
 
