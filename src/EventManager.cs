@@ -1,6 +1,7 @@
 /*
  * The game's event hub. Scripts subscribe to an onX event in OnEnable and leave it in OnDisable;
  * anything raises it through the matching OnX method, which does nothing when no one listens.
+ * Events that no script raises (onAudioMaster, onBuyFullVersion, onShowDisableAdsScreen) have none.
  * Scene changes go through here too: OnChangeSceneIndex keeps the build index that OnLoadScene then
  * loads, OnLoadMainMenu and OnLoadLevelMenu load builds 2 and 3, OnLevelReload loads the active
  * scene again after a death. Every load starts the new scene
@@ -32,7 +33,7 @@ public static class EventManager
     public static void OnChangeSceneIndex(int buildIndexNumber)
     {
         sceneIndex = buildIndexNumber;
-        onChangeSceneIndex?.Invoke(buildIndexNumber);
+        if (onChangeSceneIndex != null) onChangeSceneIndex(buildIndexNumber);
     }
 
     public static void OnLoadScene()
@@ -48,7 +49,7 @@ public static class EventManager
 
     public static void OnLoadLevelMenu()
     {
-        onLoadLevelMenu?.Invoke();
+        if (onLoadLevelMenu != null) onLoadLevelMenu();
         LoadScene(PlayerInfo.levelMenuBuildIndex);
     }
 
@@ -59,17 +60,17 @@ public static class EventManager
 
     public static void OnChangeScene()
     {
-        onChangeScene?.Invoke();
+        if (onChangeScene != null) onChangeScene();
     }
 
     public static void OnEndMenu()
     {
-        onEndMenu?.Invoke();
+        if (onEndMenu != null) onEndMenu();
     }
 
     public static void OnLevelIsLoaded()
     {
-        onLevelIsLoaded?.Invoke();
+        if (onLevelIsLoaded != null) onLevelIsLoaded();
         if (pauseAfterReload)
         {
             pauseAfterReload = false;
@@ -79,18 +80,18 @@ public static class EventManager
 
     public static void OnGameStarted()
     {
-        onGameStarted?.Invoke();
+        if (onGameStarted != null) onGameStarted();
     }
 
     public static void OnLevelReload(bool quickReload)
     {
-        onLevelReload?.Invoke(quickReload);
+        if (onLevelReload != null) onLevelReload(quickReload);
         LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 
     public static void OnReloadAfterSec(float time)
     {
-        onReloadAfterSec?.Invoke(time);
+        if (onReloadAfterSec != null) onReloadAfterSec(time);
     }
 
     private static void LoadScene(int buildIndex)
@@ -121,87 +122,87 @@ public static class EventManager
 
     public static void OnPlayerJump(bool repeated)
     {
-        onPlayerJump?.Invoke(repeated);
+        if (onPlayerJump != null) onPlayerJump(repeated);
     }
 
     public static void OnPlayerBigJump()
     {
-        onPlayerBigJump?.Invoke();
+        if (onPlayerBigJump != null) onPlayerBigJump();
     }
 
     public static void OnPlayerLanding()
     {
-        onPlayerLanding?.Invoke();
+        if (onPlayerLanding != null) onPlayerLanding();
     }
 
     public static void OnPlayerStartFalling()
     {
-        onPlayerStartFalling?.Invoke();
+        if (onPlayerStartFalling != null) onPlayerStartFalling();
     }
 
     public static void OnPlayerIsOnWehicle(bool onBoat)
     {
-        onPlayerIsOnWehicle?.Invoke(onBoat);
+        if (onPlayerIsOnWehicle != null) onPlayerIsOnWehicle(onBoat);
     }
 
     public static void OnPlayerDeath(int number)
     {
-        onPlayerDeath?.Invoke(number);
+        if (onPlayerDeath != null) onPlayerDeath(number);
     }
 
     public static void OnEnemyPosition(Vector3 position)
     {
-        onEnemyPosition?.Invoke(position);
+        if (onEnemyPosition != null) onEnemyPosition(position);
     }
 
     public static void OnPlayerStopMove(float time, Tweener.EaseType ease)
     {
-        onPlayerStopMove?.Invoke(time, ease);
+        if (onPlayerStopMove != null) onPlayerStopMove(time, ease);
     }
 
     public static void OnPlayerWin(OnWin onWin)
     {
-        onPlayerWin?.Invoke(onWin);
+        if (onPlayerWin != null) onPlayerWin(onWin);
     }
 
     public static void OnStartWinAnim()
     {
-        onStartWinAnim?.Invoke();
+        if (onStartWinAnim != null) onStartWinAnim();
     }
 
     public static void OnPlayerIsTeleported()
     {
-        onPlayerIsTeleported?.Invoke();
+        if (onPlayerIsTeleported != null) onPlayerIsTeleported();
     }
 
     public static void OnPickUpStar(Vector3 pos)
     {
-        onPickUpStar?.Invoke(pos);
+        if (onPickUpStar != null) onPickUpStar(pos);
     }
 
     public static void OnCoinCollected()
     {
-        onCoinCollected?.Invoke();
+        if (onCoinCollected != null) onCoinCollected();
     }
 
     public static void OnNewRecord()
     {
-        onNewRecord?.Invoke();
+        if (onNewRecord != null) onNewRecord();
     }
 
     public static void OnNewLevelUnlocked()
     {
-        onNewLevelUnlocked?.Invoke();
+        if (onNewLevelUnlocked != null) onNewLevelUnlocked();
     }
 
     public static void OnHardUnlocked()
     {
-        onHardUnlocked?.Invoke();
+        if (onHardUnlocked != null) onHardUnlocked();
     }
 
     public static void OnInsaneUnlocked()
     {
-        onInsaneUnlocked?.Invoke();
+        if (onInsaneUnlocked != null) onInsaneUnlocked();
     }
     #endregion
 
@@ -213,22 +214,17 @@ public static class EventManager
 
     public static void OnCameraShake(float amount, float time)
     {
-        onCameraShake?.Invoke(amount, time);
+        if (onCameraShake != null) onCameraShake(amount, time);
     }
 
     public static void OnFadeImage(bool fadeIn, float time, Color color, float fromValue)
     {
-        onFadeImage?.Invoke(fadeIn, time, color, fromValue);
+        if (onFadeImage != null) onFadeImage(fadeIn, time, color, fromValue);
     }
 
     public static void OnPlayMenuSound(int soundNum)
     {
-        onPlayMenuSound?.Invoke(soundNum);
-    }
-
-    public static void OnAudioMaster(bool isPlaying)
-    {
-        onAudioMaster?.Invoke(isPlaying);
+        if (onPlayMenuSound != null) onPlayMenuSound(soundNum);
     }
     #endregion
 
@@ -242,32 +238,32 @@ public static class EventManager
 
     public static void OnPauseGame(bool pause)
     {
-        onPauseGame?.Invoke(pause);
+        if (onPauseGame != null) onPauseGame(pause);
     }
 
     public static void OnPauseGameButton()
     {
-        onPauseGameButton?.Invoke();
+        if (onPauseGameButton != null) onPauseGameButton();
     }
 
     public static void OnDifficultyMenu(bool open)
     {
-        onDifficultyMenu?.Invoke(open);
+        if (onDifficultyMenu != null) onDifficultyMenu(open);
     }
 
     public static void OnDifficultChange(int number)
     {
-        onDifficultChange?.Invoke(number);
+        if (onDifficultChange != null) onDifficultChange(number);
     }
 
     public static void OnLockedButtons(bool hardLocked, bool insaneLocked)
     {
-        onLockedButtons?.Invoke(hardLocked, insaneLocked);
+        if (onLockedButtons != null) onLockedButtons(hardLocked, insaneLocked);
     }
 
     public static void OnAboutScreen()
     {
-        onAboutScreen?.Invoke();
+        if (onAboutScreen != null) onAboutScreen();
     }
     #endregion
 
@@ -286,57 +282,47 @@ public static class EventManager
 
     public static void OnShopingMenu(bool open, ShowInAppScreen.Screen screen)
     {
-        onShopingMenu?.Invoke(open, screen);
+        if (onShopingMenu != null) onShopingMenu(open, screen);
     }
 
     public static void OnBuyDisableAds()
     {
-        onBuyDisableAds?.Invoke();
+        if (onBuyDisableAds != null) onBuyDisableAds();
     }
 
     public static void OnBuyUnlockAllLevels()
     {
-        onBuyUnlockAllLevels?.Invoke();
-    }
-
-    public static void OnBuyFullVersion()
-    {
-        onBuyFullVersion?.Invoke();
+        if (onBuyUnlockAllLevels != null) onBuyUnlockAllLevels();
     }
 
     public static void OnDisableAds(bool disable)
     {
-        onDisableAds?.Invoke(disable);
+        if (onDisableAds != null) onDisableAds(disable);
     }
 
     public static void OnUnlockAllLevels(bool unlock)
     {
-        onUnlockAllLevels?.Invoke(unlock);
+        if (onUnlockAllLevels != null) onUnlockAllLevels(unlock);
     }
 
     public static void OnFullVersion(bool unlock)
     {
-        onFullVersion?.Invoke(unlock);
-    }
-
-    public static void OnShowDisableAdsScreen()
-    {
-        onShowDisableAdsScreen?.Invoke();
+        if (onFullVersion != null) onFullVersion(unlock);
     }
 
     public static void OnShowAdMobBanner(bool displayBanner)
     {
-        onShowAdMobBanner?.Invoke(displayBanner);
+        if (onShowAdMobBanner != null) onShowAdMobBanner(displayBanner);
     }
 
     public static void OnFireVideoAd(bool fire)
     {
-        onFireVideoAd?.Invoke(fire);
+        if (onFireVideoAd != null) onFireVideoAd(fire);
     }
 
     public static void OnResetAdverTimer()
     {
-        onResetAdverTimer?.Invoke();
+        if (onResetAdverTimer != null) onResetAdverTimer();
     }
     #endregion
 
@@ -347,17 +333,17 @@ public static class EventManager
 
     public static void OnUnlockAchievement(string id)
     {
-        onUnlockAchievement?.Invoke(id);
+        if (onUnlockAchievement != null) onUnlockAchievement(id);
     }
 
     public static void OnIncrementAchievement(string id, int number)
     {
-        onIncrementAchievement?.Invoke(id, number);
+        if (onIncrementAchievement != null) onIncrementAchievement(id, number);
     }
 
     public static void OnSubmitScoreLeaderBoard(string leaderboardId, int score)
     {
-        onSubmitScoreLeaderBoard?.Invoke(leaderboardId, score);
+        if (onSubmitScoreLeaderBoard != null) onSubmitScoreLeaderBoard(leaderboardId, score);
     }
 
     // No script listens for the connection state; it is only kept.
