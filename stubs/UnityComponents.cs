@@ -47,7 +47,6 @@ namespace UnityEngine
         public bool loop;
         public float pitch = 1f;
         public float volume = 1f;
-        public bool playOnAwake;
         public bool isPlaying { get; private set; }
         /// <summary>How many times Play() was called (the stand-in makes no sound).</summary>
         public int playCount { get; private set; }
@@ -69,8 +68,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public int playCount { get; private set; }
-        public void Play() { isPlaying = true; playCount++; }
+        public void Play() { isPlaying = true; }
         public void Stop() => isPlaying = false;
     }
 
@@ -99,11 +97,11 @@ namespace UnityEngine
     public class Camera : Behaviour { public float fieldOfView = 60f; }
     public class Canvas : Behaviour { public float planeDistance = 100f; public Camera worldCamera; }
     public class Projector : Behaviour { }
-    public class TextMesh : Component { public Color color = Color.white; public string text = ""; }
+    public class TextMesh : Component { public Color color = Color.white; }
     public class Font : Object { }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+    public enum TextAnchor { LowerCenter }
+    public enum TextureFormat { RGB24 = 3 }
 
     public class Texture : Object
     {

@@ -24,7 +24,7 @@ namespace UnityEngine
         static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
-        static int building, nextOrder;
+        static int building;
         static int? pendingLoad;
         static readonly List<Action> callbacks = new List<Action>();
 
@@ -43,7 +43,7 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
         public static string OpenedUrl { get; internal set; }
 
-        internal static int Register(GameObject g) { objects.Add(g); return nextOrder++; }
+        internal static void Register(GameObject g) { objects.Add(g); }
         internal static List<GameObject> SceneObjects() => objects.Where(g => g.InScene).ToList();
 
         /// <summary>Clears the whole world: every object is destroyed (with its messages), the
@@ -299,7 +299,6 @@ namespace UnityEngine
         }
 
         internal static void Invoke(MonoBehaviour mb, string method, float delay) => invokes.Add((mb, method, Time.time + delay));
-        internal static void CancelInvoke(MonoBehaviour mb) => invokes.RemoveAll(i => i.owner == mb);
         /// <summary>Queues an SDK's answer for the next frame, as a native plugin answers later.</summary>
         internal static void Later(Action callback) => callbacks.Add(callback);
 

@@ -45,21 +45,15 @@ namespace UnityEngine
         internal bool active = true;
         internal bool dontDestroyOnLoad;
         internal bool isPrefab;
-        internal readonly int order;
 
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
             Attach(new Transform());
-            order = UnityHost.Register(this);
-        }
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (Type t in types) AddComponent(t);
+            UnityHost.Register(this);
         }
 
         public Transform transform => (Transform)components[0];
@@ -140,23 +134,18 @@ namespace UnityEngine
         internal GameObject go;
         public GameObject gameObject => go;
         public Transform transform => go.transform;
-        public string tag { get => go.tag; set => go.tag = value; }
         internal override string GetName() => go != null ? go.name : base.GetName();
         internal override void SetName(string value) { if (go != null) go.name = value; else base.SetName(value); }
-        public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
     }
 
-    public enum Space { World, Self }
+    public enum Space { Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
@@ -175,9 +164,7 @@ namespace UnityEngine
 
         public Transform parent { get => parentTransform; set => SetParent(value, true); }
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -226,7 +213,6 @@ namespace UnityEngine
             rotation = q * rotation;
         }
         public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
-        public void Translate(Vector3 v) => position += rotation * v;
     }
 
     public class Behaviour : Component
@@ -237,7 +223,6 @@ namespace UnityEngine
             get => isEnabled;
             set { if (isEnabled == value) return; isEnabled = value; UnityHost.OnEnabledChanged(this); }
         }
-        public bool isActiveAndEnabled => isEnabled && go.activeInHierarchy;
     }
 
     public class YieldInstruction { }
@@ -262,9 +247,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) =>
             UnityHost.StartCoroutine(this, (IEnumerator)UnityHost.Send(this, methodName));
         public void StopCoroutine(IEnumerator routine) => UnityHost.StopCoroutines(c => c.owner == this && c.routine == routine);
-        public void StopCoroutine(Coroutine routine) => UnityHost.StopCoroutines(c => c == routine);
         public void StopAllCoroutines() => UnityHost.StopCoroutines(c => c.owner == this);
         public void Invoke(string methodName, float time) => UnityHost.Invoke(this, methodName, time);
-        public void CancelInvoke() => UnityHost.CancelInvoke(this);
     }
 }

@@ -44,7 +44,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Space = 32, A = 97, H = 104, M = 109, Escape = 27, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325 }
+    public enum KeyCode { Space = 32, A = 97, H = 104, M = 109, Escape = 27, Mouse0 = 323 }
 
     public static class Input
     {
@@ -63,8 +63,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => thisFrame.Contains(key) && !lastFrame.Contains(key);
         public static bool GetKeyUp(KeyCode key) => !thisFrame.Contains(key) && lastFrame.Contains(key);
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static bool GetButtonDown(string buttonName) => buttonName == "Cancel" && GetKeyDown(KeyCode.Escape);
     }
 
@@ -110,9 +108,7 @@ namespace UnityEngine
 
         public static void Save() => File.WriteAllText(FilePath, JsonConvert.SerializeObject(Data));
         public static void DeleteAll() { store = new Store(); }
-        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
         public static int GetInt(string key, int defaultValue) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static int GetInt(string key) => GetInt(key, 0);
         public static float GetFloat(string key, float defaultValue) => Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
         public static float GetFloat(string key) => GetFloat(key, 0f);
         public static string GetString(string key, string defaultValue) => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
@@ -151,7 +147,6 @@ namespace UnityEngine
 
         public static string ToJson(object obj) => JsonConvert.SerializeObject(obj, settings);
         public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, settings);
-        public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
     }
 
     public struct LayerMask
@@ -159,10 +154,9 @@ namespace UnityEngine
         // The project's layer table (Tags and Layers settings).
         static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Enemies" };
         public static int NameToLayer(string layerName) => Array.IndexOf(layers, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < layers.Length ? layers[layer] : "";
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { Android = 11 }
     public enum SystemLanguage { English = 10 }
 
     public static class Application
@@ -171,7 +165,6 @@ namespace UnityEngine
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
         public static void OpenURL(string url) { UnityHost.OpenedUrl = url; Debug.Log("[Application] OpenURL " + url); }
         public static void Quit() { UnityHost.QuitRequested = true; Debug.Log("[Application] Quit"); }
     }
@@ -197,7 +190,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.Error.WriteLine(message);
         public static void Break() => Log("[Debug] Break");
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
@@ -234,8 +226,6 @@ namespace UnityEngine
     {
         readonly Task<string> request;
         public string error { get; private set; }
-        public string text { get; private set; }
-        public bool isDone => request.IsCompleted;
         public override bool keepWaiting => !request.IsCompleted;
 
         public WWW(string url)
@@ -244,7 +234,7 @@ namespace UnityEngine
             request = string.IsNullOrEmpty(proxy)
                 ? Task.FromException<string>(new HttpRequestException("Cannot resolve destination host"))
                 : Get(url, proxy);
-            request.ContinueWith(t => { if (t.IsFaulted) error = t.Exception.InnerException.Message; else text = t.Result; },
+            request.ContinueWith(t => { if (t.IsFaulted) error = t.Exception.InnerException.Message; },
                 TaskContinuationOptions.ExecuteSynchronously);
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the legacy AdColony Unity plugin (static AdColony API). Configure makes the named
-// zones available; ShowVideoAd on an available zone counts the video, raises OnVideoStarted and then
+// zones available; ShowVideoAd on an available zone raises OnVideoStarted and then
 // OnVideoFinished(true). On a zone that is not configured it raises OnVideoFinished(false) alone.
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,8 +13,6 @@ public class AdColony : MonoBehaviour
     public static VideoFinishedDelegate OnVideoFinished;
 
     static readonly HashSet<string> zones = new HashSet<string>();
-
-    public static int VideosShown { get; private set; }
 
     public static void Configure(string app_version, string app_id, params string[] zone_ids)
     {
@@ -32,7 +30,6 @@ public class AdColony : MonoBehaviour
             OnVideoFinished?.Invoke(false);
             return false;
         }
-        VideosShown++;
         Debug.Log("[AdColony] video shown in zone " + zone_id);
         OnVideoStarted?.Invoke();
         OnVideoFinished?.Invoke(true);

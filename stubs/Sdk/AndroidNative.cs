@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using SA.Common.Pattern;
 using UnityEngine;
 
-public enum GPAchievementState { STATE_UNLOCKED, STATE_REVEALED, STATE_HIDDEN }
+public enum GPAchievementState { STATE_UNLOCKED, STATE_REVEALED }
 
 public class GPAchievement
 {

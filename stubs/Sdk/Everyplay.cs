@@ -14,7 +14,6 @@ public class Everyplay : MonoBehaviour
     static bool recording, paused;
     static readonly Dictionary<string, object> metadata = new Dictionary<string, object>();
 
-    public static bool IsReadyForRecording { get; private set; }
     public static int RecordingsMade { get; private set; }
     public static int SharingModalsShown { get; private set; }
     public static IReadOnlyDictionary<string, object> Metadata => metadata;
@@ -23,7 +22,6 @@ public class Everyplay : MonoBehaviour
 
     public static void SetReadyForRecording(bool enabled)
     {
-        IsReadyForRecording = enabled;
         Debug.Log("[Everyplay] ready for recording: " + enabled);
         ReadyForRecording?.Invoke(enabled);
     }

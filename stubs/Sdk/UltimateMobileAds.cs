@@ -12,7 +12,6 @@ public static class UM_AdManager
         public TextAnchor Anchor { get; internal set; }
         public GADBannerSize Size { get; internal set; }
         public bool OnScreen { get; internal set; }
-        public int Refreshes { get; internal set; }
     }
 
     static readonly Dictionary<int, Banner> banners = new Dictionary<int, Banner>();
@@ -22,7 +21,6 @@ public static class UM_AdManager
     /// <summary>Live banners by id; a destroyed banner is gone from here.</summary>
     public static IReadOnlyDictionary<int, Banner> Banners => banners;
     public static int InterstitialsShown { get; private set; }
-    public static int ActionResets { get; private set; }
 
     public static void Init()
     {
@@ -56,7 +54,6 @@ public static class UM_AdManager
     public static void RefreshBanner(int id)
     {
         if (!banners.TryGetValue(id, out Banner b)) return;
-        b.Refreshes++;
         Debug.Log("[Ads] banner " + id + " refreshed");
     }
 
@@ -85,10 +82,9 @@ public static class UM_AdManager
         GoogleMobileAd.InterstitialClosed();
     }
 
-    /// <summary>The stand-in keeps no per-ad callbacks of its own, so a reset is only counted.</summary>
+    /// <summary>The stand-in keeps no per-ad callbacks of its own, so a reset is only logged.</summary>
     public static void ResetActions()
     {
-        ActionResets++;
         Debug.Log("[Ads] actions reset");
     }
 }

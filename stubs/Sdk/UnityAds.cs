@@ -5,7 +5,7 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Failed, Skipped, Finished }
+    public enum ShowResult { Finished }
 
     public class ShowOptions
     {
@@ -15,15 +15,12 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static int Shown { get; private set; }
-        /// <summary>The placement of the last video shown; null is the default placement.</summary>
-        public static string LastPlacementId { get; private set; }
 
         public static bool IsReady() => true;
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Shown++;
-            LastPlacementId = placementId;
             Debug.Log("[UnityAds] video shown, placement " + (placementId ?? "default"));
             showOptions?.resultCallback?.Invoke(ShowResult.Finished);
         }
