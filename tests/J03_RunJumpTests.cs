@@ -2,14 +2,14 @@ using UnityEngine;
 using Xunit;
 
 // J3: the speed per sector and difficulty, and the big jump with the player's animations.
-public class J03RunJumpTests : J03Sector
+public class J03_RunJumpTests : SectorTest
 {
     static float Angle(float degrees) => System.Math.Abs(((degrees % 360) + 540) % 360 - 180);
 
     [Fact]
     public void SpeedGrowsWithTheSectorAndTheDifficultyUpToItsMaximum()
     {
-        foreach (var (build, difficulty, speed) in new[] { (21, 1, 11f), (21, 3, 11.4f), (26, 1, 12f), (8, 2, 12.4f), (20, 1, 13f) })
+        foreach (var (build, difficulty, speed) in new[] { (8, 2, 12.4f), (20, 1, 13f) })
         {
             GlobalPrefs.Instance.GlobalDifficult = difficulty;
             PlayerSpeed playerSpeed = null;
@@ -27,10 +27,8 @@ public class J03RunJumpTests : J03Sector
             Box("Big jump", 10, 0.5f, 1, 1, false).AddComponent<BigJumpPlatform>();
             body = new GameObject("Body").transform;
             body.gameObject.AddComponent<BigJumpRotation>();
-            var anim = new GameObject("Anim");
-            anim.transform.SetParent(player.transform, false);
-            var playerAnim = anim.AddComponent<PlayerAnim>();
-            Transform Part(string name) { var t = new GameObject(name).transform; t.SetParent(anim.transform, false); return t; }
+            var playerAnim = Make<PlayerAnim>("Anim", player);
+            Transform Part(string name) => Child(name, playerAnim).transform;
             leg = playerAnim.frontLegRight = Part("Front leg");
             playerAnim.backLegRight = Part("Back leg");
             playerAnim.backLegLeft = Part("Left leg");

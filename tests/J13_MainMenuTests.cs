@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // J13 Main menu.
-public class J05_MainMenuTests : GameTest
+public class J13_MainMenuTests : GameTest
 {
     ShowPanelsUI panels;
     GameObject[] menus;
@@ -14,12 +14,12 @@ public class J05_MainMenuTests : GameTest
     // The main menu: screen 0, sub-screens 1 to 6 (6 statistics), exit screen 7, Greenlight banner 8.
     void MainMenu()
     {
-        var canvas = J05.Go("Canvas");
-        menus = Enumerable.Range(0, 9).Select(i => J05.Go("Menu " + i, canvas)).ToArray();
+        var canvas = MenuScenes.Go("Canvas");
+        menus = Enumerable.Range(0, 9).Select(i => MenuScenes.Go("Menu " + i, canvas)).ToArray();
         panels = canvas.AddComponent<ShowPanelsUI>();
         panels.allMenus = menus;
         statistics = menus[6].AddComponent<GameStatistics>();
-        (statistics._jumps, statistics._deaths, statistics._time, statistics._distance) = (J05.Txt("a", menus[6]), J05.Txt("b", menus[6]), J05.Txt("c", menus[6]), J05.Txt("d", menus[6]));
+        (statistics._jumps, statistics._deaths, statistics._time, statistics._distance) = (MenuScenes.Txt("a", menus[6]), MenuScenes.Txt("b", menus[6]), MenuScenes.Txt("c", menus[6]), MenuScenes.Txt("d", menus[6]));
         menus[7].AddComponent<QuitApplication>();
     }
 
@@ -36,15 +36,15 @@ public class J05_MainMenuTests : GameTest
         Assert.Equal(new[] { 4, 5 }, Shown);
         panels.MoveBack();
         Assert.Equal(new[] { 4 }, Shown);
-        J05.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.Equal(new[] { 3 }, Shown);
-        J05.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.Equal(new[] { 0 }, Shown);
-        J05.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.Equal(new[] { 0, 7 }, Shown);
-        J05.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.Equal(new[] { 0 }, Shown);
-        J05.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         panels.CloseExitScreen();
         Assert.Equal(new[] { 0 }, Shown);
         menus[7].GetComponent<QuitApplication>().Quit();
@@ -52,11 +52,11 @@ public class J05_MainMenuTests : GameTest
 
         panels.LoadLevelMenu();
         UnityHost.Step();
-        Assert.Equal(3, J05.Active);
+        Assert.Equal(3, MenuScenes.Active);
         StartScene(3, MainMenu);
         panels.LoadMainMenu();
         UnityHost.Step();
-        Assert.Equal(2, J05.Active);
+        Assert.Equal(2, MenuScenes.Active);
         NoScriptErrors();
     }
 
@@ -74,11 +74,13 @@ public class J05_MainMenuTests : GameTest
             new[] { statistics._jumps.text, statistics._deaths.text, statistics._time.text, statistics._distance.text });
 
         GlobalPrefs.Instance.Launch = 3;
+        int hits = SA.Analytics.Google.Manager.Client.Hits.Count;
         StartScene(2, MainMenu);
         Assert.Equal(new[] { 0, 8 }, Shown);
         panels.GreenLight();
         Assert.Equal(new[] { 0 }, Shown);
-        Assert.Contains("steam", UnityHost.OpenedUrl);
+        Assert.Equal("https://steamcommunity.com/sharedfiles/filedetails/?id=873559127", UnityHost.OpenedUrl);
+        Assert.Equal(new[] { "Banner displayed", "Steam Button", "Open greenlight" }, SA.Analytics.Google.Manager.Client.Hits.Skip(hits).Select(h => h.Action));
         Relaunch();
         StartScene(2, MainMenu);
         Assert.Equal(new[] { 0 }, Shown);
@@ -92,24 +94,24 @@ public class J05_MainMenuTests : GameTest
         Image fade = null, badge = null;
         StartScene(2, () =>
         {
-            var root = J05.Go("Canvas");
+            var root = MenuScenes.Go("Canvas");
             (canvas = root.GetComponent<RectTransform>()).offsetMax = new Vector2(900, 500);
             root.AddComponent<PlayInitSceneAnimation>();
             root.AddComponent<UITransform>();
             var color = root.AddComponent<UIColor>();
-            title = J05.Go("Title", canvas).GetComponent<RectTransform>();
+            title = MenuScenes.Go("Title", canvas).GetComponent<RectTransform>();
             title.localPosition = new Vector3(10, 100);
             var move = title.gameObject.AddComponent<UIMoveFromSide>();
             (move.side, move.delay) = (UIMoveFromSide.Side.Top, 0.1f);
-            logo = J05.Go("Logo", canvas).GetComponent<RectTransform>();
+            logo = MenuScenes.Go("Logo", canvas).GetComponent<RectTransform>();
             var rotate = logo.gameObject.AddComponent<UIRotate>();
             (rotate.angels, rotate.delay) = (90, 0.1f);
-            button = J05.Go("Button", canvas).GetComponent<RectTransform>();
+            button = MenuScenes.Go("Button", canvas).GetComponent<RectTransform>();
             button.gameObject.AddComponent<UIScale>().delay = 0.2f;
-            fade = J05.Img("Fade", canvas);
+            fade = MenuScenes.Img("Fade", canvas);
             var fader = fade.gameObject.AddComponent<UIFadeImageAlpha>();
             (fader.fadeIn, fader.uIColor, fader.delay) = (true, color, 0.1f);
-            badge = J05.Img("Badge", canvas);
+            badge = MenuScenes.Img("Badge", canvas);
             badge.gameObject.AddComponent<UISetActiveImage>().delay = 0.3f;
         });
         UnityHost.Step();
@@ -136,21 +138,21 @@ public class J05_MainMenuTests : GameTest
         {
             cameraObject = new GameObject("Main Camera") { tag = "MainCamera" };
             cameraObject.AddComponent<Camera>();
-            canvas = J05.Go("Canvas").AddComponent<Canvas>();
+            canvas = MenuScenes.Go("Canvas").AddComponent<Canvas>();
             canvas.gameObject.AddComponent<UISetCamera>().planeDistance = 12;
-            pulse = J05.Go("Play", canvas).AddComponent<PulseButton>();
-            bounce = J05.Go("Options", canvas).AddComponent<BounceButton>();
+            pulse = MenuScenes.Go("Play", canvas).AddComponent<PulseButton>();
+            bounce = MenuScenes.Go("Options", canvas).AddComponent<BounceButton>();
             var flickering = canvas.gameObject.AddComponent<FlickeringBackgroundUi>();
-            flicker = flickering.flickeringImange = J05.Img("Background", canvas);
+            flicker = flickering.flickeringImange = MenuScenes.Img("Background", canvas);
             (flickering.time, flickering.fromValue, flickering.toValue) = (new Vector2(0.5f, 0.5f), 0.2f, 0.8f);
-            var top = J05.Go("OnTop", canvas);
-            tom = J05.Go("Tom", top);
-            norlenor = J05.Go("Norlenor", top);
+            var top = MenuScenes.Go("OnTop", canvas);
+            tom = MenuScenes.Go("Tom", top);
+            norlenor = MenuScenes.Go("Norlenor", top);
             var random = top.AddComponent<ShowTextOnTopRandom>();
             (random.tomOnTop, random.norlenorOnTop) = (tom, norlenor);
-            menu = J05.Go("Options menu", canvas);
-            var particles = J05.Go("Particles", canvas);
-            particle = J05.Go("Sparks", particles).AddComponent<ParticleSystemRenderer>();
+            menu = MenuScenes.Go("Options menu", canvas);
+            var particles = MenuScenes.Go("Particles", canvas);
+            particle = MenuScenes.Go("Sparks", particles).AddComponent<ParticleSystemRenderer>();
             particles.AddComponent<UIHideParticle>().menuToShowParticle = menu;
         });
         Assert.True(canvas.worldCamera == cameraObject.GetComponent<Camera>() && canvas.planeDistance == 12 && tom.activeSelf != norlenor.activeSelf);

@@ -4,16 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // J4: the rules the traps rest on.
-public class J03TrapTests : J03Sector
+public class J04_TrapTests : SectorTest
 {
-    static GameObject Obj(string name, float x = 100, float y = 0, Transform parent = null)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent);
-        go.transform.position = new Vector3(x, y);
-        return go;
-    }
-
     static AudioSource Sound(GameObject go) => go.AddComponent<SoundPlayerSimple>().gameObject.AddComponent<AudioSource>();
     static T On<T>(float y = 0.5f) where T : Component => Trap<T>(3, y).GetComponent<T>();
     static readonly Vector3 at = new Vector3(3, 0.5f);
@@ -23,21 +15,21 @@ public class J03TrapTests : J03Sector
     static readonly (int death, Vector3 at, Func<Func<bool>> make)[] traps =
     {
         (10, at, () => { var t = On<AcidEnemy>(); var p = t.particleSystem = t.gameObject.AddComponent<ParticleSystem>(); return () => p.isPlaying; }),
-        (14, new Vector3(3, 0), () => { var c = On<CrusherEnemy>(1); c.transform.SetParent(Obj("Crusher", 3).transform); c.topTube = Obj("Top").transform;
-            c.bottomTube = Obj("Bottom").transform; Transform rotated = null; CrusherEnemy.onTopRotator += tube => rotated = tube; return () => rotated == c.topTube; }),
-        (8, at, () => { var f = On<FanEnemy>(); f.gameObject.AddComponent<MeshRenderer>(); f.fanObject = Obj("Fan");
-            f.destroyedFanGO = Obj("Broken fan"); return () => !f.fanObject.activeSelf && f.destroyedFanGO.activeSelf; }),
+        (14, new Vector3(3, 0), () => { var c = On<CrusherEnemy>(1); c.transform.SetParent(At("Crusher", 3).transform); c.topTube = At("Top", 100).transform;
+            c.bottomTube = At("Bottom", 100).transform; Transform rotated = null; CrusherEnemy.onTopRotator += tube => rotated = tube; return () => rotated == c.topTube; }),
+        (8, at, () => { var f = On<FanEnemy>(); f.gameObject.AddComponent<MeshRenderer>(); f.fanObject = At("Fan", 100);
+            f.destroyedFanGO = At("Broken fan", 100); return () => !f.fanObject.activeSelf && f.destroyedFanGO.activeSelf; }),
         (11, at, () => { On<FlameEnemy>(); return none; }),
         (5, at, () => { On<GilotinaEnemy>(); return none; }),
-        (5, new Vector3(3.5f, 2), () => { var g = On<GilotinaSideEnemy>(); g.gilotinaCollider = Obj("Blade");
-            g.gilotinaJoint = Obj("Joint", 3.5f, 2).transform; return () => g.gilotinaCollider.activeSelf; }),
-        (0, at, () => { var g = On<GunEnemyTrigger>(); var sound = Sound(g.gameObject); g.deathCollider = Obj("Shots").AddComponent<BoxCollider2D>();
-            g.leftGun = Obj("Left").transform; g.righttGun = Obj("Right").transform; return () => g.deathCollider.enabled && sound.isPlaying; }),
-        (0, at, () => { var h = On<HammerEnemy>(); h.hammer = Obj("Hammer", 3, 5).transform;
-            h.deathTrigger = Obj("Hammer death").AddComponent<BoxCollider2D>(); return () => h.deathTrigger.isTrigger && h.hammer.position.y < 5; }),
+        (5, new Vector3(3.5f, 2), () => { var g = On<GilotinaSideEnemy>(); g.gilotinaCollider = At("Blade", 100);
+            g.gilotinaJoint = At("Joint", 3.5f, 2).transform; return () => g.gilotinaCollider.activeSelf; }),
+        (0, at, () => { var g = On<GunEnemyTrigger>(); var sound = Sound(g.gameObject); g.deathCollider = At("Shots", 100).AddComponent<BoxCollider2D>();
+            g.leftGun = At("Left", 100).transform; g.righttGun = At("Right", 100).transform; return () => g.deathCollider.enabled && sound.isPlaying; }),
+        (0, at, () => { var h = On<HammerEnemy>(); h.hammer = At("Hammer", 3, 5).transform;
+            h.deathTrigger = At("Hammer death", 100).AddComponent<BoxCollider2D>(); return () => h.deathTrigger.isTrigger && h.hammer.position.y < 5; }),
         (6, new Vector3(3, 2), () => { var h = On<HammerEnamyDeath>();
-            h.transform.SetParent(Obj("Hammer", 3, 2).transform); var sound = Sound(h.gameObject); return () => sound.isPlaying; }),
-        (0, at, () => { var spike = Obj("Spike"); var box = spike.AddComponent<BoxCollider2D>(); var mesh = Obj("Mesh", 100, 0, spike.transform);
+            h.transform.SetParent(At("Hammer", 3, 2).transform); var sound = Sound(h.gameObject); return () => sound.isPlaying; }),
+        (0, at, () => { var spike = At("Spike", 100); var box = spike.AddComponent<BoxCollider2D>(); var mesh = At("Mesh", 100, 0, spike.transform);
             var renderer = mesh.AddComponent<MeshRenderer>(); mesh.AddComponent<HiddenEnemieMove>(); On<HiddenEnemy>().enemies = new[] { spike }; return () => renderer.enabled && box.isTrigger; }),
         (3, at, () => { On<LaserEnemie>().laserParticles = new Transform[0]; return none; }),
         (4, at, () => { On<LavaEnemie>(); return none; }),
@@ -45,10 +37,10 @@ public class J03TrapTests : J03Sector
         (12, at, () => { var sound = Sound(On<TrapDoorEnemy>().gameObject); return () => sound.isPlaying; }),
         (2, at, () => { var t = On<TriangleEnemie>(); var filter = t.gameObject.AddComponent<MeshFilter>();
             var broken = t.gameObject.AddComponent<BrokenEnemies>(); broken.brokens = new[] { new Mesh(), new Mesh() }; return () => filter.mesh == broken.brokens[0]; }),
-        (0, at, () => { var w = On<WallEnemieTrigger>(); w.wall = Obj("Wall", 5, -3).transform; w.wallCollider = w.wall.gameObject.AddComponent<BoxCollider2D>();
+        (0, at, () => { var w = On<WallEnemieTrigger>(); w.wall = At("Wall", 5, -3).transform; w.wallCollider = w.wall.gameObject.AddComponent<BoxCollider2D>();
             w.endPos = 3; var sound = Sound(w.gameObject); return () => w.wallCollider.enabled && sound.isPlaying && w.wall.position.y > -3; }),
         (5, at, () => { On<WatherEnenmie>(); return none; }),
-        (0, at, () => { var spike = Obj("Spike"); var box = spike.AddComponent<BoxCollider2D>(); var renderer = spike.AddComponent<MeshRenderer>();
+        (0, at, () => { var spike = At("Spike", 100); var box = spike.AddComponent<BoxCollider2D>(); var renderer = spike.AddComponent<MeshRenderer>();
             On<DestroyEnemies>().enemies = new[] { spike }; return () => !box.enabled && !renderer.enabled; }),
     };
 

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // J1 App start and J2 Scene changes.
-public class StartAndScenesTests : GameTest
+public class J01_J02_StartAndScenesTests : GameTest
 {
     static int Active => SceneManager.GetActiveScene().buildIndex;
 

@@ -3,19 +3,12 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 // Scene pieces for the menu tests: UI objects, blank art.
-static class J05
+static class MenuScenes
 {
     public static int Active => SceneManager.GetActiveScene().buildIndex;
 
     /// <summary>A UI object under a GameObject or a component.</summary>
-    public static GameObject Go(string name, Object parent = null)
-    {
-        var go = new GameObject(name);
-        go.AddComponent<RectTransform>();
-        Transform p = parent is GameObject g ? g.transform : (parent as Component)?.transform;
-        if (p != null) go.transform.SetParent(p, false);
-        return go;
-    }
+    public static GameObject Go(string name, Object parent = null) => GameTest.Make<RectTransform>(name, parent).gameObject;
 
     public static Image Img(string name, Object parent = null) => Go(name, parent).AddComponent<Image>();
     public static Text Txt(string name, Object parent = null) => Go(name, parent).AddComponent<Text>();
@@ -28,14 +21,6 @@ static class J05
         (b.normalButton, b.hardButton, b.insaneButton, b.normalImage, b.hardImage, b.insaneImage) = (Img("nB", parent), Img("hB", parent), Img("iB", parent), Img("n", parent), Img("h", parent), Img("i", parent));
         (b.normalText, b.hardText, b.insaneText, b.fontNormal, b.fontBold) = (Txt("nT", parent), Txt("hT", parent), Txt("iT", parent), new Font(), new Font());
         return b;
-    }
-
-    public static void Press(KeyCode key)
-    {
-        Input.SetKey(key, true);
-        UnityHost.Step();
-        Input.SetKey(key, false);
-        UnityHost.Step();
     }
 
     /// <summary>Wins a sector (Win_Debug) and leaves it: ProgressManager saves the progress.</summary>

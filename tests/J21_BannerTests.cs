@@ -4,43 +4,43 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>J21 banner ads through the ad stand-in.</summary>
-public class J07_BannerTests : GameTest
+public class J21_BannerTests : GameTest
 {
     readonly List<UM_AdManager.Banner> before = UM_AdManager.Banners.Values.ToList();
-    UM_AdManager.Banner[] NewBanners => J07_Scenes.NewBanners(before);
+    UM_AdManager.Banner[] NewBanners => ShopAndAdvertScenes.NewBanners(before);
 
     AdMobBannerGame StartSector()
     {
         GameObject adMob = null;
-        StartScene(21, () => adMob = J07_Scenes.AdMob(new GameObject("AdMob")));
+        StartScene(21, () => adMob = ShopAndAdvertScenes.AdMob(new GameObject("AdMob")));
         return adMob.GetComponentInChildren<AdMobBannerGame>();
     }
 
     [Fact]
     public void GameManagerMakesTheBannerObjectOnceAndItsBannerShowsAndHidesOnRequest()
     {
-        using var web = new J07_Web();
+        using var web = new LoopbackProxy();
         GameObject prefab = null;
         void Sector()
         {
-            prefab ??= J07_Scenes.AdMob(UnityHost.CreatePrefab("AdMob"));
+            prefab ??= ShopAndAdvertScenes.AdMob(UnityHost.CreatePrefab("AdMob"));
             new GameObject("GameManager").AddComponent<GameManager>().adMobBanner = prefab;
         }
         UnityHost.AddScene(22, "Sector", Sector);
         StartScene(21, Sector);
-        Assert.True(J07_Web.RunUntil(() => NewBanners.Length > 0));
+        Assert.True(LoopbackProxy.RunUntil(() => NewBanners.Length > 0));
         UM_AdManager.Banner banner = NewBanners.Single();
         Assert.Equal((TextAnchor.LowerCenter, GADBannerSize.MEDIUM_RECTANGLE), (banner.Anchor, banner.Size));
         AdMobBannerGame game = GameObject.FindWithTag("AdMob").GetComponentInChildren<AdMobBannerGame>();
         UnityHost.Step();
         Assert.False(banner.OnScreen || game.advertCanvas.activeSelf);
 
-        EventManager.OnShowAdMobBanner(true);
-        UnityHost.Step();
-        Assert.True(banner.OnScreen && game.advertCanvas.activeSelf);
-        EventManager.OnShowAdMobBanner(false);
-        UnityHost.Step();
-        Assert.False(banner.OnScreen || game.advertCanvas.activeSelf);
+        foreach (bool show in new[] { true, false })
+        {
+            EventManager.OnShowAdMobBanner(show);
+            UnityHost.Step();
+            Assert.Equal((show, show), (banner.OnScreen, game.advertCanvas.activeSelf));
+        }
 
         EventManager.OnChangeSceneIndex(22);
         EventManager.OnLoadScene();
@@ -54,13 +54,12 @@ public class J07_BannerTests : GameTest
     [Fact]
     public void SectorBannerKeepsItsCooldownRollsTheBuyPanelAndGoesForGoodOnceAdsAreDisabled()
     {
-        using var web = new J07_Web();
+        using var web = new LoopbackProxy();
         AdMobBannerGame game = StartSector();
         game.showPanelOrHideBanner = 8; // every roll opens the panel
         game.timeToShowAdvert = 2;
-        var offers = new List<ShowInAppScreen.Screen>();
-        EventManager.onShopingMenu += (open, screen) => offers.Add(screen);
-        Assert.True(J07_Web.RunUntil(() => NewBanners.Length > 0));
+        var offers = ShopScreens();
+        Assert.True(LoopbackProxy.RunUntil(() => NewBanners.Length > 0));
         UM_AdManager.Banner banner = NewBanners.Single();
 
         game.HideAdMobButton();
@@ -91,9 +90,9 @@ public class J07_BannerTests : GameTest
         Assert.False(CheckInternetConnection.isConnected);
         Assert.Empty(NewBanners);
 
-        using var web = new J07_Web();
+        using var web = new LoopbackProxy();
         EventManager.OnShowAdMobBanner(true); // asks again
-        Assert.True(J07_Web.RunUntil(() => NewBanners.Length > 0));
+        Assert.True(LoopbackProxy.RunUntil(() => NewBanners.Length > 0));
         Assert.Equal(CheckInternetConnection.InternetConnection.Connected, check.internetConnection);
         Assert.True(CheckInternetConnection.isConnected);
 
@@ -118,9 +117,9 @@ public class J07_BannerTests : GameTest
         StartScene(3, () =>
         {
             manager = new GameObject("AdMobBannerManager").AddComponent<AdMobBannerManager>();
-            manager.advertCanvas = J07_Scenes.Child(manager.gameObject, "AdvertCanvas");
-            manager.tabetAdvertCanvas = J07_Scenes.Child(manager.gameObject, "TabletAdvertCanvas");
-            manager.buyAdvertPanel = J07_Scenes.Child(manager.gameObject, "BuyPanel");
+            manager.advertCanvas = Child("AdvertCanvas", manager);
+            manager.tabetAdvertCanvas = Child("TabletAdvertCanvas", manager);
+            manager.buyAdvertPanel = Child("BuyPanel", manager);
             show = new GameObject("ShowBanner");
             show.AddComponent<ShowHideAdMobBanner>().displayBanner = true;
             show.SetActive(false);
@@ -142,7 +141,7 @@ public class J07_BannerTests : GameTest
 
         manager.ShowBuyAdvertPanel();
         Assert.True(AdMobBannerManager.buyAdMobPanelOpen);
-        J07_Scenes.PressEscape();
+        Press(KeyCode.Escape);
         Assert.False(manager.buyAdvertPanel.activeSelf);
         UnityHost.Step();
         Assert.False(AdMobBannerManager.buyAdMobPanelOpen);

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // J11 Pause menu and J12 How to play.
-public class J05_PauseMenuTests : GameTest
+public class J11_J12_PauseMenuTests : GameTest
 {
     GameMenuUI menu;
     PauseGame pause;
@@ -12,25 +12,25 @@ public class J05_PauseMenuTests : GameTest
     ShowHideDifficultyMenu difficultyMenu;
     ChangeDifficulPause difficultyIcons;
     GameObject pauseMenu, nextMenu, difficultyPanel, nextButton;
-    readonly Sprite normal = J05.Art(), hard = J05.Art(), insane = J05.Art();
+    readonly Sprite normal = MenuScenes.Art(), hard = MenuScenes.Art(), insane = MenuScenes.Art();
 
     // The sector's menu canvas: pause button and menu, next-level menu, difficulty menu.
     void Sector()
     {
-        var ui = J05.Go("GameMenuUI");
-        pauseMenu = J05.Go("PauseMenu", ui);
-        nextMenu = J05.Go("NextLevelMenu", ui);
-        difficultyPanel = J05.Go("DifficultyMenu", ui);
-        nextButton = J05.Go("NextLevelButton", pauseMenu);
+        var ui = MenuScenes.Go("GameMenuUI");
+        pauseMenu = MenuScenes.Go("PauseMenu", ui);
+        nextMenu = MenuScenes.Go("NextLevelMenu", ui);
+        difficultyPanel = MenuScenes.Go("DifficultyMenu", ui);
+        nextButton = MenuScenes.Go("NextLevelButton", pauseMenu);
         menu = ui.AddComponent<GameMenuUI>();
         (menu._pauseMenu, menu._nextLevelMenu) = (pauseMenu, nextMenu);
         (pause = ui.AddComponent<PauseGame>())._nextLevelMenu = nextMenu;
         (difficultyMenu = ui.AddComponent<ShowHideDifficultyMenu>())._difficultyMenu = difficultyPanel;
         ui.AddComponent<HideNextLevelButton>().nextLevelButton = nextButton;
         difficultyIcons = pauseMenu.AddComponent<ChangeDifficulPause>();
-        difficultyIcons.icons = J05.Img("Icon", pauseMenu);
+        difficultyIcons.icons = MenuScenes.Img("Icon", pauseMenu);
         (difficultyIcons.normal, difficultyIcons.hard, difficultyIcons.insane) = (normal, hard, insane);
-        pauseButton = J05.Go("PauseButton", ui).AddComponent<FirePause>();
+        pauseButton = MenuScenes.Go("PauseButton", ui).AddComponent<FirePause>();
     }
 
     [Fact]
@@ -54,9 +54,9 @@ public class J05_PauseMenuTests : GameTest
         Assert.False(pauseMenu.activeSelf);
         Assert.Equal(new[] { true, false }, banner);
 
-        J05.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.Equal(0f, Time.timeScale);
-        J05.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.True(UnityHost.RunUntil(() => Time.timeScale == 1f, 0.2f));
         NoScriptErrors();
     }
@@ -68,14 +68,14 @@ public class J05_PauseMenuTests : GameTest
         UnityHost.Step();
         menu.OpenDifficultyMenu();
         Assert.True(difficultyPanel.activeSelf);
-        J05.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.False(difficultyPanel.activeSelf);
         menu.ShowNextLevelMenu();
-        J05.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.False(nextMenu.activeSelf);
         Assert.Equal(1f, Time.timeScale);
 
-        J05.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.True(pauseMenu.activeSelf);
         Assert.Same(normal, difficultyIcons.icons.sprite);
         difficultyIcons.ChangeDifficult(3);
@@ -83,22 +83,21 @@ public class J05_PauseMenuTests : GameTest
         menu.ChangeIndextToRealodLevel();
         difficultyMenu.LoadLevel();
         UnityHost.Step();
-        Assert.True(J05.Active == 22 && !before && Time.timeScale == 1);
+        Assert.True(MenuScenes.Active == 22 && !before && Time.timeScale == 1);
         Assert.Equal(3, GlobalPrefs.Instance.GlobalDifficult);
         pauseButton.PauseGame();
         Assert.Same(insane, difficultyIcons.icons.sprite);
 
         menu.LoadLevelMenu();
         UnityHost.Step();
-        Assert.True(J05.Active == 3 && Time.timeScale == 1);
+        Assert.True(MenuScenes.Active == 3 && Time.timeScale == 1);
         NoScriptErrors();
     }
 
     [Fact]
     public void NextSectorOpenPaidAndLast()
     {
-        var shop = new List<ShowInAppScreen.Screen>();
-        EventManager.onShopingMenu += (open, screen) => shop.Add(screen);
+        var shop = ShopScreens();
         int chosen = 0;
         EventManager.onChangeSceneIndex += index => chosen = index;
         StartScene(21, Sector);
@@ -112,7 +111,7 @@ public class J05_PauseMenuTests : GameTest
         Assert.True(chosen == 22 && difficultyPanel.activeSelf);
         difficultyMenu.LoadLevel();
         UnityHost.Step();
-        Assert.Equal(22, J05.Active);
+        Assert.Equal(22, MenuScenes.Active);
 
         StartScene(26, Sector); // sector 06 won: sector 07 is open but not paid for
         LockedLevels.Instance.UnlockLevel();
@@ -136,13 +135,13 @@ public class J05_PauseMenuTests : GameTest
     // The shop's billing check and product setter.
     static void Shop()
     {
-        var shop = J05.Go("InAppManager");
+        var shop = MenuScenes.Go("InAppManager");
         var inApp = shop.AddComponent<InAppManager>();
-        (inApp.disabaleAds_GO, inApp.unlockAll_GO, inApp.fullVersion_GO) = (J05.Go("a", shop), J05.Go("b", shop), J05.Go("c", shop));
-        Button Button() => J05.Go("button", shop).AddComponent<Button>();
+        (inApp.disabaleAds_GO, inApp.unlockAll_GO, inApp.fullVersion_GO) = (MenuScenes.Go("a", shop), MenuScenes.Go("b", shop), MenuScenes.Go("c", shop));
+        Button Button() => MenuScenes.Go("button", shop).AddComponent<Button>();
         (inApp.disableAds_button, inApp.unlockLevlesDisableAds_button, inApp.fullVersion_button) = (Button(), Button(), Button());
         var product = shop.AddComponent<SetProduct>();
-        (product.adCollony, product.adMob, product.adCanvas) = (J05.Go("g", shop), J05.Go("h", shop), J05.Go("i", shop));
+        (product.adCollony, product.adMob, product.adCanvas) = (MenuScenes.Go("g", shop), MenuScenes.Go("h", shop), MenuScenes.Go("i", shop));
     }
 
     HowToPlay howTo;
@@ -156,12 +155,12 @@ public class J05_PauseMenuTests : GameTest
         musicObject.AddComponent<MusicManager>();
         new GameObject("LevelIsLoaded").AddComponent<LevelIsLoadedScript>();
         new GameObject("AttemptCounter").AddComponent<AttemptCounter>();
-        var canvas = J05.Go("HowToPlay");
+        var canvas = MenuScenes.Go("HowToPlay");
         var color = canvas.AddComponent<UIColor>();
         howTo = canvas.AddComponent<HowToPlay>();
-        howTo.button = J05.Go("CloseButton", canvas);
-        howTo.background_GO = J05.Go("Background", canvas);
-        howTo.bannerHowToPlay_GO = J05.Go("Banner", canvas);
+        howTo.button = MenuScenes.Go("CloseButton", canvas);
+        howTo.background_GO = MenuScenes.Go("Background", canvas);
+        howTo.bannerHowToPlay_GO = MenuScenes.Go("Banner", canvas);
         foreach (GameObject part in new[] { howTo.background_GO, howTo.bannerHowToPlay_GO })
         {
             var fade = part.AddComponent<UIFadeImageAlpha>();

@@ -4,24 +4,15 @@ using UnityEngine.UI;
 using Xunit;
 
 // J5: the death effect that matches the death number, the camera shake and fade, and the reload rules.
-public class J03DeathTests : J03Sector
+public class J05_DeathTests : SectorTest
 {
-    static GameObject Part(string name, Transform parent)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        return go;
-    }
-
-    static T Add<T>(Transform parent) where T : Component => Part(typeof(T).Name, parent).AddComponent<T>();
-
     static PlayDeathAnimation Effect(int number, float reload)
     {
         var effect = UnityHost.CreatePrefab("Death " + number);
         effect.AddComponent<DeathNumber>().deathNumber = number;
         var saw = effect.AddComponent<SawDeathAnim>();
-        saw.sawMesh01 = Part("Saw half", effect.transform);
-        saw.sawMesh02 = Part("Saw half", effect.transform);
+        saw.sawMesh01 = Child("Saw half", effect.transform);
+        saw.sawMesh02 = Child("Saw half", effect.transform);
         var play = new GameObject("PlayDeathAnimation " + number).AddComponent<PlayDeathAnimation>();
         play.deathObject = effect;
         play.amount = 1;
@@ -44,39 +35,39 @@ public class J03DeathTests : J03Sector
         Sector(() =>
         {
             Trap<SawEnemy>(8).GetComponent<SawEnemy>().audioSource = new GameObject("Saw sound").AddComponent<AudioSource>();
-            camera = Add<CameraShake>(new GameObject("Camera rig").transform).transform;
+            camera = Make<CameraShake>(parent: new GameObject("Camera rig").transform).transform;
             var fade = new GameObject("Fade").AddComponent<FadeOutImage>();
             image = fade.image = fade.gameObject.AddComponent<Image>();
             fade.time = 0.4f;
             explosion = new GameObject("Char explosion") { tag = "CharExplosion" };
-            Add<MeshRenderer>(explosion.transform);
+            Make<MeshRenderer>(parent: explosion.transform);
 
             Effect(7, 2);
             var t = Effect(9, 2).deathObject.transform;
-            Add<MeshRenderer>(Add<GunDeathAnim>(t).transform);
-            var gilotina = Add<GilotinaDeathAnim>(t);
-            gilotina.slicedPlayerBack = Part("Back", t);
-            gilotina.slicedPlayerFront = Part("Front", t);
-            var place = Add<PlaceMeshToEnemyPosition>(t);
+            Make<MeshRenderer>(parent: Make<GunDeathAnim>(parent: t).transform);
+            var gilotina = Make<GilotinaDeathAnim>(parent: t);
+            gilotina.slicedPlayerBack = Child("Back", t);
+            gilotina.slicedPlayerFront = Child("Front", t);
+            var place = Make<PlaceMeshToEnemyPosition>(parent: t);
             place.mesh = UnityHost.CreatePrefab("Stain");
             place.mesh.AddComponent<MeshRenderer>();
             place.y_Offset = 1;
             var blood = UnityHost.CreatePrefab("Blood");
             blood.AddComponent<PlayBloodObjectsParticles>();
-            Add<MeshFilter>(blood.transform).gameObject.AddComponent<AnimationObjectsScript>()._sequence = new[] { frame, frame, frame };
-            Add<PlayOneAnimation>(t).animatedObject = blood;
-            var random = Add<RunOnDeathRandomAnim>(t);
-            random.deathMesh = Add<Animator>(t).transform;
+            Make<MeshFilter>(parent: blood.transform).gameObject.AddComponent<AnimationObjectsScript>()._sequence = new[] { frame, frame, frame };
+            Make<PlayOneAnimation>(parent: t).animatedObject = blood;
+            var random = Make<RunOnDeathRandomAnim>(parent: t);
+            random.deathMesh = Make<Animator>(parent: t).transform;
             random.AnimationsCount = 3;
-            var color = Add<ChangeMaterialColor>(t);
+            var color = Make<ChangeMaterialColor>(parent: t);
             color.allMaterials = new[] { material };
             color.finalColor = Color.red;
-            var change = Add<ChangeMeshesInSec>(t);
-            change.mesh = Add<MeshRenderer>(t).gameObject;
-            change.newMesh = Add<MeshRenderer>(t).gameObject;
+            var change = Make<ChangeMeshesInSec>(parent: t);
+            change.mesh = Make<MeshRenderer>(parent: t).gameObject;
+            change.newMesh = Make<MeshRenderer>(parent: t).gameObject;
             change.time = 0.5f;
-            var explode = Add<ExplosionAnimation>(t);
-            explode.middlePoint = Part("Middle", t).transform;
+            var explode = Make<ExplosionAnimation>(parent: t);
+            explode.middlePoint = Child("Middle", t).transform;
             explode.materials = new Material[0];
         }, -12, 20, 0, 20, 40, 0);
         UnityHost.Step();

@@ -5,9 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 // J16 End screen, the difficulty menu of J15 and J17 Rate us.
-public class J05_EndScreenTests : GameTest
+public class J15_J16_J17_EndScreenTests : GameTest
 {
-    readonly Sprite normal = J05.Art(), hard = J05.Art(), starOn = J05.Art();
+    readonly Sprite normal = MenuScenes.Art(), hard = MenuScenes.Art(), starOn = MenuScenes.Art();
     EndMenuShowScreens screens;
     ShowHideDifficultyMenu difficultyMenu;
     GameObject difficultyPanel, nextButton, newSector, hardUnlocked, insaneUnlocked, rateUs;
@@ -18,39 +18,39 @@ public class J05_EndScreenTests : GameTest
     // The end screen (build 5) as its canvas holds it.
     void EndMenu()
     {
-        var canvas = J05.Go("EndMenu");
+        var canvas = MenuScenes.Go("EndMenu");
         canvas.AddComponent<FireOnEndMenu>();
         canvas.AddComponent<UITransform>();
         var color = canvas.AddComponent<UIColor>();
         screens = canvas.AddComponent<EndMenuShowScreens>();
-        (screens.blackBackgroundObject, screens.hardModeOffer, screens.insaneModeOffer) = (J05.Go("Black", canvas), J05.Go("Hard", canvas), J05.Go("Insane", canvas));
-        icon = J05.Img("Difficulty", canvas);
+        (screens.blackBackgroundObject, screens.hardModeOffer, screens.insaneModeOffer) = (MenuScenes.Go("Black", canvas), MenuScenes.Go("Hard", canvas), MenuScenes.Go("Insane", canvas));
+        icon = MenuScenes.Img("Difficulty", canvas);
         var image = icon.gameObject.AddComponent<UIChangeImage>();
         (image._normal, image._hard) = (normal, hard);
         stars = Enumerable.Range(1, 3).Select(i =>
         {
-            var star = J05.Img("Star" + i, canvas);
+            var star = MenuScenes.Img("Star" + i, canvas);
             star.gameObject.AddComponent<UIMoveFromSide>();
             var change = star.gameObject.AddComponent<UIChangeStarImage>();
             (change.starNumber, change.starOn, change.starNumaberON) = (i, starOn, 10 + i);
             return star;
         }).ToArray();
         texts = canvas.AddComponent<UIChangeText>();
-        (texts.sceneName, texts.attempts, texts.timeSpent, texts.unlockedSector) = (J05.Txt("a", canvas), J05.Txt("b", canvas), J05.Txt("c", canvas), J05.Txt("d", canvas));
-        background = J05.Img("Background", canvas);
+        (texts.sceneName, texts.attempts, texts.timeSpent, texts.unlockedSector) = (MenuScenes.Txt("a", canvas), MenuScenes.Txt("b", canvas), MenuScenes.Txt("c", canvas), MenuScenes.Txt("d", canvas));
+        background = MenuScenes.Img("Background", canvas);
         (background.gameObject.AddComponent<UIColorizeBackground>().uIColor, background.GetComponent<UIColorizeBackground>().image) = (color, background);
-        (newSector = J05.Go("NewSector", canvas)).AddComponent<UIShowImageOnLockedLevel>();
-        (hardUnlocked = J05.Go("HardUnlocked", canvas)).AddComponent<UIUnlockHardMode>();
-        (insaneUnlocked = J05.Go("InsaneUnlocked", canvas)).AddComponent<UIUnlockInsaneMode>();
-        nextButton = J05.Go("Next", canvas);
+        (newSector = MenuScenes.Go("NewSector", canvas)).AddComponent<UIShowImageOnLockedLevel>();
+        (hardUnlocked = MenuScenes.Go("HardUnlocked", canvas)).AddComponent<UIUnlockHardMode>();
+        (insaneUnlocked = MenuScenes.Go("InsaneUnlocked", canvas)).AddComponent<UIUnlockInsaneMode>();
+        nextButton = MenuScenes.Go("Next", canvas);
         canvas.AddComponent<LastLevelUIChange>().nextLevelButton = nextButton;
         canvas.AddComponent<PlayEndMenuAnimationUI>();
-        J05.Buttons(canvas);
-        difficultyPanel = J05.Go("DifficultyMenu", canvas);
+        MenuScenes.Buttons(canvas);
+        difficultyPanel = MenuScenes.Go("DifficultyMenu", canvas);
         difficultyMenu = canvas.AddComponent<ShowHideDifficultyMenu>();
         difficultyMenu._difficultyMenu = difficultyPanel;
         canvas.AddComponent<CheckIfLockedLevelMenuOpen>();
-        (rateUs = J05.Go("RateUs", canvas)).AddComponent<RateUsScreen>();
+        (rateUs = MenuScenes.Go("RateUs", canvas)).AddComponent<RateUsScreen>();
     }
 
     Win_Debug win;
@@ -94,7 +94,7 @@ public class J05_EndScreenTests : GameTest
         EventManager.OnGameStarted();
         UnityHost.Run(2);
         win.Win(3);
-        Assert.True(UnityHost.RunUntil(() => J05.Active == 5, 7));
+        Assert.True(UnityHost.RunUntil(() => MenuScenes.Active == 5, 7));
         Assert.True(endMenu);
         UnityHost.Run(1.1f);
         Assert.True(icon.sprite == normal && stars.All(s => s.sprite == starOn));
@@ -109,15 +109,14 @@ public class J05_EndScreenTests : GameTest
 
         screens.LoadNextLevel();
         UnityHost.Step();
-        Assert.Equal(24, J05.Active);
+        Assert.Equal(24, MenuScenes.Active);
         NoScriptErrors();
     }
 
     [Fact]
     public void EndScreenButtonsLoadWhatTheySay()
     {
-        var shop = new List<ShowInAppScreen.Screen>();
-        EventManager.onShopingMenu += (_, screen) => shop.Add(screen);
+        var shop = ShopScreens();
         int buyAll = 0;
         EventManager.onBuyUnlockAllLevels += () => buyAll++;
         Won(26, 1, 2);
@@ -132,13 +131,13 @@ public class J05_EndScreenTests : GameTest
         EventManager.OnShopingMenu(true, ShowInAppScreen.Screen.UnlockAll);
         difficultyMenu.HideDifficultyMenu();
         Assert.False(difficultyPanel.activeSelf);
-        J05.Press(KeyCode.Escape); // closing the offer goes back to the difficulty menu
+        Press(KeyCode.Escape); // closing the offer goes back to the difficulty menu
         Assert.True(difficultyPanel.activeSelf);
         bool changed = false;
         EventManager.onChangeScene += () => changed = true;
         difficultyMenu.LoadLevel();
         UnityHost.Step();
-        Assert.Equal(26, J05.Active);
+        Assert.Equal(26, MenuScenes.Active);
         Assert.True(changed);
 
         foreach (var (press, build, difficulty) in new (System.Action, int, int)[]
@@ -150,7 +149,7 @@ public class J05_EndScreenTests : GameTest
             Won(26, 1, 2);
             press();
             UnityHost.Step();
-            Assert.Equal(build, J05.Active);
+            Assert.Equal(build, MenuScenes.Active);
             Assert.Equal(difficulty, GlobalPrefs.Instance.GlobalDifficult);
         }
         NoScriptErrors();
@@ -163,11 +162,11 @@ public class J05_EndScreenTests : GameTest
         Assert.True(!nextButton.activeSelf && icon.sprite == hard && !newSector.activeSelf && !hardUnlocked.activeSelf && insaneUnlocked.activeSelf);
         UnityHost.Run(3.1f);
         Assert.True(screens.insaneModeOffer.activeSelf);
-        J05.Press(KeyCode.Escape);
+        Press(KeyCode.Escape);
         Assert.False(screens.insaneModeOffer.activeSelf);
         screens.LoadNextLevel();
         UnityHost.Step();
-        Assert.Equal(2, J05.Active);
+        Assert.Equal(2, MenuScenes.Active);
         Won(22, 1, 3); // sector 02: no offer before sector 03
         UnityHost.Run(3.1f);
         Assert.False(screens.hardModeOffer.activeSelf);

@@ -7,30 +7,15 @@ using UnityEngine.UI;
 using Xunit;
 
 // J6 Stars, J7 Coins, J8 Win, J9 Progress, records and unlocking, on the example's sector 01.
-public class J04StarsCoinsWinProgressTests : GameTest
+public class J06_J07_J08_J09_StarsCoinsWinProgressTests : GameTest
 {
     const int Sector01 = 21;
 
-    /// <summary>Steps the example sector, holding the tap over the saw (x 20) and the gap (x 50).</summary>
-    static bool Play(Func<bool> until, bool jump = true, float max = 20) => UnityHost.RunUntil(() =>
-    {
-        float x = PlayerInfo.position.x;
-        Input.SetMouseButton(0, jump && (x >= 19.5f && x < 20.3f || x >= 50f && x < 50.8f));
-        return until();
-    }, max);
-
-    static T Make<T>(string name, GameObject parent = null) where T : Component
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
-
     static GameObject Trigger(string tag, float x, Transform parent = null)
     {
-        var go = new GameObject(tag) { tag = tag };
+        var go = Child(tag, parent);
+        go.tag = tag;
         go.transform.position = new Vector3(x, 0.5f);
-        if (parent != null) go.transform.SetParent(parent);
         var box = go.AddComponent<BoxCollider2D>();
         box.size = new Vector2(0.5f, 0.5f);
         box.isTrigger = true;

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Records the calls of CheckPlayerDistance, with the player's x at each.</summary>
-public class J03States : MonoBehaviour, IOnStateChange
+public class RecordedStates : MonoBehaviour, IOnStateChange
 {
     public readonly List<(string call, float playerX)> calls = new List<(string, float)>();
     void Add(string call) => calls.Add((call, GameObject.FindWithTag("Player").transform.position.x));
@@ -16,16 +16,8 @@ public class J03States : MonoBehaviour, IOnStateChange
 }
 
 // J10: moving platforms, vehicles and enemies, and the distance states.
-public class J03DistanceTests : J03Sector
+public class J10_DistanceTests : SectorTest
 {
-    static Transform At(string name, float x, float y, Transform parent = null)
-    {
-        var t = new GameObject(name).transform;
-        if (parent != null) t.SetParent(parent);
-        t.position = new Vector3(x, y);
-        return t;
-    }
-
     [Fact]
     public void APlatformDipsWhenThePlayerJumpsOffItAndLiftsWhenThePlayerFallsOffIt()
     {
@@ -54,12 +46,12 @@ public class J03DistanceTests : J03Sector
         Transform hull = null;
         Sector(() =>
         {
-            var vehicle = At("Boat", 20, 0).gameObject.AddComponent<MovingVehicle>();
-            hull = vehicle.vehicle = At("Hull", 20, -0.5f, vehicle.transform);
-            vehicle.lefToptVehiclePoint = At("Top left", 19, 0, hull);
-            vehicle.rightBottomVehiclePoint = At("Bottom right", 21, -1, hull);
-            vehicle.startPoint = At("Start", 20, 0);
-            vehicle.endPoint = At("End", 35, 0);
+            var vehicle = At("Boat", 20).AddComponent<MovingVehicle>();
+            hull = vehicle.vehicle = At("Hull", 20, -0.5f, vehicle).transform;
+            vehicle.lefToptVehiclePoint = At("Top left", 19, 0, hull).transform;
+            vehicle.rightBottomVehiclePoint = At("Bottom right", 21, -1, hull).transform;
+            vehicle.startPoint = At("Start", 20).transform;
+            vehicle.endPoint = At("End", 35).transform;
         }, -12, 20, 0, 20, 80, 0);
         var onBoard = new List<bool>();
         EventManager.onPlayerIsOnWehicle += onBoard.Add;
@@ -82,7 +74,7 @@ public class J03DistanceTests : J03Sector
             saw = Trap<SawEnemy>(40, 6).transform;
             saw.GetComponent<SawEnemy>().audioSource = saw.gameObject.AddComponent<AudioSource>();
             var move = saw.gameObject.AddComponent<MovingEnemy>();
-            move.endPoint = At("Saw end", 40, 0.5f);
+            move.endPoint = At("Saw end", 40, 0.5f).transform;
             move.moveDuration = 0.5f;
         }, -12, 20, 0, 20, 80, 0);
         Assert.True(UnityHost.RunUntil(() => X > 34, 4));
@@ -97,13 +89,13 @@ public class J03DistanceTests : J03Sector
     [Fact]
     public void CheckPlayerDistanceTellsItsPartsEachStateAsThePlayerComesAndPasses()
     {
-        J03States states = null;
+        RecordedStates states = null;
         Sector(() =>
         {
-            var go = At("Watcher", 60, 0).gameObject;
+            var go = At("Watcher", 60);
             go.AddComponent<SpriteRenderer>();
             go.AddComponent<CheckPlayerDistance>();
-            states = go.AddComponent<J03States>();
+            states = go.AddComponent<RecordedStates>();
         }, -12, 20, 0, 20, 100, 0);
         UnityHost.Run(7.5f);
         Assert.Equal(new[] { "away", "close", "visible", "out", "invisible" }, states.calls.Select(c => c.call));

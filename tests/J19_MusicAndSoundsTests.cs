@@ -5,7 +5,7 @@ using Object = UnityEngine.Object;
 using Xunit;
 
 // J19 Music and sounds: the right clip plays on each event, pauses with the game and stops on reload.
-public class J06MusicAndSoundsTests : GameTest
+public class J19_MusicAndSoundsTests : GameTest
 {
     static AudioClip Clip(string name) => new AudioClip { name = name };
 

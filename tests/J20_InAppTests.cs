@@ -6,7 +6,7 @@ using Xunit;
 using State = InAppManager.InAppState;
 
 /// <summary>J20 in-app purchases through the billing stand-in.</summary>
-public class J07_InAppTests : GameTest
+public class J20_InAppTests : GameTest
 {
     InAppManager inApp;
     SetProduct product;
@@ -15,7 +15,7 @@ public class J07_InAppTests : GameTest
     void Launch()
     {
         GameObject adMob = null;
-        StartScene(2, () => { adMob = J07_Scenes.AdMob(new GameObject("AdMob")); shop = J07_Scenes.Shop(); });
+        StartScene(2, () => { adMob = ShopAndAdvertScenes.AdMob(new GameObject("AdMob")); shop = ShopAndAdvertScenes.Shop(); });
         inApp = adMob.GetComponent<InAppManager>();
         product = adMob.GetComponent<SetProduct>();
         UnityHost.Run(0.1f);
@@ -100,7 +100,7 @@ public class J07_InAppTests : GameTest
         };
         var closes = new Action<ShowInAppScreen.Screen>[]
         {
-            s => EventManager.OnShopingMenu(false, s), s => J07_Scenes.PressEscape(), s => shop.HideScreen(),
+            s => EventManager.OnShopingMenu(false, s), s => Press(KeyCode.Escape), s => shop.HideScreen(),
         };
         for (int i = 0; i < screens.Length; i++)
         {

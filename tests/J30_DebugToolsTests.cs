@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // J30 Debug and benchmark tools.
-public class J09_DebugToolsTests : GameTest
+public class J30_DebugToolsTests : GameTest
 {
     static string Logged(Action run)
     {
@@ -202,14 +202,6 @@ public class J09_DebugToolsTests : GameTest
         NoScriptErrors();
     }
 
-    static GameObject At(string name, float x, GameObject parent = null)
-    {
-        var made = new GameObject(name);
-        made.transform.position = new Vector3(x, 0);
-        if (parent != null) made.transform.SetParent(parent.transform);
-        return made;
-    }
-
     [Fact]
     public void ListingAndSceneToolsLogCountStopScaleAndSwitchWhatTheirCodeNames()
     {
@@ -234,11 +226,11 @@ public class J09_DebugToolsTests : GameTest
                     At("Table", 0).AddComponent<LeaderboarsCount>();
                     path = At("Trajectory", 0);
                     path.AddComponent<SetTrajectoryOn>();
-                    At("Dot", 0, path).AddComponent<BoxCollider2D>();
+                    At("Dot", 0, parent: path).AddComponent<BoxCollider2D>();
                     sparks = At("Sparks", 0);
                     sparks.AddComponent<TMPSSS>();
                     sparks.AddComponent<ParticleSystem>().Play();
-                    At("Spark", 0, sparks).AddComponent<ParticleSystem>().Play();
+                    At("Spark", 0, parent: sparks).AddComponent<ParticleSystem>().Play();
                     (sign = At("Sign", -15)).AddComponent<TMP_ChangeScale>();
                     (pillar = At("Pillar", 35)).AddComponent<TMP_ChangeScale02>();
                     At("FPS event", 12).AddComponent<DebugFpsEvents>()._color = Color.red;

@@ -5,9 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 // J14 Level select and J15 Difficulty choice and level start, on the progress J9 saves.
-public class J05_LevelSelectTests : GameTest
+public class J14_J15_LevelSelectTests : GameTest
 {
-    readonly Sprite starOn = J05.Art(), starOff = J05.Art(), normal = J05.Art(), hard = J05.Art(), insane = J05.Art(), none = J05.Art(), highlighted = J05.Art();
+    readonly Sprite starOn = MenuScenes.Art(), starOff = MenuScenes.Art(), normal = MenuScenes.Art(), hard = MenuScenes.Art(), insane = MenuScenes.Art(), none = MenuScenes.Art(), highlighted = MenuScenes.Art();
     readonly Color notPlayed = new Color(0.5f, 0.5f, 0.5f, 1);
     ShowPanelsUI panels;
     GameObject content;
@@ -21,46 +21,46 @@ public class J05_LevelSelectTests : GameTest
     // The level menu: 0 the sector icons, 1 the chosen sector's stars, difficulty buttons and Play.
     void LevelMenu()
     {
-        GameObject canvas = J05.Go("Canvas"), list = J05.Go("Sectors", canvas), startPanel = J05.Go("StartLevel", canvas);
+        GameObject canvas = MenuScenes.Go("Canvas"), list = MenuScenes.Go("Sectors", canvas), startPanel = MenuScenes.Go("StartLevel", canvas);
         (panels = canvas.AddComponent<ShowPanelsUI>()).allMenus = new[] { list, startPanel };
-        content = J05.Go("Content", list);
+        content = MenuScenes.Go("Content", list);
         content.AddComponent<ScrollSnapRect>();
         list.AddComponent<SaveScrollPosition>().scrollObject = content;
         foreach (int build in new[] { 21, 22, 23, 24, 8 })
         {
-            var icon = J05.Go("Sector " + build, content).AddComponent<ChooseLevel>();
+            var icon = MenuScenes.Go("Sector " + build, content).AddComponent<ChooseLevel>();
             icon.levelBuildIndex = build;
-            icon.levelIcon = J05.Go("Icon", icon);
+            icon.levelIcon = MenuScenes.Go("Icon", icon);
             icon.levelIcon.AddComponent<Button>();
-            GameObject Img(string name) => J05.Img(name, icon).gameObject;
+            GameObject Img(string name) => MenuScenes.Img(name, icon).gameObject;
             (icon.star1, icon.star2, icon.star3, icon.difficulty, icon.lockedIcon) = (Img("1"), Img("2"), Img("3"), Img("Difficulty"), Img("Locked"));
-            (icon.starsBG, icon.payToContinueImage) = (J05.Go("StarsBG", icon), J05.Go("PayToContinue", icon));
+            (icon.starsBG, icon.payToContinueImage) = (MenuScenes.Go("StarsBG", icon), MenuScenes.Go("PayToContinue", icon));
             (icon.starOn, icon.defaultImage, icon.normal, icon.hard, icon.insane) = (starOn, none, normal, hard, insane);
             icons[build] = icon;
-            status[build] = J05.Txt("Status", icon);
+            status[build] = MenuScenes.Txt("Status", icon);
             status[build].gameObject.AddComponent<PrintLevelStatusStatistics>().sceneIndex = build;
         }
         var bg = canvas.AddComponent<ChangeBGColor>();
-        (bg.contentLevels, bg.backgroundImage) = (content, background = J05.Img("Background", canvas));
+        (bg.contentLevels, bg.backgroundImage) = (content, background = MenuScenes.Img("Background", canvas));
 
         start = startPanel.AddComponent<StartLevelUI>();
         (start.starOn, start.normalDifSprite, start.hardDifSprite, start.insaneDifSprite, start.noneDifSprite) = (starOn, normal, hard, insane, none);
-        Image Row() { var i = J05.Img("Image", startPanel); i.sprite = starOff; return i; }
+        Image Row() { var i = MenuScenes.Img("Image", startPanel); i.sprite = starOff; return i; }
         (start.normalStar1, start.normalStar2, start.normalStar3, start.normalStarBG) = (Row(), Row(), Row(), Row());
         (start.hardStar1, start.hardStar2, start.hardStar3, start.hardStarBG, start.hardlocked) = (Row(), Row(), Row(), Row(), Row());
         (start.insaneStar1, start.insaneStar2, start.insaneStar3, start.insaneStarBG, start.insanelocked) = (Row(), Row(), Row(), Row(), Row());
         (start.normalDifficult, start.hardDifficult, start.insaneDifficult) = (Row(), Row(), Row());
         start.normalDifficult.color = notPlayed;
-        startPanel.AddComponent<LevelTitle>().title = title = J05.Txt("Title", startPanel);
-        (buttons = J05.Buttons(startPanel)).highlitedSprite = highlighted;
+        startPanel.AddComponent<LevelTitle>().title = title = MenuScenes.Txt("Title", startPanel);
+        (buttons = MenuScenes.Buttons(startPanel)).highlitedSprite = highlighted;
     }
 
     // Sector 01 won on normal (3 stars) and hard (1), sector 02 on normal (2), sector 03 open.
     static void Progress()
     {
-        J05.Win(21, 1, 3);
-        J05.Win(21, 2, 1);
-        J05.Win(22, 1, 2);
+        MenuScenes.Win(21, 1, 3);
+        MenuScenes.Win(21, 2, 1);
+        MenuScenes.Win(22, 1, 2);
         Relaunch();
     }
 
@@ -118,8 +118,8 @@ public class J05_LevelSelectTests : GameTest
         Assert.Equal((Color)new Color32(167, 231, 0, 255), background.color);
 
         content.transform.position = new Vector3(-300, 0);
-        J05.Press(KeyCode.Escape); // on the first screen of the level menu: back to the main menu
-        Assert.Equal(2, J05.Active);
+        Press(KeyCode.Escape); // on the first screen of the level menu: back to the main menu
+        Assert.Equal(2, MenuScenes.Active);
         StartScene(3, LevelMenu);
         Assert.True(content.transform.position == new Vector3(-300, 0));
         NoScriptErrors();
@@ -129,8 +129,7 @@ public class J05_LevelSelectTests : GameTest
     public void DifficultyChoiceAndPlay()
     {
         Progress();
-        var shop = new List<ShowInAppScreen.Screen>();
-        EventManager.onShopingMenu += (open, screen) => shop.Add(screen);
+        var shop = ShopScreens();
         StartScene(3, LevelMenu);
         UnityHost.AddScene(21, "Sector", () => { });
         panels.ShowOneScreenQuick(1);
@@ -149,7 +148,7 @@ public class J05_LevelSelectTests : GameTest
         Assert.NotSame(highlighted, buttons.normalImage.sprite);
         buttons.LoadScene();
         UnityHost.Step();
-        Assert.Equal(21, J05.Active);
+        Assert.Equal(21, MenuScenes.Active);
         Assert.Equal(2, GlobalPrefs.Instance.GlobalDifficult);
         Relaunch();
         Assert.Equal(2, GlobalPrefs.Instance.GlobalDifficult);

@@ -5,9 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 // J18 Settings.
-public class J05_SettingsTests : GameTest
+public class J18_SettingsTests : GameTest
 {
-    readonly Sprite on = J05.Art(), off = J05.Art();
+    readonly Sprite on = MenuScenes.Art(), off = MenuScenes.Art();
     readonly AudioMixer mixer = new AudioMixer();
     AudioMasterMenu audio;
     UIEveryplay replays;
@@ -16,14 +16,14 @@ public class J05_SettingsTests : GameTest
     // The main menu's settings panel: audio and replay switches and the reset button.
     void Settings()
     {
-        var panel = J05.Go("Settings");
+        var panel = MenuScenes.Go("Settings");
         audio = panel.AddComponent<AudioMasterMenu>();
-        (audio.mixer, audio.audioOn, audio.audioOff, audio.audioImage, audio.audioText) = (mixer, on, off, J05.Img("AudioIcon", panel), J05.Txt("AudioText", panel));
+        (audio.mixer, audio.audioOn, audio.audioOff, audio.audioImage, audio.audioText) = (mixer, on, off, MenuScenes.Img("AudioIcon", panel), MenuScenes.Txt("AudioText", panel));
         replays = panel.AddComponent<UIEveryplay>();
-        (replays.switchaAbleImage, replays.switchableText) = (J05.Img("RecIcon", panel), J05.Txt("RecText", panel));
-        var button = J05.Go("ResetButton", panel);
+        (replays.switchaAbleImage, replays.switchableText) = (MenuScenes.Img("RecIcon", panel), MenuScenes.Txt("RecText", panel));
+        var button = MenuScenes.Go("ResetButton", panel);
         reset = button.AddComponent<StopResetingGame>();
-        (reset.restTextObject, reset.restTextObject2) = (J05.Go("Hold to reset", button), J05.Go("Reset done", button));
+        (reset.restTextObject, reset.restTextObject2) = (MenuScenes.Go("Hold to reset", button), MenuScenes.Go("Reset done", button));
     }
 
     float Volume => mixer.GetFloat("masterVolume", out float v) ? v : float.NaN;
@@ -62,7 +62,7 @@ public class J05_SettingsTests : GameTest
     [Fact]
     public void ResetNeedsAOneSecondHold()
     {
-        J05.Win(21, 1, 3);
+        MenuScenes.Win(21, 1, 3);
         Relaunch();
         StartScene(2, Settings);
         foreach (var release in new System.Action<PointerEventData>[] { reset.OnPointerUp, reset.OnPointerExit })

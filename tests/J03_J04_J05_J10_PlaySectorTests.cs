@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>A sector built in code as the Unity scene holds it, and a log of the player's events.</summary>
-public abstract class J03Sector : GameTest
+public abstract class SectorTest : GameTest
 {
     protected GameObject player;
     protected readonly List<string> log = new List<string>();
@@ -15,7 +15,7 @@ public abstract class J03Sector : GameTest
     protected float Y => player.transform.position.y;
     protected int Count(string e) => log.Count(l => l == e);
 
-    protected J03Sector()
+    protected SectorTest()
     {
         EventManager.onPlayerJump += repeated => log.Add("jump");
         EventManager.onPlayerBigJump += () => log.Add("big jump");
@@ -62,7 +62,7 @@ public abstract class J03Sector : GameTest
 }
 
 /// <summary>Records what VisibleObjectsManager tells it, with the player's x at that moment.</summary>
-public class J03Visual : MonoBehaviour, IVisualizable
+public class RecordedVisual : MonoBehaviour, IVisualizable
 {
     public readonly List<(string call, float playerX)> calls = new List<(string, float)>();
     public Vector2 TransformPosition => transform.position;
@@ -73,7 +73,7 @@ public class J03Visual : MonoBehaviour, IVisualizable
 }
 
 // J3 run and jump, J4 traps, J5 death and reload, J10 objects by distance: one run of each job.
-public class J03PlaySectorTests : J03Sector
+public class J03_J04_J05_J10_PlaySectorTests : SectorTest
 {
     [Fact]
     public void J3_RunsAtItsSpeedStepsDownJumpsAGapOnATapAndDiesOnceOffTheLastPlatform()
@@ -159,8 +159,8 @@ public class J03PlaySectorTests : J03Sector
     [Fact]
     public void J10_ObjectsAreToldVisibleWithinThirtyAndInvisibleTwentyBehind()
     {
-        J03Visual saw = null;
-        Sector(() => (saw = new GameObject("Saw").AddComponent<J03Visual>()).transform.position = new Vector3(45, 0), -12, 20, 0, 20, 80, 0);
+        RecordedVisual saw = null;
+        Sector(() => (saw = new GameObject("Saw").AddComponent<RecordedVisual>()).transform.position = new Vector3(45, 0), -12, 20, 0, 20, 80, 0);
         UnityHost.Run(6.5f);
         Assert.InRange(saw.calls.First().playerX, 15, 15.4f);
         Assert.Equal(("invisible", 1), (saw.calls.Last().call, saw.calls.Count(c => c.call == "invisible")));

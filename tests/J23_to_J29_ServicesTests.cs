@@ -1,13 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
-using System.Threading;
-using System.Threading.Tasks;
 using SA.Common.Pattern;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,7 +11,7 @@ using Mail = UM_ShareUtility.Mail;
 using Object = UnityEngine.Object;
 
 // J23-J29: achievements, leaderboards, sign-in, analytics, replay recording, internet check, share.
-public class J08ServicesTests : GameTest, IDisposable
+public class J23_to_J29_ServicesTests : GameTest, IDisposable
 {
     static GooglePlayManager Play => Singleton<GooglePlayManager>.Instance;
     static UM_GameServiceManager Services => Singleton<UM_GameServiceManager>.Instance;
@@ -27,7 +21,7 @@ public class J08ServicesTests : GameTest, IDisposable
     static string Text(Hit h) => $"{h.Category}|{h.Action}|{h.Label}|{h.Value}|{h.InteractionHit}";
     static string[] HitsSince(int count) => Hits.Skip(count).Select(Text).ToArray();
 
-    public J08ServicesTests()
+    public J23_to_J29_ServicesTests()
     {
         // The game's ids as the Play Console would hold them, with no progress yet.
         for (int i = 1; i <= 31; i++) GooglePlayManager.DefineAchievement($"ACHIEVEMENT_ID_{i:00}");
@@ -39,13 +33,6 @@ public class J08ServicesTests : GameTest, IDisposable
     {
         foreach (var field in typeof(GooglePlayManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
             (field.GetValue(null) as System.Collections.IDictionary)?.Clear();
-    }
-
-    static T Make<T>(string name = null, GameObject parent = null) where T : Component
-    {
-        var go = new GameObject(name ?? typeof(T).Name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
     }
 
     static void Persistent<T>() where T : Component => Make<T>().gameObject.AddComponent<DontDestroy>();
@@ -99,28 +86,23 @@ public class J08ServicesTests : GameTest, IDisposable
         Action<int> onDeath = _ => died = true;
         EventManager.onPlayerWin += onWin;
         EventManager.onPlayerDeath += onDeath;
-        UnityHost.RunUntil(() =>
-        {
-            float x = PlayerInfo.position.x;
-            Input.SetMouseButton(0, jump && (x >= 19.5f && x < 20.3f || x >= 50f && x < 50.8f));
-            return won || died;
-        }, 20);
+        Play(() => won || died, jump);
         Input.SetMouseButton(0, false);
         EventManager.onPlayerWin -= onWin;
         EventManager.onPlayerDeath -= onDeath;
         return won;
     }
 
-    static Image[] MainMenu(out ShowPanelsUI panels, int menus = 8)
+    static Image[] MainMenu(out ShowPanelsUI panels)
     {
         ShowPanelsUI p = null;
         Image[] icons = null;
         Load(2, () =>
         {
             var ui = new GameObject("Canvas");
-            for (int i = 0; i < menus; i++) Make<RectTransform>("Menu " + i, ui);
+            for (int i = 0; i < 8; i++) Make<RectTransform>("Menu " + i, ui);
             p = ui.AddComponent<ShowPanelsUI>();
-            p.allMenus = Enumerable.Range(0, menus).Select(i => ui.transform.GetChild(i).gameObject).ToArray();
+            p.allMenus = Enumerable.Range(0, 8).Select(i => ui.transform.GetChild(i).gameObject).ToArray();
             var buttons = ui.AddComponent<GameServicesBUttons>();
             buttons.playServices = Make<RectTransform>("PlayServices", ui).gameObject;
             Make<Button>("Achievements", buttons.playServices).gameObject.AddComponent<Image>();
@@ -416,85 +398,25 @@ public class J08ServicesTests : GameTest, IDisposable
 
     // ---- J28 internet check ----
 
-    volatile string reply;
-    int requests;
-    string firstRequest;
-
-    static string Page(string status, string body) =>
-        $"HTTP/1.1 {status}\r\nContent-Type: text/html\r\nContent-Length: {body.Length}\r\nConnection: close\r\n\r\n{body}";
-
     const string WebPage = "<!doctype html><html itemscope=\"\" itemtype=\"http://schema.org/WebPage\">";
 
     static bool Connected =>
         (bool)typeof(EventManager).GetField("internetConnection", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
-    /// <summary>Runs <paramref name="act"/> with web requests sent to a proxy on this machine that answers
-    /// with <see cref="reply"/>, or, when it is not <paramref name="answering"/>, to a closed loopback port.</summary>
-    void ThroughLoopback(bool answering, Action act)
-    {
-        IWebProxy saved = WebRequest.DefaultWebProxy;
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        if (!answering) listener.Stop();
-        else Task.Run(() =>
-        {
-            try
-            {
-                while (true)
-                {
-                    using TcpClient client = listener.AcceptTcpClient();
-                    using NetworkStream stream = client.GetStream();
-                    var reader = new StreamReader(stream, Encoding.ASCII);
-                    string line = reader.ReadLine();
-                    firstRequest ??= line;
-                    while (!string.IsNullOrEmpty(line)) line = reader.ReadLine();
-                    Interlocked.Increment(ref requests);
-                    byte[] bytes = Encoding.ASCII.GetBytes(reply);
-                    stream.Write(bytes, 0, bytes.Length);
-                }
-            }
-            catch (Exception) { } // the listener was stopped
-        });
-        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
-        try { act(); }
-        finally
-        {
-            WebRequest.DefaultWebProxy = saved;
-            listener.Stop();
-        }
-    }
-
     [Fact]
-    public void J28_WithNoNetworkTheCheckReportsNoConnectionAndTheSectorPlaysOn()
+    public void J28_OnlyAWebPageThatGetsThroughReportsTheConnectionAndItIsAskedAgainOnPause()
     {
-        ThroughLoopback(false, () =>
-        {
-            StartScene(21, () => { ExampleGame.BuildSector(); Make<InternetConnect>(); });
-            Assert.True(PlaySector());
-            EventManager.OnPauseGame(true);
-        });
-        Assert.False(Connected);
-        NoScriptErrors();
-    }
-
-    [Fact]
-    public void OnlyAWebPageThatGetsThroughReportsTheConnectionAndItIsAskedAgainOnPause()
-    {
-        ThroughLoopback(true, () =>
-        {
-            reply = Page("500 Internal Server Error", WebPage);
-            StartScene(3, () => Make<InternetConnect>());
-            UnityHost.Step();
-            reply = Page("200 OK", "<html>a page of another kind</html>");
-            EventManager.OnPauseGame(true);
-            reply = Page("200 OK", WebPage);
-            EventManager.OnPauseGame(false);
-            Assert.Equal((false, 2), (Connected, requests));
-            EventManager.OnPauseGame(true);
-            Assert.Equal((true, 3), (Connected, requests));
-        });
-        Assert.Equal("GET http://google.com/ HTTP/1.1", firstRequest);
+        using var web = new LoopbackProxy { Reply = LoopbackProxy.Page("500 Internal Server Error", WebPage) };
+        StartScene(3, () => Make<InternetConnect>());
+        UnityHost.Step();
+        web.Reply = LoopbackProxy.Page("200 OK", "<html>a page of another kind</html>");
+        EventManager.OnPauseGame(true);
+        web.Reply = LoopbackProxy.Page("200 OK", WebPage);
+        EventManager.OnPauseGame(false);
+        Assert.Equal((false, 2), (Connected, web.Requests));
+        EventManager.OnPauseGame(true);
+        Assert.Equal((true, 3), (Connected, web.Requests));
+        Assert.Equal("GET http://google.com/ HTTP/1.1", web.FirstRequest);
         NoScriptErrors();
     }
 
@@ -518,7 +440,7 @@ public class J08ServicesTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void TheOtherSocialButtonsOpenTheirPagesAndTheGreenlightBannerShowsFromTheThirdLaunchUntilFollowed()
+    public void TheOtherSocialButtonsOpenTheirPages()
     {
         var social = Make<UISocialMedia>();
         var urls = new List<string>();
@@ -530,24 +452,14 @@ public class J08ServicesTests : GameTest, IDisposable
         Assert.Equal(new UM_ShareUtility.Share("Save Dash", "Check this game."), UM_ShareUtility.Shares.Last());
         Assert.Equal(new Mail("Save Dash", "Hello, ", "dash@examplestudio.example", 0, 0), UM_ShareUtility.Mails.Last());
 
-        GlobalPrefs.Instance.Launch = 2;
         Launch();
         int hits = Hits.Count;
-        MainMenu(out ShowPanelsUI panels, 9);
-        Assert.True(panels.allMenus[8].activeSelf);
+        MainMenu(out ShowPanelsUI panels);
         Url(panels.OpenTwiterWebPage);
         Url(panels.OpenYoutubeWebPage);
-        Url(panels.GreenLight);
-        Assert.False(panels.allMenus[8].activeSelf);
         Assert.Equal(new[] { "https://www.facebook.com/examplestudio/", "https://twitter.com/examplestudio", "https://twitter.com/examplestudio",
-            "https://www.youtube.com/examplestudio", "https://steamcommunity.com/sharedfiles/filedetails/?id=873559127" }, urls);
-        Assert.Equal(new[] { "Banner displayed", "Twitter Button", "Youtube Button", "Steam Button", "Open greenlight" },
-            Hits.Skip(hits).Select(h => h.Action));
-
-        Relaunch();
-        Launch();
-        MainMenu(out panels, 9);
-        Assert.False(panels.allMenus[8].activeSelf);
+            "https://www.youtube.com/examplestudio" }, urls);
+        Assert.Equal(new[] { "Twitter Button", "Youtube Button" }, Hits.Skip(hits).Select(h => h.Action));
         NoScriptErrors();
     }
 

@@ -5,7 +5,7 @@ using Xunit;
 using Ready = AdvertTimer.ReadyToPlayAd;
 
 /// <summary>J22 video adverts after a death through the ad stand-ins.</summary>
-public class J07_VideoAdTests : GameTest
+public class J22_VideoAdTests : GameTest
 {
     VideoAdsManager ads;
     int loads, pausedStarts;
@@ -18,7 +18,7 @@ public class J07_VideoAdTests : GameTest
         {
             more?.Invoke();
             new GameObject("LevelIsLoaded").AddComponent<LevelIsLoadedScript>();
-            ads ??= J07_Scenes.Adverts();
+            ads ??= ShopAndAdvertScenes.Adverts();
         });
         UnityHost.SceneLoaded += index => loads++;
         EventManager.onPauseGameButton += () => pausedStarts++;
