@@ -100,7 +100,7 @@ public abstract class GameTest
     }
 
     /// <summary>Steps the example sector, holding the tap over the saw (x 20) and the gap (x 50).</summary>
-    protected static bool Play(Func<bool> until, bool jump = true, float max = 20) => UnityHost.RunUntil(() =>
+    protected static bool PlayExampleSector(Func<bool> until, bool jump = true, float max = 20) => UnityHost.RunUntil(() =>
     {
         float x = PlayerInfo.position.x;
         Input.SetMouseButton(0, jump && (x >= 19.5f && x < 20.3f || x >= 50f && x < 50.8f));

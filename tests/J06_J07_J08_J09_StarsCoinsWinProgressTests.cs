@@ -52,7 +52,7 @@ public class J06_J07_J08_J09_StarsCoinsWinProgressTests : GameTest
             sound.gameObject.AddComponent<SoundPlayerSimple>();
             sound.gameObject.AddComponent<PlayStarSound>().pickUpStar = clip;
         });
-        Play(() => PlayerInfo.position.x > 15);
+        PlayExampleSector(() => PlayerInfo.position.x > 15);
 
         Assert.Equal(new[] { new Vector3(10, 0.5f) }, picked);
         Assert.True(hud.star1.enabled);
@@ -86,7 +86,7 @@ public class J06_J07_J08_J09_StarsCoinsWinProgressTests : GameTest
         UnityHost.Step();
         var clones = GameObject.FindGameObjectsWithTag("Coin");
         Assert.Equal(new[] { 11f, 13 }, clones.Select(c => c.transform.position.x));
-        Play(() => PlayerInfo.position.x > 18);
+        PlayExampleSector(() => PlayerInfo.position.x > 18);
         Assert.Equal(4, collected);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Coin"));
         NoScriptErrors();
@@ -133,14 +133,14 @@ public class J06_J07_J08_J09_StarsCoinsWinProgressTests : GameTest
         UnityHost.AddScene(5, "End", () => { });
         UnityHost.SceneLoaded += i => endAt = Time.time;
 
-        Assert.True(Play(() => steps.Count == 2));
+        Assert.True(PlayExampleSector(() => steps.Count == 2));
         Assert.Equal(new[] { "anim", "teleported" }, steps);
         Assert.True(teleport.isPlaying);
         Assert.False(player.GetComponent<Collider2D>().enabled);
         Assert.False(player.GetComponentInChildren<MeshRenderer>().enabled);
         Assert.Equal(10f, cam.fieldOfView, 3);
         Assert.NotEqual(Vector3.zero, cam.transform.position);
-        Assert.True(Play(() => SceneManager.GetActiveScene().buildIndex == 5));
+        Assert.True(PlayExampleSector(() => SceneManager.GetActiveScene().buildIndex == 5));
 
         var win = Assert.Single(wins);
         Assert.Equal((1, 1, Sector01, 8), (win.difficutly, win.stars, win.sceneBuildIndex, win.sceneID));
@@ -190,9 +190,9 @@ public class J06_J07_J08_J09_StarsCoinsWinProgressTests : GameTest
         Assert.Equal(("Sector 01", "Normal Mode", "1"), (sectorName.text, mode.text, attempt.text));
         float deathX = 0;
         EventManager.onPlayerDeath += n => deathX = PlayerInfo.position.x;
-        Assert.True(Play(() => PlayerInfo.death, jump: false));
+        Assert.True(PlayExampleSector(() => PlayerInfo.death, jump: false));
         Assert.Equal(new[] { "loaded", "started" }, events);
-        Assert.True(Play(() => events.Count == 3));
+        Assert.True(PlayExampleSector(() => events.Count == 3));
         UnityHost.Step();
         Assert.Equal("2", attempt.text);
         NoScriptErrors();
@@ -211,9 +211,9 @@ public class J06_J07_J08_J09_StarsCoinsWinProgressTests : GameTest
         Assert.Equal(saved.RecordDistance * 0.01f, record.progress.localScale.x, 4);
         Assert.Equal(new Vector3(deathX, 0, 1), UnityEngine.Object.FindObjectsOfType<Transform>().Single(t => t.name == "RecordMarker(Clone)").position);
         Assert.False(newRecord.textRenderer.enabled);
-        Assert.True(Play(() => newRecord.textRenderer.enabled));
+        Assert.True(PlayExampleSector(() => newRecord.textRenderer.enabled));
         Assert.InRange(PlayerInfo.position.x, deathX + 10, deathX + 11);
-        Assert.True(Play(() => PlayerInfo.win));
+        Assert.True(PlayExampleSector(() => PlayerInfo.win));
         NoScriptErrors();
 
         Relaunch();

@@ -86,7 +86,7 @@ public class J23_to_J29_ServicesTests : GameTest, IDisposable
         Action<int> onDeath = _ => died = true;
         EventManager.onPlayerWin += onWin;
         EventManager.onPlayerDeath += onDeath;
-        Play(() => won || died, jump);
+        PlayExampleSector(() => won || died, jump);
         Input.SetMouseButton(0, false);
         EventManager.onPlayerWin -= onWin;
         EventManager.onPlayerDeath -= onDeath;
