@@ -52,7 +52,7 @@ public class J20_InAppTests : GameTest
         Assert.False(shop.itemBoughtPanel.activeSelf);
         Assert.Equal(State.NothnigBought, inApp.inAppPurchaseState);
         Assert.All(Ads.Concat(Offers).Concat(Buttons), Assert.True);
-        Assert.Equal((true, false, 8), (Locks().sector7Paid, Locks().all, LockedLevels.Instance.LockedLevelBuildIndex));
+        Assert.Equal(((true, false), 8), (Locks(), LockedLevels.Instance.LockedLevelBuildIndex));
         NoScriptErrors();
     }
 
