@@ -41,6 +41,7 @@ public class CameraMove : MonoBehaviour {
                 currentPlatformIndex++;
             }
         }
+        currentPlatform = allcolliders[currentPlatformIndex];
     }
     void Update ()
     {

@@ -55,8 +55,8 @@ public class PlaceMeshToEnemyPosition : MonoBehaviour, IDeath {
         if (randomRotation)
         {
             float random = Random.Range(0f, 359f);
-            mesh.transform.rotation = Quaternion.Euler(mesh.transform.rotation.x, random, 
-                mesh.transform.rotation.z);
+            mesh.transform.rotation = Quaternion.Euler(mesh.transform.eulerAngles.x, random, 
+                mesh.transform.eulerAngles.z);
         }
     }
 

@@ -36,6 +36,9 @@ public class PlatformCollision : MonoBehaviour
                 currentGroundIndex++;
             }
         }
+        nextGroundIndex = Mathf.Min(currentGroundIndex + 1, allColliders.Length - 1);
+        currentGround = allColliders[currentGroundIndex].bounds;
+        nextGround = allColliders[nextGroundIndex].bounds;
 	}
      
 	void Update ()

@@ -714,7 +714,7 @@ public class PlayerMove : MonoBehaviour
         }
         while (currentPlatformIndex <= platforms.Length - 1)
         {
-            while (bottomLeftPoint.position.x > currentPlatform.topRight.x)
+            while (bottomLeftPoint.position.x > currentPlatform.topRight.x && currentPlatformIndex < platforms.Length)
             {
                 currentPlatform = platforms[currentPlatformIndex++];
             }
@@ -751,12 +751,12 @@ public class PlayerMove : MonoBehaviour
     }
     void SwitchRightPointWhenJumping(Vector2 jumpEndPoint)
     {
-        while (jumpEndPoint.x > rightEndPoint.x)
+        while (jumpEndPoint.x > rightEndPoint.x && rightPointIndex < rightPoints.Length - 1)
         {
             rightPointIndex++;
             rightEndPoint = SetRightEndPoint(rightEndPoint);
         }
-        if(!Mathf.Approximately(jumpEndPoint.y, rightEndPoint.y))
+        if(!Mathf.Approximately(jumpEndPoint.y, rightEndPoint.y) && rightPointIndex < rightPoints.Length - 1)
         {
             rightPointIndex++;
             rightEndPoint = SetRightEndPoint(rightEndPoint);

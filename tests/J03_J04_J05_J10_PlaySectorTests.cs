@@ -79,11 +79,12 @@ public class J03_J04_J05_J10_PlaySectorTests : SectorTest
     public void J3_RunsAtItsSpeedStepsDownJumpsAGapOnATapAndDiesOnceOffTheLastPlatform()
     {
         Transform camera = null;
-        Sector(() => camera = new GameObject("Camera").AddComponent<CameraMove>().transform, -12, 30, 0, 30, 50, -2, 54, 70, -2);
+        Sector(() => camera = new GameObject("Camera").AddComponent<CameraMove>().transform, -30, -12, 1, -12, 30, 0, 30, 50, -2, 54, 70, -2);
         Assert.Equal(0, X);
         UnityHost.Run(1);
         Assert.InRange(X, 10.8f, 11.2f); // sector 01 on normal: 11 a second
         Assert.Equal(0.5f, Y);
+        Assert.Equal(0, camera.position.y); // the platform it starts on, not the one behind
 
         Assert.True(UnityHost.RunUntil(() => Count("landing") == 1, 3));
         Assert.InRange(X, 30, 34);
@@ -100,6 +101,14 @@ public class J03_J04_J05_J10_PlaySectorTests : SectorTest
         Assert.True(X > 70);
         UnityHost.Run(1);
         Assert.Equal(new[] { "landing", "jump", "landing", "death 1" }, log);
+
+        // After a rewind the run starts again; a tap at the end of a short last platform jumps off it.
+        log.Clear();
+        Sector(() => player.AddComponent<Rewind>(), -12, 20, 0, 20, 30, 0, 30, 32, 0);
+        Assert.True(UnityHost.RunUntil(() => X > 25, 3));
+        Press(KeyCode.M);
+        Tap(() => X > 30.8f);
+        Assert.True(UnityHost.RunUntil(() => log.Contains("death 1"), 3));
         NoScriptErrors();
     }
 

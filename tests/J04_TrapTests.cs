@@ -82,6 +82,11 @@ public class J04_TrapTests : SectorTest
         Assert.Equal(new[] { "death 7" }, log);
         Assert.Equal(new[] { new Vector3(22.8f, 0) }, enemyPositions);
         Assert.True(Y < 0);
+
+        log.Clear(); // starting on the second platform
+        Sector(null, -30, -5, 0, -5, 20, 0, 20, 40, 1);
+        Assert.True(UnityHost.RunUntil(() => log.Count > 0, 3));
+        Assert.Equal(new[] { "death 7" }, log);
         NoScriptErrors();
     }
 

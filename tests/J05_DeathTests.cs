@@ -52,6 +52,8 @@ public class J05_DeathTests : SectorTest
             place.mesh = UnityHost.CreatePrefab("Stain");
             place.mesh.AddComponent<MeshRenderer>();
             place.y_Offset = 1;
+            place.randomRotation = true;
+            place.mesh.transform.rotation = Quaternion.Euler(30, 0, 0);
             var blood = UnityHost.CreatePrefab("Blood");
             blood.AddComponent<PlayBloodObjectsParticles>();
             Make<MeshFilter>(parent: blood.transform).gameObject.AddComponent<AnimationObjectsScript>()._sequence = new[] { frame, frame, frame };
@@ -87,6 +89,7 @@ public class J05_DeathTests : SectorTest
         var stain = Played<PlaceMeshToEnemyPosition>().mesh;
         Assert.True(stain.GetComponent<MeshRenderer>().enabled);
         Assert.Equal(new Vector3(8, 1.5f), stain.transform.position);
+        Assert.Equal(30, stain.transform.eulerAngles.x, 3);
         Assert.Same(frame, Played<AnimationObjectsScript>().GetComponent<MeshFilter>().mesh);
         Assert.InRange(Played<RunOnDeathRandomAnim>().deathMesh.GetComponent<Animator>().GetInteger("Random"), 1, 3);
         Assert.True(explosion.GetComponentInChildren<MeshRenderer>().enabled);
