@@ -151,7 +151,7 @@ public class ExplosionAnimation : MonoBehaviour, IDeath {
 
         foreach (var item in materials)
         {
-            item.color = new Color(item.color.r, item.color.g, item.color.b, 255);
+            item.color = new Color(item.color.r, item.color.g, item.color.b, 1);
         }
 
         foreach (var item in particleRenderers)

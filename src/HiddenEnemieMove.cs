@@ -22,6 +22,6 @@ public class HiddenEnemieMove : MonoBehaviour, IMoveableEnemy {
             transform.position = Vector3.LerpUnclamped(transform.position, parentPos, perc);
             yield return null;
         }
-        transform.position = transform.position;
+        transform.position = parentPos;
     }
 }

@@ -39,14 +39,14 @@ public class LaserEnemie : MonoBehaviour, IEnemy {
         while (time > 0)
         {
             time -= Time.deltaTime;
-            foreach (var item in laserParticles)
+            for (int i = 0; i < laserParticles.Length; i++)
             {
-                Vector3 pos = item.position;
+                Vector3 pos = laserParticles[i].position;
                 pos = UnityEngine.Random.insideUnitSphere * time;
                 pos *= amount;
-                pos += transform.position;
-                pos.x = transform.position.x;
-                item.position = pos;
+                pos += startPositions[i];
+                pos.x = startPositions[i].x;
+                laserParticles[i].position = pos;
             }
             yield return null;
         }

@@ -68,17 +68,17 @@ public class PlaceMeshesToPlatfromPosition : MonoBehaviour, IDeath {
 
     void OnDestroy()
     {
-        if (oneGridBlood.gameObject != null)
+        if (oneGridBlood != null)
         {
             Destroy(oneGridBlood.gameObject);
         }
 
-        if (twoGridBlood.gameObject != null)
+        if (twoGridBlood != null)
         {
             Destroy(twoGridBlood.gameObject);
         }
 
-        if (threeGridBlood.gameObject != null)
+        if (threeGridBlood != null)
         {
             Destroy(threeGridBlood.gameObject);
         }

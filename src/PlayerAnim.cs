@@ -236,7 +236,7 @@ public class PlayerAnim : MonoBehaviour
 
                     //start animations from player jump start position
                     RotateLegsToStartPosition();
-					RotateLegsToStartPosition();
+					RotatePlayerToStartPosition();
                     ScalePlayerToStartPosition();
                     ScalseFallingTransformToStartPosition();
                     break;
@@ -423,7 +423,7 @@ public class PlayerAnim : MonoBehaviour
         if (lerpTime_RotationLegs < animLegsRotationSpeed * 2.0f)
         {
             lerpTime_RotationLegs = lerpTime_RotationLegs + Time.deltaTime;
-            float perc = lerpTime_RotationLegs / animLegsRotationSpeed * 2.0f;
+            float perc = lerpTime_RotationLegs / (animLegsRotationSpeed * 2.0f);
 
             Quaternion frontLegRotation = frontLegRight.localRotation;
             Quaternion backLegRotation = backLegRight.localRotation;

@@ -12,7 +12,7 @@ public class PlayerAnimFalling : MonoBehaviour
         EventManager.onPlayerDeath += OnDeath;
     }
 
-    void OnDestroy()
+    void OnDisable()
     {
         EventManager.onPlayerLanding -= OnLanding;
         EventManager.onPlayerDeath -= OnDeath;

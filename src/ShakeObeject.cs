@@ -13,7 +13,7 @@ public class ShakeObeject : MonoBehaviour {
         {
             time -= Time.deltaTime;
 
-            transform.position = Random.insideUnitCircle * time * amout;
+            transform.position = startPos + (Vector3)(Random.insideUnitCircle * time * amout);
 
             yield return null;
         }
