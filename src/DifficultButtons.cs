@@ -103,6 +103,9 @@ public class DifficultButtons : MonoBehaviour
         normalImage.sprite = notSelected;
         hardImage.sprite = notSelected;
         insaneImage.sprite = notSelected;
+        normalText.font = fontNormal;
+        hardText.font = fontNormal;
+        insaneText.font = fontNormal;
 
         if (playSound != null)
             playSound.PlaySound(3);

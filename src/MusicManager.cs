@@ -59,6 +59,7 @@ public class MusicManager : MonoBehaviour {
 	{
 		
 		musicSource.clip = music;
+		SetMusicVolume(musicOnOff);
 		musicSource.Play();
 	
 	}
@@ -117,6 +118,7 @@ public class MusicManager : MonoBehaviour {
 	{
 		if(isPlaying)
 			musicSource.UnPause();
+		isPlaying = false;
 	}
 
 	void OnWin(OnWin onWin)

@@ -41,6 +41,7 @@ public class PulseButton : MonoBehaviour, IPointerDownHandler
     public void OnPointerDown(PointerEventData eventData)
     {
         StopAllCoroutines();
+        rectTransfrom.localScale = from;
     }
 
 

@@ -13,9 +13,9 @@ public class SaveScrollPosition : MonoBehaviour
         rectTransform = scrollObject.GetComponent<RectTransform>();
 
         // nastaveni odkud
-        Vector2 pos;
-        pos.x = PlayerPrefs.GetFloat("rectx");
-        pos.y = PlayerPrefs.GetFloat("recty");
+        Vector3 pos = rectTransform.transform.position;
+        pos.x = PlayerPrefs.GetFloat("rectx", pos.x);
+        pos.y = PlayerPrefs.GetFloat("recty", pos.y);
         rectTransform.transform.position = pos;
     }
 

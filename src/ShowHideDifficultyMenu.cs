@@ -92,7 +92,7 @@ public class ShowHideDifficultyMenu : MonoBehaviour
     {
         if (difficultyMenuOpen)
         {
-            lockedLevelMenuOpen = true;
+            lockedLevelMenuOpen = open;
         }
     }
 }

@@ -34,6 +34,7 @@ public class SoundPlayerMultiple : MonoBehaviour {
         {
             audioSource.Stop();
         }
+        audioSource.loop = false;
         audioSources.Enqueue(audioSource);
         return audioSource;
     }

@@ -59,7 +59,7 @@ public class UIColor : MonoBehaviour
         while (lerpTime < time)
         {
             lerpTime += Time.unscaledDeltaTime;
-            float percentage = lerpTime / time;
+            float percentage = Mathf.Clamp01(lerpTime / time);
             percentage = Tweener.Interpolation(percentage, ease);
             
             // Mathf.Lerp clamps its factor to 0..1, so an easing that overshoots cannot push alpha
@@ -78,7 +78,7 @@ public class UIColor : MonoBehaviour
         while (lerpTime < time)
         {
             lerpTime += Time.unscaledDeltaTime;
-            float percentage = lerpTime / time;
+            float percentage = Mathf.Clamp01(lerpTime / time);
             percentage = Tweener.Interpolation(percentage, ease);
 
             // Text fades always run between 0 and 1, with no custom bounds.

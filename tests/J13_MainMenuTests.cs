@@ -110,7 +110,7 @@ public class J13_MainMenuTests : GameTest
             button.gameObject.AddComponent<UIScale>().delay = 0.2f;
             fade = MenuScenes.Img("Fade", canvas);
             var fader = fade.gameObject.AddComponent<UIFadeImageAlpha>();
-            (fader.fadeIn, fader.uIColor, fader.delay) = (true, color, 0.1f);
+            (fader.fadeIn, fader.uIColor, fader.delay, fader.ease, fader.animationTime) = (true, color, 0.1f, Tweener.EaseType.EaseInCirc, 0.51f);
             badge = MenuScenes.Img("Badge", canvas);
             badge.gameObject.AddComponent<UISetActiveImage>().delay = 0.3f;
         });

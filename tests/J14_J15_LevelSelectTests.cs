@@ -25,6 +25,7 @@ public class J14_J15_LevelSelectTests : GameTest
         (panels = canvas.AddComponent<ShowPanelsUI>()).allMenus = new[] { list, startPanel };
         content = MenuScenes.Go("Content", list);
         content.AddComponent<ScrollSnapRect>();
+        content.transform.position = new Vector3(120, 40, 5);
         list.AddComponent<SaveScrollPosition>().scrollObject = content;
         foreach (int build in new[] { 21, 22, 23, 24, 8 })
         {
@@ -101,6 +102,7 @@ public class J14_J15_LevelSelectTests : GameTest
         Progress();
         StartScene(3, LevelMenu);
         UnityHost.Step();
+        Assert.True(content.transform.position == new Vector3(120, 40, 5)); // nothing saved yet
         bool[] IconStars(ChooseLevel c) => new[] { c.star1, c.star2, c.star3 }.Select(s => s.activeSelf && s.GetComponent<Image>().sprite == starOn).ToArray();
         Assert.Equal(new[] { true, false, false }, IconStars(icons[21]));
         Assert.Same(hard, icons[21].difficulty.GetComponent<Image>().sprite);
@@ -121,7 +123,7 @@ public class J14_J15_LevelSelectTests : GameTest
         Press(KeyCode.Escape); // on the first screen of the level menu: back to the main menu
         Assert.Equal(2, MenuScenes.Active);
         StartScene(3, LevelMenu);
-        Assert.True(content.transform.position == new Vector3(-300, 0));
+        Assert.True(content.transform.position == new Vector3(-300, 0, 5));
         NoScriptErrors();
     }
 

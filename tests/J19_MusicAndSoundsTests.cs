@@ -100,6 +100,8 @@ public class J19_MusicAndSoundsTests : GameTest
         Assert.InRange(source.volume, 0.01f, 0.99f);
         UnityHost.Run(0.6f);
         Assert.False(source.isPlaying);
+        EventManager.OnLevelIsLoaded();
+        Assert.True(source.isPlaying && source.volume == 1f);
         NoScriptErrors();
     }
 
@@ -156,12 +158,12 @@ public class J19_MusicAndSoundsTests : GameTest
         stopped.PlaySound(a);
         stopped.StopSound();
 
-        multiple.PlaySound(a);
+        multiple.PlaySoundLooped(a);
         multiple.PlaySound(b, 0.5f);
         Assert.Equal("a b", Playing(multiple.gameObject));
         Assert.Equal(0.5f, two[1].volume);
         multiple.PlaySoundRandomPitch(c, 2f, 3f);   // the oldest source is taken again
-        Assert.Same(c, two[0].clip);
+        Assert.True(two[0].clip == c && !two[0].loop);
         Assert.InRange(two[0].pitch, 2f, 3f);
 
         EventManager.OnPauseGame(true);
