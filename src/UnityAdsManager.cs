@@ -60,9 +60,8 @@ public class UnityAdsManager : MonoBehaviour
 
     private void HandleShowResult(ShowResult result)
     {
-        // The result is not inspected, so finished, skipped and failed videos all take the reload
-        // branch.
-        OnVideoFinished(true);
+        // Only a video watched to the end takes the reload branch; a skipped or failed one resumes.
+        OnVideoFinished(result == ShowResult.Finished);
     }
 
 }

@@ -96,7 +96,7 @@ public class J22_VideoAdTests : GameTest
     }
 
     [Fact]
-    public void AdColonyVideoPausesThenReloadsPausedAndAVideoNotShownResumesInPlace()
+    public void AdColonyVideoPausesThenReloadsPausedAndAVideoNotShownOrSkippedResumesInPlace()
     {
         var pauses = new List<bool>();
         int resets = 0;
@@ -116,6 +116,12 @@ public class J22_VideoAdTests : GameTest
         UnityHost.Step();
         Assert.Equal(new[] { true, false }, pauses);
         Assert.Equal((2, 1), (resets, loads));
+
+        Advertisement.Result = ShowResult.Skipped;
+        ads.unityAdsManager.PlayVideAd();
+        UnityHost.Step();
+        Assert.Equal(new[] { true, false, false }, pauses);
+        Assert.Equal((3, 1), (resets, loads));
         NoScriptErrors();
     }
 }

@@ -1,11 +1,11 @@
 // Stand-in for the legacy Unity Ads API (UnityEngine.Advertisements: Advertisement, ShowOptions,
-// ShowResult). A video is always at hand; Show plays it through at once, counts it and hands
-// ShowResult.Finished to the options' resultCallback.
+// ShowResult). A video is always at hand; Show plays it at once, counts it and hands Result
+// (Finished unless a test sets another) to the options' resultCallback.
 using System;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Finished }
+    public enum ShowResult { Skipped, Finished }
 
     public class ShowOptions
     {
@@ -15,6 +15,7 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static int Shown { get; private set; }
+        public static ShowResult Result { get; set; } = ShowResult.Finished;
 
         public static bool IsReady() => true;
 
@@ -22,7 +23,7 @@ namespace UnityEngine.Advertisements
         {
             Shown++;
             Debug.Log("[UnityAds] video shown, placement " + (placementId ?? "default"));
-            showOptions?.resultCallback?.Invoke(ShowResult.Finished);
+            showOptions?.resultCallback?.Invoke(Result);
         }
     }
 }
