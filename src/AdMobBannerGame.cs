@@ -235,11 +235,15 @@ public class AdMobBannerGame : MonoBehaviour
             // here we can disable all adverts
             EventManager.onDisableAds -= DisableAllAds;
             // The handler is removed first, so later disable events are ignored; the banner is
-            // destroyed only if one was created.
+            // destroyed only if one was created, and its placeholder canvases go with it.
             if (bannerId1 != 0)
             {
                 DestroyBanner(bannerId1);
+                bannerId1 = 0;
             }
+            showBanner = false;
+            advertCanvas.SetActive(false);
+            tabetAdvertCanvas.SetActive(false);
         }
     }
 

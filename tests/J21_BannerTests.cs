@@ -76,7 +76,7 @@ public class J21_BannerTests : GameTest
         EventManager.OnShowAdMobBanner(true);
         UnityHost.Run(1);
         Assert.Empty(NewBanners);
-        Assert.False(game.gameObject.activeSelf);
+        Assert.False(game.gameObject.activeSelf || game.advertCanvas.activeSelf);
         NoScriptErrors();
     }
 
