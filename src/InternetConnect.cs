@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Net;
 using System.IO;
+using System.Threading.Tasks;
 
 public class InternetConnect : MonoBehaviour
 {
@@ -21,11 +22,12 @@ public class InternetConnect : MonoBehaviour
         CheckConnection(true);
     }
 
-    private void CheckConnection(bool pause)
+    private async void CheckConnection(bool pause)
     {
         if (pause)
         {
-            string html = GetHtmlFromUri("http://google.com");
+            // The request waits on a worker thread, so a slow network does not stop the frames.
+            string html = await Task.Run(() => GetHtmlFromUri("http://google.com"));
             if (html == string.Empty)
             {
                 return;

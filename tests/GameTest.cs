@@ -108,7 +108,8 @@ public abstract class GameTest
     }, max);
 
     /// <summary>The internet, for WWW and WebRequest: a proxy on this machine that answers every request
-    /// with <see cref="Reply"/> and counts them, or, when it is not answering, a closed port.</summary>
+    /// with <see cref="Reply"/> and counts them, or, when it is not answering, a port that takes requests
+    /// and never answers.</summary>
     protected sealed class LoopbackProxy : IDisposable
     {
         readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -124,7 +125,6 @@ public abstract class GameTest
             Environment.SetEnvironmentVariable("UNITY_WWW_PROXY", address);
             WebRequest.DefaultWebProxy = new WebProxy(address);
             if (answering) Task.Run(Serve);
-            else listener.Stop();
         }
 
         public static string Page(string status, string body) =>
@@ -142,8 +142,8 @@ public abstract class GameTest
                     string line = reader.ReadLine();
                     FirstRequest ??= line;
                     while (!string.IsNullOrEmpty(line)) line = reader.ReadLine();
-                    Interlocked.Increment(ref Requests);
                     byte[] bytes = Encoding.ASCII.GetBytes(Reply);
+                    Interlocked.Increment(ref Requests);
                     stream.Write(bytes, 0, bytes.Length);
                 }
             }

@@ -404,19 +404,26 @@ public class J23_to_J29_ServicesTests : GameTest, IDisposable
         (bool)typeof(EventManager).GetField("internetConnection", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
     [Fact]
-    public void J28_OnlyAWebPageThatGetsThroughReportsTheConnectionAndItIsAskedAgainOnPause()
+    public void J28_OnlyAWebPageThatGetsThroughReportsTheConnectionAndItIsAskedAgainOnPauseWithoutStoppingTheFrames()
     {
         using var web = new LoopbackProxy { Reply = LoopbackProxy.Page("500 Internal Server Error", WebPage) };
         StartScene(3, () => Make<InternetConnect>());
-        UnityHost.Step();
+        Assert.True(LoopbackProxy.RunUntil(() => web.Requests == 1));
         web.Reply = LoopbackProxy.Page("200 OK", "<html>a page of another kind</html>");
         EventManager.OnPauseGame(true);
+        Assert.True(LoopbackProxy.RunUntil(() => web.Requests == 2));
         web.Reply = LoopbackProxy.Page("200 OK", WebPage);
         EventManager.OnPauseGame(false);
         Assert.Equal((false, 2), (Connected, web.Requests));
         EventManager.OnPauseGame(true);
-        Assert.Equal((true, 3), (Connected, web.Requests));
+        Assert.True(LoopbackProxy.RunUntil(() => Connected));
+        Assert.Equal(3, web.Requests);
         Assert.Equal("GET http://google.com/ HTTP/1.1", web.FirstRequest);
+
+        using var silent = new LoopbackProxy(answering: false);
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        EventManager.OnPauseGame(true);
+        Assert.InRange(clock.ElapsedMilliseconds, 0, 1000);
         NoScriptErrors();
     }
 
