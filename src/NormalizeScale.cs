@@ -13,6 +13,7 @@ public class NormalizeScale : MonoBehaviour
     {
         normalizedNumber = (number - scale01MinMax.x) / (scale01MinMax.y - scale01MinMax.x);
         normalizedNumber *= normalizedScaleMinMax.y - normalizedScaleMinMax.x;
+        normalizedNumber += normalizedScaleMinMax.x;
     }
 
     /// <summary>
@@ -28,7 +29,7 @@ public class NormalizeScale : MonoBehaviour
     {
         float normalizedNumber = (scaleA_Value - scaleA_minValue) / (scaleA_maxValue - scaleA_minValue);
         normalizedNumber *= scaleB_maxValue - scaleB_minValue;
-        return normalizedNumber;
+        return scaleB_minValue + normalizedNumber;
     }
 
     /// <summary>

@@ -255,6 +255,7 @@ public class J30_DebugToolsTests : GameTest
             IDebugable mark = GameObject.FindObjectsOfType<DebugFpsEvents>().Single();
             Assert.Equal((12f, Color.red), (mark.Position, mark.Color));
             Assert.Equal(25f, scale.normalizedNumber, 1e-4f);
+            Assert.Equal(35f, NormalizeScale.ConvertFloat_ScaleToScale(0, 10, 10, 110, 2.5f), 1e-4f);
             Assert.True(main.activeSelf);
             show.ShowBenchMark();
             show.DisableBenchMark();
