@@ -13,7 +13,7 @@ public class GetMeshName : MonoBehaviour
         print(meshFilters.Length);
         for (int i = 0; i < meshFilters.Length; i++)
         {
-            nameOfEachMesh[i] = meshFilters[i].mesh.name;
+            nameOfEachMesh[i] = meshFilters[i].sharedMesh.name;
         }
 
         string[] difrentNamesOfMeshes = nameOfEachMesh.Distinct().ToArray();

@@ -16,7 +16,7 @@ public class GetMeshNameTest : MonoBehaviour
             MeshFilter[] meshFilters = FindObjectsOfType<MeshFilter>();
             for (int j = 0; j < meshFilters.Length; j++)
             {
-                nameOfEachMesh.Add(meshFilters[j].mesh.name);
+                nameOfEachMesh.Add(meshFilters[j].sharedMesh.name);
             }
 
         }

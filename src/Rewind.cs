@@ -82,6 +82,10 @@ public class Rewind : MonoBehaviour
 		}
 
 		positionBuffer = new Vector2[rewindRange];
+		for(int i = 0; i < rewindRange; i++)
+		{
+			positionBuffer[i] = transform.position;
+		}
 		positionBufferIndex = 0;
 	}
 

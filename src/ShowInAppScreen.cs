@@ -70,8 +70,8 @@ public class ShowInAppScreen : MonoBehaviour
     void OnShopingmenu(bool open, Screen screen)
     {
         this.screen = screen;
-        ShowScreen();
         if (open) {
+            ShowScreen();
         } else {
             HideScreen();
         }

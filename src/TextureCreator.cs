@@ -118,7 +118,9 @@ public class TextureCreator : MonoBehaviour
     void FillTexture()
     {
         // An RGB24 texture with no mipmaps, _imageWide by 128 pixels; the sprite's pivot is its
-        // lower-left corner.
+        // lower-left corner. The sprite and texture of the last call are freed first.
+        Destroy(_sprite);
+        Destroy(_texture);
         _texture = new Texture2D(_imageWide, _imageHeight, TextureFormat.RGB24, false);
         _texture.name = "My Texture";
 
@@ -227,7 +229,7 @@ public class TextureCreator : MonoBehaviour
             {
                 int value = 2;
 
-                if (globalFrame < _fpsBuffer.Length - 1 && globalFrame >= 0)
+                if (globalFrame < _fpsBuffer.Length && globalFrame >= 0)
                 {
                     value = _fpsBuffer[globalFrame];
                 }

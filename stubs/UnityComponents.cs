@@ -91,7 +91,7 @@ namespace UnityEngine
     public class ParticleSystemRenderer : Renderer { }
 
     public class Mesh : Object { }
-    public class MeshFilter : Component { public Mesh mesh; }
+    public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh => mesh; }
 
     public class Light : Behaviour { public float intensity = 1f; }
     public class Camera : Behaviour { public float fieldOfView = 60f; }
