@@ -24,7 +24,7 @@ public class AttemptCounter : MonoBehaviour
         EventManager.onGameStarted += Count;
         EventManager.onLoadLevelMenu += DestroyThisObject;
         EventManager.onPlayerDeath += OnPlayerDeath;
-        EventManager.onPlayerWin += OnplayerWin;
+        EventManager.onPlayerWin += OnPlayerWin;
     }
 
     void OnDisable()
@@ -32,7 +32,7 @@ public class AttemptCounter : MonoBehaviour
         EventManager.onGameStarted -= Count;
         EventManager.onLoadLevelMenu -= DestroyThisObject;
         EventManager.onPlayerDeath -= OnPlayerDeath;
-        EventManager.onPlayerWin -= OnplayerWin;
+        EventManager.onPlayerWin -= OnPlayerWin;
     }
 
     public static void ResetValue()
@@ -72,7 +72,7 @@ public class AttemptCounter : MonoBehaviour
         }
     }
 
-    void OnplayerWin(OnWin onWin)
+    void OnPlayerWin(OnWin onWin)
     {
         TimeSpent += Time.timeSinceLevelLoad;
     }
