@@ -106,7 +106,7 @@ public static class EventManager
     public static event Action onPlayerBigJump;
     public static event Action onPlayerLanding;
     public static event Action onPlayerStartFalling;
-    public static event Action<bool> onPlayerIsOnWehicle;
+    public static event Action<bool> onPlayerIsOnVehicle;
     public static event Action<int> onPlayerDeath;
     public static event Action<Vector3> onEnemyPosition;
     public static event Action<float, Tweener.EaseType> onPlayerStopMove;
@@ -140,9 +140,9 @@ public static class EventManager
         if (onPlayerStartFalling != null) onPlayerStartFalling();
     }
 
-    public static void OnPlayerIsOnWehicle(bool onBoat)
+    public static void OnPlayerIsOnVehicle(bool onBoat)
     {
-        if (onPlayerIsOnWehicle != null) onPlayerIsOnWehicle(onBoat);
+        if (onPlayerIsOnVehicle != null) onPlayerIsOnVehicle(onBoat);
     }
 
     public static void OnPlayerDeath(int number)

@@ -66,7 +66,7 @@ public class MovingVehicle : MonoBehaviour, IVisualizable {
                             if (animIsRunning)
                             {
                                 animIsRunning = false;
-                                EventManager.OnPlayerIsOnWehicle(true);
+                                EventManager.OnPlayerIsOnVehicle(true);
                             }
                             yield return null;
                             continue;
@@ -78,14 +78,14 @@ public class MovingVehicle : MonoBehaviour, IVisualizable {
             if (!animIsRunning)
             {
                 animIsRunning = true;
-                EventManager.OnPlayerIsOnWehicle(false);
+                EventManager.OnPlayerIsOnVehicle(false);
             }
             yield return null;
         }
         if (!animIsRunning)
         {
             animIsRunning = true;
-            EventManager.OnPlayerIsOnWehicle(false);
+            EventManager.OnPlayerIsOnVehicle(false);
         }
         Vector3 pos = vehicle.position;
         pos.x = endPoint.position.x;

@@ -64,7 +64,7 @@ public class PlayerAnim : MonoBehaviour
         EventManager.onPlayerStartFalling += OnPlayerStartFalling;
         EventManager.onPlayerLanding += OnLanding;
         EventManager.onStartWinAnim += StartWinAnim;
-        EventManager.onPlayerIsOnWehicle += PlayerIsOnBoat;
+        EventManager.onPlayerIsOnVehicle += PlayerIsOnBoat;
     }
 
     void OnDisable()
@@ -73,7 +73,7 @@ public class PlayerAnim : MonoBehaviour
         EventManager.onPlayerStartFalling -= OnPlayerStartFalling;
         EventManager.onPlayerLanding -= OnLanding;
         EventManager.onStartWinAnim -= StartWinAnim;
-        EventManager.onPlayerIsOnWehicle -= PlayerIsOnBoat;
+        EventManager.onPlayerIsOnVehicle -= PlayerIsOnBoat;
     }
 
     void Start()

@@ -54,7 +54,7 @@ public class J10_DistanceTests : SectorTest
             vehicle.endPoint = At("End", 35).transform;
         }, -12, 20, 0, 20, 80, 0);
         var onBoard = new List<bool>();
-        EventManager.onPlayerIsOnWehicle += onBoard.Add;
+        EventManager.onPlayerIsOnVehicle += onBoard.Add;
         Assert.True(UnityHost.RunUntil(() => onBoard.Count > 0, 3));
         float offset = hull.position.x - X;
         Assert.InRange(offset, -0.2f, 0.2f);
