@@ -41,8 +41,8 @@ public static class EventManager
         LoadScene(sceneIndex);
     }
 
-    // value is true when the start scene asks; the main menu loads either way.
-    public static void OnLoadMainMenu(bool value)
+    // fromStartScene is true when the start scene asks; the main menu loads either way.
+    public static void OnLoadMainMenu(bool fromStartScene)
     {
         LoadScene(mainMenuBuildIndex);
     }
