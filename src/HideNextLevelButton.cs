@@ -7,7 +7,7 @@ public class HideNextLevelButton : MonoBehaviour {
     private void Awake() {
         int levelID = LevelsList.Instance.GetSceneID(SceneManager.GetActiveScene().buildIndex);
 
-        if (levelID >= LevelsList.Instance.lastLevelindex) {
+        if (levelID >= LevelsList.Instance.lastLevelIndex) {
             nextLevelButton.SetActive(false);
         }
     }

@@ -7,7 +7,7 @@ public class LastLevelUIChange : MonoBehaviour, IChangeUI {
     public void ChangeUI()
     {
         int currentlyIndex = WinManager.sceneID;
-        int lastLevelindex = LevelsList.Instance.lastLevelindex;
+        int lastLevelindex = LevelsList.Instance.lastLevelIndex;
 
         if (lastLevelindex == currentlyIndex)
         {

@@ -23,7 +23,7 @@ public class LevelsList
     }
 
     // Scene id of the last sector.
-    public int lastLevelindex
+    public int lastLevelIndex
     {
         get { return PlayerInfo.firstLevelBuildIndex + sectorBuildIndices.Length - 1; }
     }
