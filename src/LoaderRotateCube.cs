@@ -7,7 +7,7 @@ public class LoaderRotateCube : MonoBehaviour
 
 	void Update()
 	{
-		float ms = speed * Time.deltaTime;
-		transform.Rotate(new Vector3(0, 0, (float)Math.Round(ms, 3)));
+		float angle = speed * Time.deltaTime;
+		transform.Rotate(new Vector3(0, 0, (float)Math.Round(angle, 3)));
 	}
 }

@@ -188,8 +188,8 @@ public class ProgressManager : MonoBehaviour
         {
             float fullDistance = levelEnd.transform.position.x;
             float onePercent = fullDistance * 0.01f;
-            float precentDistance = PlayerInfo.position.x / onePercent;
-            int result = (int)Mathf.Round(precentDistance);
+            float percentDistance = PlayerInfo.position.x / onePercent;
+            int result = (int)Mathf.Round(percentDistance);
             if (result > _recordDistance)
             {
                 _recordDistance = result;

@@ -20,9 +20,9 @@ public class Record_UI : MonoBehaviour
         GameObject endPoint = GameObject.FindWithTag("LevelEndPoint");
         levelEnd = endPoint != null ? endPoint.transform : new GameObject("LevelEndPoint").transform;
 
-        int funcLevelID = SceneManager.GetActiveScene().buildIndex;
+        int buildIndex = SceneManager.GetActiveScene().buildIndex;
         GlobalPrefs globalPrefs = GlobalPrefs.Instance;
-        LevelPrefs levelPrefs = new LevelPrefs(funcLevelID, globalPrefs.GlobalDifficult);
+        LevelPrefs levelPrefs = new LevelPrefs(buildIndex, globalPrefs.GlobalDifficult);
 
         recordDistance = levelPrefs.RecordDistance;
         if (recordDistance > 99)
