@@ -21,7 +21,7 @@ public class NewRecordDistance : MonoBehaviour
 
 		if (recordDistance < 100 && recordPosition > 20) 
 		{
-			recordInstance = Instantiate (recordObject, new Vector3 (recordPosition, 0, 1), Quaternion.identity) as Transform;
+			recordInstance = Instantiate (recordObject, new Vector3 (recordPosition, 0, 1), Quaternion.identity);
 			StartCoroutine (Record_Coroutine ());
 		}
 	}

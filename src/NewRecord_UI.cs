@@ -35,8 +35,7 @@ public class NewRecord_UI : MonoBehaviour
 
     private IEnumerator FadePercTextOut_Coroutine(float time)
     {
-        Color color = new Color();
-        color = Color.white;
+        Color color = Color.white;
         while (true)
         {
             float lerpTime = time;

@@ -114,7 +114,7 @@ public class ProgressManager : MonoBehaviour
 
     void OnDeath(int deathNumber)
     {
-        _deaths = deathNumber != 0 ? true : false;
+        _deaths = deathNumber != 0;
         _totalDistance = PlayerInfo.position.x;
         RecordDistance(deathNumber);
     }
@@ -186,7 +186,7 @@ public class ProgressManager : MonoBehaviour
     {
         if (number != 0)
         {
-            float fullDistance = levelEnd.transform.position.x;
+            float fullDistance = levelEnd.position.x;
             float onePercent = fullDistance * 0.01f;
             float percentDistance = PlayerInfo.position.x / onePercent;
             int result = (int)Mathf.Round(percentDistance);

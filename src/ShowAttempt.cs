@@ -10,8 +10,7 @@ public class ShowAttempt : MonoBehaviour
     private void Start()
     {
         Text toPrint = GetComponent<Text>();
-        int attempt;
-        attempt = AttemptCounter.Attempt;
+        int attempt = AttemptCounter.Attempt;
         attempt++;
         toPrint.text = attempt.ToString();
     }
