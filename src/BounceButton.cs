@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 [RequireComponent(typeof(UnityEngine.UI.Button))]
 public class BounceButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandler {
-    RectTransform rectTransfrom;
+    RectTransform rectTransform;
     Vector3 from = Vector3.one;
     Vector3 to = new Vector3(1.1f, 0.85f, 0);
     Tweener.EaseType ease = Tweener.EaseType.EaseOutBounce;
@@ -12,11 +12,11 @@ public class BounceButton : MonoBehaviour, IPointerDownHandler, IPointerExitHand
 
     void OnEnable()
     {
-        rectTransfrom.localScale = from;
+        rectTransform.localScale = from;
     }
     void Awake()
     {
-        rectTransfrom = GetComponent<RectTransform>();
+        rectTransform = GetComponent<RectTransform>();
     }
 
     public void OnPointerDown(PointerEventData eventData)
@@ -37,7 +37,7 @@ public class BounceButton : MonoBehaviour, IPointerDownHandler, IPointerExitHand
             lerpTime += Time.deltaTime;
             float t = lerpTime / time;
             float perc = Tweener.Interpolation(t, easeType);
-            rectTransfrom.localScale = Vector3.LerpUnclamped(from, to, perc);
+            rectTransform.localScale = Vector3.LerpUnclamped(from, to, perc);
             yield return null;
         }
     }

@@ -37,14 +37,14 @@ public class LevelDifficultScreen : MonoBehaviour {
     private int totalLevelCount;
 
     private void OnEnable() {
-        EventManager.onChangeSceneIndex += OnLevelWasChoosed;
+        EventManager.onChangeSceneIndex += OnLevelWasChosen;
     }
 
     private void OnDisable() {
-        EventManager.onChangeSceneIndex -= OnLevelWasChoosed;
+        EventManager.onChangeSceneIndex -= OnLevelWasChosen;
     }
 
-    private void OnLevelWasChoosed(int buildIndexNumber) {
+    private void OnLevelWasChosen(int buildIndexNumber) {
         ChangeState(easyLevelsInfo, buildIndexNumber);
         ChangeState(normalLevelsInfo, buildIndexNumber);
         ChangeState(hardLevelsInfo, buildIndexNumber);

@@ -28,7 +28,7 @@ public class LevelInfo
 
 
     // this is level Difficult
-    private int lveleDiff;
+    private int levelDiff;
 
     private int levelBuildIndex;
     private bool playToContinue; // need LockedLevel class to initialize this variable

@@ -85,8 +85,8 @@ public class MusicManager : MonoBehaviour {
 		while(lerpTime < time)
 		{
 		    lerpTime += Time.deltaTime;
-		    float precent = lerpTime/time;
-		    musicSource.volume = Mathf.Lerp(from ,to, precent);
+		    float percent = lerpTime/time;
+		    musicSource.volume = Mathf.Lerp(from ,to, percent);
 		    yield return null;
 		}
 	}
@@ -99,8 +99,8 @@ public class MusicManager : MonoBehaviour {
 		while(lerpTime < time)
 		{
 		    lerpTime += Time.deltaTime;
-		    float precent = lerpTime/time;
-		    musicSource.volume = Mathf.Lerp(from ,to, precent);
+		    float percent = lerpTime/time;
+		    musicSource.volume = Mathf.Lerp(from ,to, percent);
 		    yield return null;
 		}
 		musicSource.Stop();

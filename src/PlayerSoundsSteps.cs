@@ -15,19 +15,19 @@ public class PlayerSoundsSteps : MonoBehaviour
 
 	void OnEnable ()
 	{
-		EventManager.onPlayerJump += NotRuning;
-		EventManager.onPlayerLanding += Runing;
+		EventManager.onPlayerJump += NotRunning;
+		EventManager.onPlayerLanding += Running;
 		EventManager.onLevelReload += StopSounds;
-		EventManager.onPlayerDeath += NotRuning;
+		EventManager.onPlayerDeath += NotRunning;
 		EventManager.onLevelIsLoaded += OnGameStarted;
 		EventManager.onPauseGame += OnPause;
 	}
 	void OnDisable ()
 	{
-		EventManager.onPlayerJump -= NotRuning;
-		EventManager.onPlayerLanding -= Runing;
+		EventManager.onPlayerJump -= NotRunning;
+		EventManager.onPlayerLanding -= Running;
 		EventManager.onLevelReload -= StopSounds;
-		EventManager.onPlayerDeath -= NotRuning;
+		EventManager.onPlayerDeath -= NotRunning;
 		EventManager.onLevelIsLoaded -= OnGameStarted;
 		EventManager.onPauseGame -= OnPause;
 		StopAllCoroutines();
@@ -38,15 +38,15 @@ public class PlayerSoundsSteps : MonoBehaviour
 		StartCoroutine (PlayStepsSounds_Coroutine());
 	}
 
-	void NotRuning (bool repeated)
+	void NotRunning (bool repeated)
 	{
 		running = false;
 	}
-	void NotRuning (int number)
+	void NotRunning (int number)
 	{
 		running = false;
 	}
-	void Runing ()
+	void Running ()
 	{
 		running = true;
 	}

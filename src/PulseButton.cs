@@ -7,7 +7,7 @@ public class PulseButton : MonoBehaviour, IPointerDownHandler
 
     // Properties
     // Main button RectTransform
-    private RectTransform rectTransfrom;
+    private RectTransform rectTransform;
 
     private WaitForSeconds waitForSecondsLonger;
 
@@ -23,7 +23,7 @@ public class PulseButton : MonoBehaviour, IPointerDownHandler
     //main class methods
     private void Awake()
     {
-        rectTransfrom = GetComponent<RectTransform>();
+        rectTransform = GetComponent<RectTransform>();
         waitForSecondsLonger = new WaitForSeconds(time02);
     }
 
@@ -41,7 +41,7 @@ public class PulseButton : MonoBehaviour, IPointerDownHandler
     public void OnPointerDown(PointerEventData eventData)
     {
         StopAllCoroutines();
-        rectTransfrom.localScale = from;
+        rectTransform.localScale = from;
     }
 
 
@@ -69,11 +69,11 @@ public class PulseButton : MonoBehaviour, IPointerDownHandler
                 // depending on lerpTime value choose direction
                 if (time * 0.5 > lerpTime)
                 {
-                    rectTransfrom.localScale = Vector3.LerpUnclamped(from, to, perc);
+                    rectTransform.localScale = Vector3.LerpUnclamped(from, to, perc);
                 }
                 else
                 {
-                    rectTransfrom.localScale = Vector3.LerpUnclamped(to, from, perc);
+                    rectTransform.localScale = Vector3.LerpUnclamped(to, from, perc);
                 }
                 // has to be included always
                 yield return null;

@@ -13,14 +13,14 @@ public class SoundPlayerMultiple : MonoBehaviour {
     {
         EventManager.onPauseGame += OnPause;
         EventManager.onLevelReload += StopAll;
-        AdColony.OnVideoFinished += OnVideAdvert;
+        AdColony.OnVideoFinished += OnVideoAdvert;
     }
     void OnDisable ()
     {
         StopAll(true);
         EventManager.onPauseGame -= OnPause;
         EventManager.onLevelReload -= StopAll;
-        AdColony.OnVideoFinished -= OnVideAdvert;
+        AdColony.OnVideoFinished -= OnVideoAdvert;
     }
 	void Awake () 
     {
@@ -115,7 +115,7 @@ public class SoundPlayerMultiple : MonoBehaviour {
             UnPauseAll();
         }
     }
-    void OnVideAdvert(bool b)
+    void OnVideoAdvert(bool b)
     {
         PauseAll();
     }

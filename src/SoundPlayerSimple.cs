@@ -9,12 +9,12 @@ public class SoundPlayerSimple : MonoBehaviour
     void OnEnable ()
     {
         EventManager.onPauseGame += OnPause;
-        AdColony.OnVideoFinished += OnVideAdvert;
+        AdColony.OnVideoFinished += OnVideoAdvert;
     }
     void OnDisable ()
     {
         EventManager.onPauseGame -= OnPause;
-        AdColony.OnVideoFinished -= OnVideAdvert;
+        AdColony.OnVideoFinished -= OnVideoAdvert;
     }
     void Awake ()
     {
@@ -108,7 +108,7 @@ public class SoundPlayerSimple : MonoBehaviour
             UnPause();
         }
     }
-    void OnVideAdvert(bool b)
+    void OnVideoAdvert(bool b)
     {
         Pause();
     }

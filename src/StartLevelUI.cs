@@ -84,15 +84,15 @@ public class StartLevelUI : MonoBehaviour
     /// </summary>
     private void OnEnable ()
     {
-        EventManager.onChangeSceneIndex += OnLevelWasChoosed;
+        EventManager.onChangeSceneIndex += OnLevelWasChosen;
     }
 
     private void OnDisable ()
     {
-        EventManager.onChangeSceneIndex -= OnLevelWasChoosed;
+        EventManager.onChangeSceneIndex -= OnLevelWasChosen;
     }
 
-    private void OnLevelWasChoosed (int buildIndexNumber)
+    private void OnLevelWasChosen (int buildIndexNumber)
     {
 	    // Normal is repainted without keeping the result, since only hard and insane have lock
 	    // images and lock flags.

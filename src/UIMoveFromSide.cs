@@ -9,7 +9,7 @@ public class UIMoveFromSide : MonoBehaviour, IAnimatedUI
     public Side side;
 
     Vector3 endPosition;
-    Vector3 startPostition;
+    Vector3 startPosition;
 
     [Tooltip("Rect Transform = this Rect Transform if field is empty")]
     public RectTransform rect;
@@ -83,7 +83,7 @@ public class UIMoveFromSide : MonoBehaviour, IAnimatedUI
         if (reverse)
             easeTemp = easeReverse;
 
-        uITransform.Move(rect, animationTime, startPostition, easeTemp);
+        uITransform.Move(rect, animationTime, startPosition, easeTemp);
         EventManager.OnPlayMenuSound(soundNumber);
     }
 
@@ -117,7 +117,7 @@ public class UIMoveFromSide : MonoBehaviour, IAnimatedUI
             default:
                 break;
         }
-        startPostition = startPos;
+        startPosition = startPos;
         return startPos;
     }
 

@@ -148,7 +148,7 @@ public class UITransform : MonoBehaviour {
     private IEnumerator Rotate_Coroutine(float time, Vector3 endRotation, Tweener.EaseType ease)
     {
         float lerpTime = 0f;
-        Quaternion endRotQuaterion = Quaternion.Euler(endRotation);
+        Quaternion endRotQuaternion = Quaternion.Euler(endRotation);
 
         Quaternion startRotation = rect.rotation;
 
@@ -160,15 +160,15 @@ public class UITransform : MonoBehaviour {
             percentage = Tweener.Interpolation(percentage, ease);
             // Quaternion.LerpUnclamped blends the orientations and normalises the result; an
             // overshooting easing turns past the end angle.
-            rect.rotation = Quaternion.LerpUnclamped(startRotation, endRotQuaterion, percentage);
+            rect.rotation = Quaternion.LerpUnclamped(startRotation, endRotQuaternion, percentage);
             yield return null;
         }
-        rect.rotation = endRotQuaterion;
+        rect.rotation = endRotQuaternion;
     }
     private IEnumerator Rotate_Coroutine(RectTransform transform, float time, Vector3 endRotation, Tweener.EaseType ease)
     {
         float lerpTime = 0f;
-        Quaternion endRotQuaterion = Quaternion.Euler(endRotation);
+        Quaternion endRotQuaternion = Quaternion.Euler(endRotation);
 
         Quaternion startRotation = transform.rotation;
 
@@ -178,9 +178,9 @@ public class UITransform : MonoBehaviour {
 
             float percentage = lerpTime / time;
             percentage = Tweener.Interpolation(percentage, ease);
-            transform.rotation = Quaternion.LerpUnclamped(startRotation, endRotQuaterion, percentage);
+            transform.rotation = Quaternion.LerpUnclamped(startRotation, endRotQuaternion, percentage);
             yield return null;
         }
-        transform.rotation = endRotQuaterion;
+        transform.rotation = endRotQuaternion;
     }
 }
