@@ -34,10 +34,10 @@ public class ChangeBGColor : MonoBehaviour
 
     void OnPageChange(int number)
     {
-        int getState = difficultyState[number];
+        int state = difficultyState[number];
         if (playSound != null)
             playSound.PlaySound(5);
-        switch(getState)
+        switch(state)
         {
             case 0:
                 FadeToCyanColor();

@@ -7,8 +7,8 @@ public class FireOnEndMenu : MonoBehaviour
 
     void Awake()
     {
-        var prefab = GameObject.FindWithTag("AttemptCounter");
-        attemptCounter = prefab != null ? prefab : new GameObject("AttemptCounter");
+        var found = GameObject.FindWithTag("AttemptCounter");
+        attemptCounter = found != null ? found : new GameObject("AttemptCounter");
 
         EventManager.OnEndMenu();
     }

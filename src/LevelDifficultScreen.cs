@@ -96,17 +96,17 @@ public class LevelDifficultScreen : MonoBehaviour {
     }
 
     private void MakeObjects(int difficult, LevelInfoProgress[] levelsArray, GameObject star1, GameObject star2, GameObject star3, GameObject warning) {
-        int numberOfLevels = 5;
+        int buildIndex = 5;
 
         for (int i = 0; i < totalLevelCount; i++) {
-            LevelInfoProgress level = new LevelInfoProgress(numberOfLevels, difficult);
+            LevelInfoProgress level = new LevelInfoProgress(buildIndex, difficult);
             level.star1 = star1.GetComponent<Image>();
             level.star2 = star2.GetComponent<Image>();
             level.star3 = star3.GetComponent<Image>();
-            level.levelCount = numberOfLevels;
+            level.levelCount = buildIndex;
 
             levelsArray[i] = level;
-            numberOfLevels++;
+            buildIndex++;
         }
     }
 

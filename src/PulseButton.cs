@@ -17,14 +17,14 @@ public class PulseButton : MonoBehaviour, IPointerDownHandler
 
     private Tweener.EaseType ease = Tweener.EaseType.EaseInOutSine;
     private float time = 0.6f;
-    private float time02 = 1.0f;
+    private float pauseTime = 1.0f;
     //delegates
 
     //main class methods
     private void Awake()
     {
         rectTransform = GetComponent<RectTransform>();
-        waitForSecondsLonger = new WaitForSeconds(time02);
+        waitForSecondsLonger = new WaitForSeconds(pauseTime);
     }
 
     private void OnEnable()

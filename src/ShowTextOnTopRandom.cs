@@ -10,9 +10,9 @@ public class ShowTextOnTopRandom : MonoBehaviour
     //main class methods
     private void OnEnable()
     {
-        int temp = (int)Random.Range(1f, 10f);
+        int randomNumber = (int)Random.Range(1f, 10f);
 
-        if (temp > 5)
+        if (randomNumber > 5)
         {
             tomOnTop.SetActive(false);
             norlenorOnTop.SetActive(true);

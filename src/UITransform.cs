@@ -53,9 +53,9 @@ public class UITransform : MonoBehaviour {
     /// <summary>
     /// The third argument is passed on as the end rotation, in Euler degrees.
     /// </summary>
-    public void Rotate(RectTransform transform, float time, Vector3 startRotateValue, Tweener.EaseType ease)
+    public void Rotate(RectTransform transform, float time, Vector3 endRotateValue, Tweener.EaseType ease)
     {
-        StartCoroutine(Rotate_Coroutine(transform, time, startRotateValue, ease));
+        StartCoroutine(Rotate_Coroutine(transform, time, endRotateValue, ease));
     }
 
     private IEnumerator Move_Coroutine(float time, Vector3 endPosition, Tweener.EaseType ease)
