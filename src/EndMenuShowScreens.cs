@@ -92,7 +92,7 @@ public class EndMenuShowScreens : MonoBehaviour
         if(LockedLevels.Instance.PayToContinue_CompareBuildIndex(changeSceneIndex))
             EventManager.OnShopingMenu(true, ShowInAppScreen.Screen.FullVersion);
         // If this is one of the extra scenes he will be brought back to main menu.
-        else if (changeSceneIndex < 8)
+        else if (changeSceneIndex < PlayerInfo.firstLevelBuildIndex)
             LoadMainMenu();
         else
         {
@@ -114,7 +114,7 @@ public class EndMenuShowScreens : MonoBehaviour
     public void LoadLevelMenu()
     {
         Manager.Client.SendEventHit("End Menu", "Load Level menu Button", levelName, 0, true);
-        int levelMenuIndex = 3;
+        int levelMenuIndex = PlayerInfo.levelMenuBuildIndex;
         ChangeSceneIndex(levelMenuIndex);
         LoadScene();
     }

@@ -77,7 +77,7 @@ public class ShowPanelsUI : MonoBehaviour
     // button method called
     public void LoadLevelMenu()
     {
-        int levelMenuIndex = 3;
+        int levelMenuIndex = PlayerInfo.levelMenuBuildIndex;
 
         ChangeSceneIndex(levelMenuIndex);
         LoadScene();
