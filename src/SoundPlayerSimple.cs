@@ -45,8 +45,7 @@ public class SoundPlayerSimple : MonoBehaviour
     /// <param name="highPitchRange">up pitch range</param>
     public void PlaySoundRandomPitch (float lowPitchRange, float highPitchRange)
     {
-        float value = Random.Range(lowPitchRange, highPitchRange);
-        source.pitch = value;
+        source.pitch = Random.Range(lowPitchRange, highPitchRange);
         PlaySound ();
     }
     /// <summary>
@@ -54,8 +53,7 @@ public class SoundPlayerSimple : MonoBehaviour
     /// </summary>
     public void PlaySoundRandomPitch(AudioClip clip, float lowPitchRange, float highPitchRange)
     {
-        float value = Random.Range(lowPitchRange, highPitchRange);
-        source.pitch = value;
+        source.pitch = Random.Range(lowPitchRange, highPitchRange);
         PlaySound (clip);
     }
 

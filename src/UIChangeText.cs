@@ -26,9 +26,7 @@ public class UIChangeText : MonoBehaviour , IChangeUI
         lockedIndex = LevelsList.Instance.GetSceneID(lockedIndex);
         lockedIndex -= 7;
 
-        string str = string.Format("Sector {0} unlocked", lockedIndex);
-
-        unlockedSector.text = str;
+        unlockedSector.text = string.Format("Sector {0} unlocked", lockedIndex);
 
     }
 }
