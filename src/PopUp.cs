@@ -16,9 +16,7 @@ public class PopUp : MonoBehaviour
 
     private void Awake()
     {
-        ratePopUp = new MobileNativeRateUs("Like this game?", "Please rate us")
-        {
-        };
+        ratePopUp = new MobileNativeRateUs("Like this game?", "Please rate us");
         ratePopUp.SetAndroidAppUrl("https://play.google.com/store/apps/details?id=com.examplestudio.dash");
     }
 
