@@ -7,7 +7,7 @@ public class PulseButton : MonoBehaviour, IPointerDownHandler
 
     // Properties
     // Main button RectTransform
-    private RectTransform rectTransfrom;
+    private RectTransform rectTransform;
 
     private WaitForSeconds waitForSecondsLonger;
 
@@ -17,14 +17,14 @@ public class PulseButton : MonoBehaviour, IPointerDownHandler
 
     private Tweener.EaseType ease = Tweener.EaseType.EaseInOutSine;
     private float time = 0.6f;
-    private float time02 = 1.0f;
+    private float pauseTime = 1.0f;
     //delegates
 
     //main class methods
     private void Awake()
     {
-        rectTransfrom = GetComponent<RectTransform>();
-        waitForSecondsLonger = new WaitForSeconds(time02);
+        rectTransform = GetComponent<RectTransform>();
+        waitForSecondsLonger = new WaitForSeconds(pauseTime);
     }
 
     private void OnEnable()
@@ -41,7 +41,7 @@ public class PulseButton : MonoBehaviour, IPointerDownHandler
     public void OnPointerDown(PointerEventData eventData)
     {
         StopAllCoroutines();
-        rectTransfrom.localScale = from;
+        rectTransform.localScale = from;
     }
 
 
@@ -69,11 +69,11 @@ public class PulseButton : MonoBehaviour, IPointerDownHandler
                 // depending on lerpTime value choose direction
                 if (time * 0.5 > lerpTime)
                 {
-                    rectTransfrom.localScale = Vector3.LerpUnclamped(from, to, perc);
+                    rectTransform.localScale = Vector3.LerpUnclamped(from, to, perc);
                 }
                 else
                 {
-                    rectTransfrom.localScale = Vector3.LerpUnclamped(to, from, perc);
+                    rectTransform.localScale = Vector3.LerpUnclamped(to, from, perc);
                 }
                 // has to be included always
                 yield return null;

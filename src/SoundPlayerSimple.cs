@@ -9,12 +9,12 @@ public class SoundPlayerSimple : MonoBehaviour
     void OnEnable ()
     {
         EventManager.onPauseGame += OnPause;
-        AdColony.OnVideoFinished += OnVideAdvert;
+        AdColony.OnVideoFinished += OnVideoAdvert;
     }
     void OnDisable ()
     {
         EventManager.onPauseGame -= OnPause;
-        AdColony.OnVideoFinished -= OnVideAdvert;
+        AdColony.OnVideoFinished -= OnVideoAdvert;
     }
     void Awake ()
     {
@@ -45,8 +45,7 @@ public class SoundPlayerSimple : MonoBehaviour
     /// <param name="highPitchRange">up pitch range</param>
     public void PlaySoundRandomPitch (float lowPitchRange, float highPitchRange)
     {
-        float value = Random.Range(lowPitchRange, highPitchRange);
-        source.pitch = value;
+        source.pitch = Random.Range(lowPitchRange, highPitchRange);
         PlaySound ();
     }
     /// <summary>
@@ -54,8 +53,7 @@ public class SoundPlayerSimple : MonoBehaviour
     /// </summary>
     public void PlaySoundRandomPitch(AudioClip clip, float lowPitchRange, float highPitchRange)
     {
-        float value = Random.Range(lowPitchRange, highPitchRange);
-        source.pitch = value;
+        source.pitch = Random.Range(lowPitchRange, highPitchRange);
         PlaySound (clip);
     }
 
@@ -108,7 +106,7 @@ public class SoundPlayerSimple : MonoBehaviour
             UnPause();
         }
     }
-    void OnVideAdvert(bool b)
+    void OnVideoAdvert(bool b)
     {
         Pause();
     }
