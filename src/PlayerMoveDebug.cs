@@ -8,7 +8,7 @@ public class PlayerMoveDebug : MonoBehaviour {
     private Transform thisTransform;
 
     public Transform player;
-    private WaitForEndOfFrame _waitFotEndOfFrame;
+    private WaitForEndOfFrame _waitForEndOfFrame;
 
     public Transform transform
     {
@@ -23,14 +23,14 @@ public class PlayerMoveDebug : MonoBehaviour {
     }
 
 	IEnumerator Start () {
-        _waitFotEndOfFrame = new WaitForEndOfFrame();
+        _waitForEndOfFrame = new WaitForEndOfFrame();
         yield return null; yield return null;
 
         this.transform.position = player.position;
         while(player.position.x < 1f)
         {
             this.transform.position = new Vector3(player.position.x, player.position.y + 1f);
-            yield return _waitFotEndOfFrame;
+            yield return _waitForEndOfFrame;
         }
         
         currentPosition = this.transform.position;
@@ -43,7 +43,7 @@ public class PlayerMoveDebug : MonoBehaviour {
             {
                 currentPosition.x = 0;
             }
-            yield return _waitFotEndOfFrame;
+            yield return _waitForEndOfFrame;
         }
     }
 }

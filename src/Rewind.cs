@@ -9,7 +9,7 @@ public class Rewind : MonoBehaviour
 	int rewindIndex;
 	PlayerMove playerMove;
     bool disableButton;
-    bool movingForeward = true;
+    bool movingForward = true;
 
 
 	void Awake()
@@ -26,14 +26,14 @@ public class Rewind : MonoBehaviour
 			InitializeBuffer();
 		}
 
-		if(movingForeward)
+		if(movingForward)
 		{
 			UpdateBuffer();
 		}
 
 		if(Input.GetKey(KeyCode.M) && !disableButton)
 		{            
-            if (movingForeward)
+            if (movingForward)
             {
 				if(positionBufferIndex <= 0)
 				{
@@ -45,7 +45,7 @@ public class Rewind : MonoBehaviour
 					positionBufferIndex--;
 				}
                 playerMove.enabled = false;
-                movingForeward = false;
+                movingForward = false;
                 rewindIndex = 0;
 
             }
@@ -55,10 +55,10 @@ public class Rewind : MonoBehaviour
 
 		if(Input.GetKeyUp(KeyCode.M))
 		{
-			movingForeward = true;
+			movingForward = true;
 			if(!disableButton)
 			{
-				MoveForeward();
+				MoveForward();
 			}
             disableButton = false;
 		}
@@ -112,16 +112,16 @@ public class Rewind : MonoBehaviour
 
 		if(rewindIndex >= rewindRange - 1)
 		{			
-			MoveForeward();
+			MoveForward();
             disableButton = true;
 		}
 	}
 
 
-	void MoveForeward()
+	void MoveForward()
 	{
 		playerMove.enabled = true;
 		playerMove.StartMove();
-		movingForeward = true;
+		movingForward = true;
 	}
 }

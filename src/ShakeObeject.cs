@@ -7,13 +7,13 @@ public class ShakeObeject : MonoBehaviour {
     {
         Vector3 startPos = transform.position;
         float time = 2.0f;
-        float amout = 0.1f;
+        float amount = 0.1f;
 
         while (time > 0f)
         {
             time -= Time.deltaTime;
 
-            transform.position = startPos + (Vector3)(Random.insideUnitCircle * time * amout);
+            transform.position = startPos + (Vector3)(Random.insideUnitCircle * time * amount);
 
             yield return null;
         }

@@ -14,8 +14,8 @@ public class SoundsContainer : MonoBehaviour
 
     public void RstartLevel()
     {
-        int sencenIndex = SceneManager.GetActiveScene().buildIndex;
-        EventManager.OnChangeSceneIndex(sencenIndex);
+        int sceneIndex = SceneManager.GetActiveScene().buildIndex;
+        EventManager.OnChangeSceneIndex(sceneIndex);
         EventManager.OnLoadScene();
     }
 
