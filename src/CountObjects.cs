@@ -3,11 +3,11 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class CountObjects : MonoBehaviour {
     public GameObject counter;
-    private Collider2D[] coll;
+    private Collider2D[] colliders;
 
 
 	void OnEnable () {
-        coll = counter.GetComponentsInChildren<Collider2D>();
-        print(coll.Length);
+        colliders = counter.GetComponentsInChildren<Collider2D>();
+        print(colliders.Length);
 	}
 }

@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class DEBUG_01 : MonoBehaviour {
 
-    GameObject[] myGameObejct;
+    GameObject[] menuSoundObjects;
     void Awake () {
-        myGameObejct = GameObject.FindGameObjectsWithTag("MenuSounds");
+        menuSoundObjects = GameObject.FindGameObjectsWithTag("MenuSounds");
     }
     void OnLevelWasLoaded()
     {
-        myGameObejct = GameObject.FindGameObjectsWithTag("MenuSounds");
-        UM_ExampleStatusBar.text = string.Format ("{0}", myGameObejct.Length);
+        menuSoundObjects = GameObject.FindGameObjectsWithTag("MenuSounds");
+        UM_ExampleStatusBar.text = string.Format ("{0}", menuSoundObjects.Length);
     }
 }

@@ -16,10 +16,10 @@ public class GetMeshName : MonoBehaviour
             nameOfEachMesh[i] = meshFilters[i].sharedMesh.name;
         }
 
-        string[] difrentNamesOfMeshes = nameOfEachMesh.Distinct().ToArray();
-        print(difrentNamesOfMeshes.Length);
+        string[] distinctMeshNames = nameOfEachMesh.Distinct().ToArray();
+        print(distinctMeshNames.Length);
         string fileName = SceneManager.GetActiveScene().name;
-        System.Array.Sort(difrentNamesOfMeshes, (x, y) => x.CompareTo(y));
-        System.IO.File.WriteAllLines(@"D:\AllObjectInScene_" + fileName + ".txt", difrentNamesOfMeshes);
+        System.Array.Sort(distinctMeshNames, (x, y) => x.CompareTo(y));
+        System.IO.File.WriteAllLines(@"D:\AllObjectInScene_" + fileName + ".txt", distinctMeshNames);
     }
 }

@@ -26,16 +26,16 @@ public class LeaderboarsCount : MonoBehaviour {
 		}
 
 		float time = 0;
-		int[] AllScore = new int[(int)lenght];
+		int[] allScores = new int[(int)lenght];
 		for (int i = 0; i < lenght; i++) {
 			float increment = 1f/lenght;	
 			time += increment;
 			float value = Tweener.Interpolation(time, ease);
-			AllScore [i] = (int)Mathf.Lerp(from, to, value );
+			allScores [i] = (int)Mathf.Lerp(from, to, value );
 		}
 
 		print(ease.ToString());
-		Print(AllScore);
+		Print(allScores);
 	}
 
 	void Print(int[] numbers){

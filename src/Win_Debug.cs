@@ -20,11 +20,11 @@ public class Win_Debug : MonoBehaviour {
 	}
 
 	public void PrintAch(){
-		AchPrefs pAchPrefs;
-		pAchPrefs = new AchPrefs(2);
+		AchPrefs achPrefs;
+		achPrefs = new AchPrefs(2);
 
-		for (int i = 0; i < pAchPrefs.allLevels.Length; i++) {
-			print(pAchPrefs.allLevels[i]);
+		for (int i = 0; i < achPrefs.allLevels.Length; i++) {
+			print(achPrefs.allLevels[i]);
 		}
 	}
 }
