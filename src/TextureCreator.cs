@@ -24,12 +24,12 @@ public class TextureCreator : MonoBehaviour
     private int fpsBufferIndex;
     private bool pause;
     //meteres
-    private int[] meteresBuffer;
+    private int[] metersBuffer;
     /// <summary>
     /// The player x at which the next marker is recorded; it starts at 0 and grows by
     /// meterDistance.
     /// </summary>
-    private int meterDistanceIncreasor;
+    private int nextMeterMark;
     private int meterDistance = 20;
     private int meterBufferIndex;
 
@@ -42,7 +42,7 @@ public class TextureCreator : MonoBehaviour
     public Text averageFPS_2_Text;
     public Text lowesFPS_Text;
 
-    private DebugFpsEventsManager dbgManaager;
+    private DebugFpsEventsManager debugManager;
 
     //Display first
     private int AverageFPS;
@@ -70,7 +70,7 @@ public class TextureCreator : MonoBehaviour
         _fpsBuffer = new int[_imageWide];
         // One marker slot for every 20 columns: 2048 / 20 gives 102 slots, which wrap like the
         // sample buffer.
-        meteresBuffer = new int[_imageWide / meterDistance];
+        metersBuffer = new int[_imageWide / meterDistance];
 
         averageFramesBuffer = new int[_imageWide];
         averageFramesBuffer_60 = new int[_imageWide];
@@ -88,17 +88,17 @@ public class TextureCreator : MonoBehaviour
             UpdateBuffer();
 
             //*** Meters ***
-            if (PlayerInfo.position.x > meterDistanceIncreasor)
+            if (PlayerInfo.position.x > nextMeterMark)
             {
                 // Only one marker is recorded per frame, so after a jump of more than 20 units the
                 // threshold catches up over the following frames.
-                meterDistanceIncreasor += meterDistance;
+                nextMeterMark += meterDistance;
 
                 // Stores the sample index, which is the graph column, at which the threshold was
                 // crossed; FillTexture draws a dashed red line there.
-                meteresBuffer[meterBufferIndex] = fpsBufferIndex;
+                metersBuffer[meterBufferIndex] = fpsBufferIndex;
                 meterBufferIndex++;
-                if (meterBufferIndex >= meteresBuffer.Length)
+                if (meterBufferIndex >= metersBuffer.Length)
                 {
                     meterBufferIndex = 0;
                 }
@@ -139,13 +139,13 @@ public class TextureCreator : MonoBehaviour
         }
 
         //***METERES***
-        for (int x = 0; x < _imageHeight; x += 3)
+        for (int y = 0; y < _imageHeight; y += 3)
         {
             // On every third row, each stored marker column gets a red pixel, which gives dashed
             // vertical lines; unused slots hold 0 and draw on column 0.
-            for (int i = 0; i < meteresBuffer.Length; i++)
+            for (int i = 0; i < metersBuffer.Length; i++)
             {
-                _texture.SetPixel(meteresBuffer[i], x, Color.red);
+                _texture.SetPixel(metersBuffer[i], y, Color.red);
             }
         }
 
@@ -263,26 +263,26 @@ public class TextureCreator : MonoBehaviour
     /// </summary>
     private void CalculateFPS()
     {
-        int i = 0;
-        int i_2 = 0;
-        int max = _imageWide;
+        int fpsSum = 0;
+        int cappedFpsSum = 0;
+        int sampleCount = _imageWide;
         int highestFPS = 0;
         int lowestFPS = int.MaxValue;
         //Skipping initial FPS's
         int skipWrongFPS = 10;
-        max -= skipWrongFPS;
+        sampleCount -= skipWrongFPS;
 
         for (int x = skipWrongFPS; x < _imageWide; x++)
         {
             int fps = _fpsBuffer[x];
             if (fps == 0)
             {
-                max--;
+                sampleCount--;
             }
             else
             {
-                i += fps;
-                i_2 += fps < maxAverageFPS_2 ? fps : maxAverageFPS_2;
+                fpsSum += fps;
+                cappedFpsSum += fps < maxAverageFPS_2 ? fps : maxAverageFPS_2;
 
                 if (fps > highestFPS)
                 {
@@ -294,10 +294,10 @@ public class TextureCreator : MonoBehaviour
                 }
             }
         }
-        if (max != 0)
+        if (sampleCount != 0)
         {
-            AverageFPS = i / max;
-            AverageFPS_2 = i_2 / max;
+            AverageFPS = fpsSum / sampleCount;
+            AverageFPS_2 = cappedFpsSum / sampleCount;
         }
 
         HighestFPS = highestFPS;
