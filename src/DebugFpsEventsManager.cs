@@ -21,26 +21,22 @@ public class DebugFpsEventsManager : MonoBehaviour
 
     private DebugItem OnDebugFPS(float _position, Color _color)
     {
-        DebugItem tmp = new DebugItem
+        return new DebugItem
         {
             position = _position,
             color = _color
         };
-
-        return tmp;
     }
 
     private DebugItem OnDebugFPS(string _name, float _position, Color _color, int _dysplayPosition)
     {
-        DebugItem tmp = new DebugItem
+        return new DebugItem
         {
             name = _name,
             position = _position,
             color = _color,
             dysplayPosition = _dysplayPosition
         };
-
-        return tmp;
     }
 
     /// <summary>

@@ -21,13 +21,11 @@ public class GetMeshNameTest : MonoBehaviour
 
         }
 
-        string[] getMeshesName = nameOfEachMesh.ToArray();
-
-        string[] difrentNamesOfMeshes = getMeshesName.Distinct().ToArray();
+        string[] distinctMeshNames = nameOfEachMesh.Distinct().ToArray();
         
         string fileName = SceneManager.GetActiveScene().name;
-        System.Array.Sort(difrentNamesOfMeshes, (x, y) => x.CompareTo(y));
+        System.Array.Sort(distinctMeshNames, (x, y) => x.CompareTo(y));
 
-        System.IO.File.WriteAllLines(@"D:\AllObjectInScene_" + fileName + ".txt", difrentNamesOfMeshes);
+        System.IO.File.WriteAllLines(@"D:\AllObjectInScene_" + fileName + ".txt", distinctMeshNames);
     }
 }
