@@ -9,15 +9,15 @@ public class TimerTest : MonoBehaviour
     void OnEnable()
     {
         print(Time.time);
-        EventManager.onPlayerWin += SaveTime;
+        EventManager.onPlayerWin += PrintWinTime;
     }
 
     void OnDisable()
     {
-        EventManager.onPlayerWin -= SaveTime;
+        EventManager.onPlayerWin -= PrintWinTime;
     }
 
-    private void SaveTime(OnWin onWin)
+    private void PrintWinTime(OnWin onWin)
     {
         print(Time.time);
     }
