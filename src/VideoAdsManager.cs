@@ -23,7 +23,7 @@ public class VideoAdsManager : MonoBehaviour
         EventManager.onFireVideoAd -= CheckIfCanPlayVideoAds;
     }
 
-    void CheckIfCanPlayVideoAds(bool xxx)
+    void CheckIfCanPlayVideoAds(bool fire)
     {
         bool adMobInterstitialReady = false;
         bool unityAdsReady = false;
