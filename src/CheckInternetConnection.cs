@@ -9,12 +9,12 @@ public class CheckInternetConnection : MonoBehaviour {
 
     private void OnEnable()
     {
-        EventManager.onShowAdMobBanner += OnShowAdMobBaner;
+        EventManager.onShowAdMobBanner += OnShowAdMobBanner;
     }
 
     private void OnDisable()
     {
-        EventManager.onShowAdMobBanner -= OnShowAdMobBaner;
+        EventManager.onShowAdMobBanner -= OnShowAdMobBanner;
     }
     private void Awake()
     {
@@ -22,7 +22,7 @@ public class CheckInternetConnection : MonoBehaviour {
         CheckConnection();
     }
 
-    private void OnShowAdMobBaner(bool displayBanner)
+    private void OnShowAdMobBanner(bool displayBanner)
     {
         if (displayBanner)
         {
@@ -30,7 +30,7 @@ public class CheckInternetConnection : MonoBehaviour {
         }
     }
 
-    private void OnSchopingScreen(bool open)
+    private void OnShoppingScreen(bool open)
     {
         if (open)
         {
@@ -44,7 +44,7 @@ public class CheckInternetConnection : MonoBehaviour {
         {
             if (isConnected)
             {
-                EventManager.onShowAdMobBanner -= OnShowAdMobBaner;
+                EventManager.onShowAdMobBanner -= OnShowAdMobBanner;
                 this.internetConnection = InternetConnection.Connected;
             }
             else

@@ -13,21 +13,21 @@ public class GameServicesBUttons : MonoBehaviour {
     private Color inactiveColor = new Color(1, 1, 1, 0.33f);
 
     private void OnEnable() {
-        UM_GameServiceManager.OnConnectionStateChnaged += OnConnectionStateChnaged;
+        UM_GameServiceManager.OnConnectionStateChnaged += OnConnectionStateChanged;
     }
 
     private void OnDisable() {
-        UM_GameServiceManager.OnConnectionStateChnaged -= OnConnectionStateChnaged;
+        UM_GameServiceManager.OnConnectionStateChnaged -= OnConnectionStateChanged;
     }
 
     void Awake() {
         playServicesImages = playServices.GetComponentsInChildren<Image>();
         playServicesButtons = playServices.GetComponentsInChildren<Button>();
 
-        OnConnectionStateChnaged(Singleton<UM_GameServiceManager>.Instance.ConnectionSate);
+        OnConnectionStateChanged(Singleton<UM_GameServiceManager>.Instance.ConnectionSate);
     }
 
-    void OnConnectionStateChnaged(UM_ConnectionState state) {
+    void OnConnectionStateChanged(UM_ConnectionState state) {
         if (state == UM_ConnectionState.CONNECTED) {
             connectedToPlayServices = true;
         }

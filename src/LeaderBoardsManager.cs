@@ -4,18 +4,18 @@ using UnityEngine;
 public class LeaderBoardsManager : MonoBehaviour {
 	void OnEnable ()
 	{
-		EventManager.onSubmitScoreLeaderBoard += SublintLeaderboardScore;
+		EventManager.onSubmitScoreLeaderBoard += SubmitLeaderboardScore;
 	}
 	void OnDisable ()
 	{
-		EventManager.onSubmitScoreLeaderBoard -= SublintLeaderboardScore;
+		EventManager.onSubmitScoreLeaderBoard -= SubmitLeaderboardScore;
 	}
 
 	void Awake(){
 		Singleton<GooglePlayManager>.Instance.LoadLeaderBoards(); //for score submission
 	}
 
-	void SublintLeaderboardScore(string leaderboardId, int score)
+	void SubmitLeaderboardScore(string leaderboardId, int score)
 	{
 		if(Singleton<UM_GameServiceManager>.Instance.IsConnected){
 			foreach(GPLeaderBoard leaderboard in Singleton<GooglePlayManager>.Instance.LeaderBoards){

@@ -79,7 +79,7 @@ public class MyAdMobBanner : MonoBehaviour
             HideMyBanner();
         }
     }
-    void RefresBanner()
+    void RefreshBanner()
     {
         UM_AdManager.RefreshBanner(banner);
     }
