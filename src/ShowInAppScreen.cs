@@ -24,13 +24,13 @@ public class ShowInAppScreen : MonoBehaviour
     #region Awake/OnEnable/OnDisable
     void OnEnable()
     {
-        EventManager.onShopingMenu += OnShopingmenu;
+        EventManager.onShopingMenu += OnShoppingMenu;
         UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFinished;
     }
 
     void OnDisable()
     {
-        EventManager.onShopingMenu -= OnShopingmenu;
+        EventManager.onShopingMenu -= OnShoppingMenu;
         UM_InAppPurchaseManager.Client.OnPurchaseFinished -= OnPurchaseFinished;
     }
 
@@ -67,7 +67,7 @@ public class ShowInAppScreen : MonoBehaviour
 
     }
 
-    void OnShopingmenu(bool open, Screen screen)
+    void OnShoppingMenu(bool open, Screen screen)
     {
         this.screen = screen;
         if (open) {
@@ -144,13 +144,13 @@ public class ShowInAppScreen : MonoBehaviour
                 break;
         }
         backgroundImage.PlayAnimation(true);
-        StartCoroutine(DisableObject_Couroutine(1.1f));
+        StartCoroutine(DisableObject_Coroutine(1.1f));
     }
     void DisableOnAnimationEnd(GameObject go, float time)
     {
-        StartCoroutine(DisableOnAnimetionFinish_Coroutine(go, time));
+        StartCoroutine(DisableOnAnimationFinish_Coroutine(go, time));
     }
-    IEnumerator DisableOnAnimetionFinish_Coroutine(GameObject go, float time)
+    IEnumerator DisableOnAnimationFinish_Coroutine(GameObject go, float time)
     {
         while (time > 0) { time -= Time.unscaledDeltaTime; yield return null; }
         backgroundImage_GO.SetActive(false);
@@ -179,7 +179,7 @@ public class ShowInAppScreen : MonoBehaviour
         }
     }
 
-    IEnumerator DisableObject_Couroutine(float time)
+    IEnumerator DisableObject_Coroutine(float time)
     {
         while (time > 0) {
             time -= Time.unscaledDeltaTime;
