@@ -68,19 +68,19 @@ public class AchievementsProgressManager : MonoBehaviour
 			default: break;
 			}
 			
-			int checkArrays = currentLevel-1;
+			int levelIndex = currentLevel-1;
 			if(difficulty == 1){
-				if(stars==3 && !achprefsNormal.allStars[checkArrays]){
+				if(stars==3 && !achprefsNormal.allStars[levelIndex]){
 					Collect_3_stars_in_5_sectors_on_Normal_mode();
-					achprefsNormal.allStars[checkArrays] = true;
+					achprefsNormal.allStars[levelIndex] = true;
 				}
 				
-				if(!achprefsNormal.allLevels[checkArrays]){
+				if(!achprefsNormal.allLevels[levelIndex]){
 					if(currentLevel <= 3){
 						Complete_first_3_sectors_on_Normal_mode();
 					}
 					Complete_10_sectors_on_Normal_mode();
-					achprefsNormal.allLevels[checkArrays] = true;
+					achprefsNormal.allLevels[levelIndex] = true;
 				}
 
 				if(CheckIfAllUnlocked(3,achprefsNormal.allLevels)){
@@ -88,17 +88,17 @@ public class AchievementsProgressManager : MonoBehaviour
 				}
 			}
 			if(difficulty == 2){
-				if(stars==3 && !achprefsHard.allStars[checkArrays]){
+				if(stars==3 && !achprefsHard.allStars[levelIndex]){
 					Collect_3_stars_in_7_sectors_on_Hard_mode();
-					achprefsHard.allStars[checkArrays] = true;
+					achprefsHard.allStars[levelIndex] = true;
 				}
 
-				if(!achprefsHard.allLevels[checkArrays]){
+				if(!achprefsHard.allLevels[levelIndex]){
 					if(currentLevel <= 5){
 						Complete_first_5_sectors_on_Hard_mode();
 					}
 					Complete_10_sectors_on_Hard_mode();
-					achprefsHard.allLevels[checkArrays] = true;
+					achprefsHard.allLevels[levelIndex] = true;
 				}
 
 				if(CheckIfAllUnlocked(5,achprefsHard.allLevels)){
@@ -106,18 +106,18 @@ public class AchievementsProgressManager : MonoBehaviour
 				}
 			}
 			if(difficulty == 3){
-				if(stars==3 && !achprefsInsane.allStars[checkArrays]){
+				if(stars==3 && !achprefsInsane.allStars[levelIndex]){
 					Collect_3_stars_in_10_sectors_on_Insane_mode();
 					Collect_all_stars_in_18_sectors_on_Insane_mode();
-					achprefsInsane.allStars[checkArrays] = true;
+					achprefsInsane.allStars[levelIndex] = true;
 				}
 
-				if(!achprefsInsane.allLevels[checkArrays]){
+				if(!achprefsInsane.allLevels[levelIndex]){
 					if(currentLevel <= 7){
 						Complete_first_7_sectors_on_Insane_mode();
 					}
 					Complete_10_sectors_on_Insane_mode();
-					achprefsInsane.allLevels[checkArrays] = true;
+					achprefsInsane.allLevels[levelIndex] = true;
 				}
 
 				if(CheckIfAllUnlocked(7,achprefsInsane.allLevels)){
@@ -128,10 +128,10 @@ public class AchievementsProgressManager : MonoBehaviour
 		
 	}
 
-	bool CheckIfAllUnlocked(int lenght, bool[] myArray){
+	bool CheckIfAllUnlocked(int length, bool[] levels){
 		bool isUnlocked = true;
-		for (int i = 0; i < lenght; i++) {
-			if(myArray[i]==false){
+		for (int i = 0; i < length; i++) {
+			if(levels[i]==false){
 				isUnlocked = false;
 				break;
 			}
