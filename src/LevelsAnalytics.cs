@@ -44,9 +44,9 @@ public class LevelsAnalytics : MonoBehaviour
 
    
 
-    void EnemyPos(Vector3 number)
+    void EnemyPos(Vector3 position)
     {
-        enemyPos = (int)number.x;
+        enemyPos = (int)position.x;
     }
 
     void OnPlayerDeath(int number)
@@ -79,36 +79,36 @@ public class LevelsAnalytics : MonoBehaviour
             if (levelWasLoaded)
             {
                 int currentDifficult = GlobalPrefs.Instance.GlobalDifficult;
-                string dificulty = "None";
+                string difficulty = "None";
                 // GlobalDifficult 0 to 3 maps to Easy, Normal, Hard and Insane; any other value,
                 // such as 7, is reported as Other dificulty.
                 switch (currentDifficult)
                 {
                     case 0:
-                        dificulty = "Easy";
+                        difficulty = "Easy";
                         break;
                     case 1:
-                        dificulty = "Normal";
+                        difficulty = "Normal";
                         break;
                     case 2:
-                        dificulty = "Hard";
+                        difficulty = "Hard";
                         break;
                     case 3:
-                        dificulty = "Insane";
+                        difficulty = "Insane";
                         break;
                     default:
-                        dificulty = "Other dificulty";
+                        difficulty = "Other dificulty";
                         break;
                 }
                 // For attempt 3 the label is "3 Attemtps" and the event value is 3.
                 string attemptsNumber = string.Format("{0} Attemtps", AttemptCounter.Attempt);
-                SA.Analytics.Google.Manager.Client.SendEventHit("Level Started", dificulty, attemptsNumber, AttemptCounter.Attempt, true);
+                SA.Analytics.Google.Manager.Client.SendEventHit("Level Started", difficulty, attemptsNumber, AttemptCounter.Attempt, true);
                 if (playerWin)
                 {
                     string win = "Wins";
                     // The label counts stars picked up since this component was created, for
                     // example "4 Stars".
-                    SA.Analytics.Google.Manager.Client.SendEventHit(win, dificulty, string.Format("{0} Stars", stars), AttemptCounter.Attempt, true);
+                    SA.Analytics.Google.Manager.Client.SendEventHit(win, difficulty, string.Format("{0} Stars", stars), AttemptCounter.Attempt, true);
                 }
             }
             if (playerDied)
