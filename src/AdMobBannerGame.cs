@@ -165,16 +165,12 @@ public class AdMobBannerGame : MonoBehaviour
 
     int CreateBanner()
     {
-        int banner = 0;
-        banner = UM_AdManager.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.MEDIUM_RECTANGLE);
-        return banner;
+        return UM_AdManager.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.MEDIUM_RECTANGLE);
     }
 
     int CreateTabletBanner()
     {
-        int banner = 0;
-        banner = UM_AdManager.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.FULL_BANNER);
-        return banner;
+        return UM_AdManager.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.FULL_BANNER);
     }
 
     void HideBanner(int banner)

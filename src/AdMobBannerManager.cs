@@ -117,16 +117,12 @@ public class AdMobBannerManager : MonoBehaviour {
 
     int CreateBanner()
     {
-        int banner = 0;
-        banner = UM_AdManager.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.BANNER);
-        return banner;
+        return UM_AdManager.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.BANNER);
     }
 
     int CreateTabletBanner()
     {
-        int banner = 0;
-        banner = UM_AdManager.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.MEDIUM_RECTANGLE);
-        return banner;
+        return UM_AdManager.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.MEDIUM_RECTANGLE);
     }
 
     void HideBanner(int banner)
