@@ -23,7 +23,7 @@ public class AdMobBannerGame : MonoBehaviour
     [Header(" 0 = always hide banner, 10 = always show buy panel")]
     [Range(0, 9)]
     public int showPanelOrHideBanner=5;
-    private int bannerId1;
+    private int bannerId;
     private bool showBanner;
     /// <summary>
     /// Cooldown in seconds, loaded into timer by HideAdMobButton; the banner cannot return until it
@@ -67,11 +67,11 @@ public class AdMobBannerGame : MonoBehaviour
         }
         if (showBanner && (timer <= Mathf.Epsilon))
         {
-            ShowBanner(bannerId1);
+            ShowBanner(bannerId);
         }
         else
         {
-            HideBanner(bannerId1);
+            HideBanner(bannerId);
         }
     }
 
@@ -97,7 +97,7 @@ public class AdMobBannerGame : MonoBehaviour
     }
     void CreateNewBanner()
     {
-        // On other platforms bannerId1 stays 0, which makes Update and the show, hide and destroy
+        // On other platforms bannerId stays 0, which makes Update and the show, hide and destroy
         // helpers do nothing.
         if (Application.platform == RuntimePlatform.Android)
         {
@@ -105,19 +105,19 @@ public class AdMobBannerGame : MonoBehaviour
             // get a MEDIUM_RECTANGLE. Update pairs each with its own placeholder canvas.
             if (DeviceScreenSizeInInches() > 6.5f)
             {
-                bannerId1 = CreateTabletBanner();
+                bannerId = CreateTabletBanner();
                 tablet = true;
             }
             else
             {
-                bannerId1 = CreateBanner();
+                bannerId = CreateBanner();
                 tablet = false;
             }
         }
     }
     void Update()
     {
-        if (bannerId1 != 0)
+        if (bannerId != 0)
         {
             if (timer > 0)
             {
@@ -129,9 +129,9 @@ public class AdMobBannerGame : MonoBehaviour
             // cooldown is over.
             if (!showBanner)
             {
-                if (UM_AdManager.IsBannerLoaded(bannerId1) && UM_AdManager.IsBannerOnScreen(bannerId1))
+                if (UM_AdManager.IsBannerLoaded(bannerId) && UM_AdManager.IsBannerOnScreen(bannerId))
                 {
-                    UM_AdManager.HideBanner(bannerId1);
+                    UM_AdManager.HideBanner(bannerId);
                 }
 
                 if (advertCanvas.activeSelf)
@@ -232,10 +232,10 @@ public class AdMobBannerGame : MonoBehaviour
             EventManager.onDisableAds -= DisableAllAds;
             // The handler is removed first, so later disable events are ignored; the banner is
             // destroyed only if one was created, and its placeholder canvases go with it.
-            if (bannerId1 != 0)
+            if (bannerId != 0)
             {
-                DestroyBanner(bannerId1);
-                bannerId1 = 0;
+                DestroyBanner(bannerId);
+                bannerId = 0;
             }
             showBanner = false;
             advertCanvas.SetActive(false);

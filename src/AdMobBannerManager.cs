@@ -21,7 +21,7 @@ public class AdMobBannerManager : MonoBehaviour {
     public GameObject tabetAdvertCanvas;
     public GameObject buyAdvertPanel;
 
-    int bannerId1;
+    int bannerId;
     bool showBanner;
     bool tablet;
 
@@ -54,7 +54,7 @@ public class AdMobBannerManager : MonoBehaviour {
         StatusBar(displayBanner);
         if (showBanner)
         {
-            ShowBanner(bannerId1);
+            ShowBanner(bannerId);
         }
     }
 
@@ -69,15 +69,15 @@ public class AdMobBannerManager : MonoBehaviour {
         if (Application.platform == RuntimePlatform.Android)
         {
             // Over 6.5 inches counts as a tablet and gets a MEDIUM_RECTANGLE, smaller screens a
-            // standard BANNER; off Android bannerId1 stays 0.
+            // standard BANNER; off Android bannerId stays 0.
             if (DeviceScreenSizeInInches() > 6.5f)
             {
-                bannerId1 = CreateTabletBanner();
+                bannerId = CreateTabletBanner();
                 tablet = true;
             }
             else
             {
-                bannerId1 = CreateBanner();
+                bannerId = CreateBanner();
                 tablet = false;
             }
         }
@@ -87,9 +87,9 @@ public class AdMobBannerManager : MonoBehaviour {
     {
         if (!showBanner)
         {
-            if (UM_AdManager.IsBannerLoaded(bannerId1) && UM_AdManager.IsBannerOnScreen(bannerId1))
+            if (UM_AdManager.IsBannerLoaded(bannerId) && UM_AdManager.IsBannerOnScreen(bannerId))
             {
-                UM_AdManager.HideBanner(bannerId1);
+                UM_AdManager.HideBanner(bannerId);
             }
             advertCanvas.SetActive(false);
             tabetAdvertCanvas.SetActive(false);
