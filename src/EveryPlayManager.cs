@@ -28,7 +28,7 @@ public class EveryPlayManager : MonoBehaviour {
             Everyplay.StopRecording();
         }
         int sceneNumber = SceneManager.GetActiveScene().buildIndex;
-        if (sceneNumber >= 8)
+        if (sceneNumber >= PlayerInfo.firstLevelBuildIndex)
         {
             if (readyForRecording == false)
                 return;
