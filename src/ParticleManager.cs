@@ -38,7 +38,7 @@ public class ParticleManager : MonoBehaviour {
 	}
 	GameObject SetUpParticleOnStart(GameObject particle)
 	{
-		GameObject particleObject = (GameObject)Instantiate(particle);
+		GameObject particleObject = Instantiate(particle);
 		return particleObject;
 	}
 	MyParticle MakeParticle(MyParticle myParticle, GameObject myGameObject)

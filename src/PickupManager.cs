@@ -115,7 +115,7 @@ public class PickupManager : MonoBehaviour
         // Clones start on the first coinsCount positions in x order.
         for (int i = 0; i < coinsCount; i++)
         {
-            GameObject newCoin = (GameObject)Instantiate(coinObject, coinsPosition[i], coinsRotation);
+            GameObject newCoin = Instantiate(coinObject, coinsPosition[i], coinsRotation);
             allCoins.Enqueue(newCoin);
         }
     }
