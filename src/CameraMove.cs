@@ -77,8 +77,6 @@ public class CameraMove : MonoBehaviour {
     /// </summary>
 	float CameraPositionY ()
 	{
-		float cameraYPos = 2f;
-		cameraYPos = currentPlatform.bounds.max.y;
-		return cameraYPos;
+		return currentPlatform.bounds.max.y;
 	}
 }

@@ -45,10 +45,8 @@ public class ParticleManager : MonoBehaviour {
 	{
 		GameObject newGameObject = SetUpParticleOnStart(myGameObject);
 		myParticle = new MyParticle();
-		MyParticle tempPart = myParticle;
-		tempPart.myObject = newGameObject;
-		tempPart.particleSystem = newGameObject.GetComponent<ParticleSystem>();
-		myParticle = tempPart;
+		myParticle.myObject = newGameObject;
+		myParticle.particleSystem = newGameObject.GetComponent<ParticleSystem>();
 		return myParticle;
 		
 	}

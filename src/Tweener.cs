@@ -82,7 +82,7 @@ public static class Tweener
 
     public static float EaseInQuad(float t)
     {
-        return t * t; ;
+        return t * t;
     }
 
 
