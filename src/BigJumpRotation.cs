@@ -5,9 +5,9 @@ public class BigJumpRotation : MonoBehaviour
 {
 	Quaternion startRotation;
 	public Tweener.EaseType easeRotate;
-	Quaternion rotatoion360;
-	Vector3 startVectroRotation;
-	Vector3 rotatation360Vector;
+	Quaternion rotation360;
+	Vector3 startVectorRotation;
+	Vector3 rotation360Vector;
 
 
 	void OnEnable()
@@ -25,10 +25,10 @@ public class BigJumpRotation : MonoBehaviour
 	void Awake ()
 	{
 		startRotation = transform.localRotation;
-		rotatoion360 = Quaternion.Euler(new Vector3(0, 0, startRotation.eulerAngles.z + 180));
+		rotation360 = Quaternion.Euler(new Vector3(0, 0, startRotation.eulerAngles.z + 180));
 
-		startVectroRotation = transform.eulerAngles;
-		rotatation360Vector = new Vector3(0 ,0, startVectroRotation.z - 360);
+		startVectorRotation = transform.eulerAngles;
+		rotation360Vector = new Vector3(0 ,0, startVectorRotation.z - 360);
 	}
 
 
@@ -48,7 +48,7 @@ public class BigJumpRotation : MonoBehaviour
 			float perc = lerpTime/time;
 			perc = Tweener.Interpolation(perc, easeRotate);
 			Quaternion rotate = transform.localRotation;
-			rotate = Quaternion.LerpUnclamped(startRotation, rotatoion360, perc);
+			rotate = Quaternion.LerpUnclamped(startRotation, rotation360, perc);
 			transform.localRotation = rotate;
 			yield return null;
 		}
@@ -65,7 +65,7 @@ public class BigJumpRotation : MonoBehaviour
 			float perc = lerpTime/time;
 			perc = Tweener.Interpolation(perc, easeRotate);
 			Vector3 rotate = transform.eulerAngles;
-			rotate = Vector3.LerpUnclamped(startVectroRotation, rotatation360Vector, perc);
+			rotate = Vector3.LerpUnclamped(startVectorRotation, rotation360Vector, perc);
 			transform.eulerAngles = rotate;
 			yield return null;
 		}

@@ -60,13 +60,13 @@ public class CamWinAnim : MonoBehaviour
     {
         StartCoroutine(Shake_Coroutine (5f));
     }
-    IEnumerator Shake_Coroutine(float durration)
+    IEnumerator Shake_Coroutine(float duration)
     {
         float lerpTime = 0f;
         float sensitivity = 0.2f;
         float random = 0.02f;
         int one = 1;
-        while (lerpTime < durration)
+        while (lerpTime < duration)
         {
             if(Time.timeScale == 0f)
             {
@@ -84,7 +84,7 @@ public class CamWinAnim : MonoBehaviour
                 one = 1;
             }
             lerpTime += Time.deltaTime;
-            float perc = lerpTime / durration;
+            float perc = lerpTime / duration;
             Vector3 pos = transform.position;
             pos.y += sensitivity * perc * one;
             pos.x += sensitivity * perc * one;

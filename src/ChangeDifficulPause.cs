@@ -11,12 +11,12 @@ public class ChangeDifficulPause : MonoBehaviour
     
 
     int diff;
-    GlobalPrefs diffPrefss;
+    GlobalPrefs globalPrefs;
 
     void Awake()
     {
-        diffPrefss = GlobalPrefs.Instance;
-        diff = diffPrefss.GlobalDifficult;
+        globalPrefs = GlobalPrefs.Instance;
+        diff = globalPrefs.GlobalDifficult;
         switch(diff)
         {
             case 1:
@@ -33,7 +33,7 @@ public class ChangeDifficulPause : MonoBehaviour
 
     void OnDisable()
     {
-        diffPrefss.GlobalDifficult = diff;
+        globalPrefs.GlobalDifficult = diff;
     }
 
     public void ChangeDifficult(int number)

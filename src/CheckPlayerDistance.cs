@@ -6,7 +6,7 @@ using System.Collections;
 public class CheckPlayerDistance : MonoBehaviour
 {
 	float _visibleDistance = 30;
-	float _invisileDistance = 10;
+	float _invisibleDistance = 10;
 	public float offset;
 
 
@@ -19,7 +19,7 @@ public class CheckPlayerDistance : MonoBehaviour
 		float closePoint = transform.position.x - offset - _visibleDistance * 1.5f;
 		float visiblePoint = transform.position.x - offset - _visibleDistance;
 		float outPoint = transform.position.x + offset;
-		float invisiblePoint = transform.position.x + offset + _invisileDistance;
+		float invisiblePoint = transform.position.x + offset + _invisibleDistance;
 
 
 		yield return null;

@@ -30,12 +30,12 @@ public class GameMenuUI : MonoBehaviour {
 
     private void OnEnable() {
         EventManager.onPauseGame += OnPauseGame;
-        EventManager.onUnlockAllLevels += OnUlockAllLevels;
+        EventManager.onUnlockAllLevels += OnUnlockAllLevels;
     }
 
     private void OnDisable() {
         EventManager.onPauseGame -= OnPauseGame;
-        EventManager.onUnlockAllLevels -= OnUlockAllLevels;
+        EventManager.onUnlockAllLevels -= OnUnlockAllLevels;
     }
 
     private void OnPauseGame(bool pause) {
@@ -107,7 +107,7 @@ public class GameMenuUI : MonoBehaviour {
         EventManager.OnShopingMenu(true, ShowInAppScreen.Screen.ShopScreen);
     }
 
-    private void OnUlockAllLevels(bool unlock) {
+    private void OnUnlockAllLevels(bool unlock) {
         if (unlock) {
             LockedLevels locked = LockedLevels.Instance;
             lastUnlockedLevelIndex = locked.LockedLevelBuildIndex;

@@ -15,14 +15,14 @@ public class MovingVehicle : MonoBehaviour, IVisualizable {
         get { return startPosition; }
     }
 
-    private bool coroutineIsRunnning;
+    private bool coroutineIsRunning;
 
     public void ObjectIsVisible()
     {
-        if (!coroutineIsRunnning)
+        if (!coroutineIsRunning)
         {
-            StartCoroutine(MooveVehicle_Coroutine());
-            coroutineIsRunnning = true;
+            StartCoroutine(MoveVehicle_Coroutine());
+            coroutineIsRunning = true;
         }
     }
 
@@ -44,7 +44,7 @@ public class MovingVehicle : MonoBehaviour, IVisualizable {
         scr.Add(this);
     }
 
-    private IEnumerator MooveVehicle_Coroutine()
+    private IEnumerator MoveVehicle_Coroutine()
     {
         bool animIsRunning = true;
         float speed = PlayerMove.speed;

@@ -39,7 +39,7 @@ public class PickupManager : MonoBehaviour
         // skips inactive objects by default; disabling the parent then hides every placed coin.
         coinsManager.gameObject.SetActive(false);
         //Prevent getting index out of range exeption,as we don't have max (20 - (positions.lenght - 1) = 4) coins at very least in this level
-        coinsCount = SetkMaxNumberOfCoins(coinsPosition.Length, coinsCount);
+        coinsCount = SetMaxNumberOfCoins(coinsPosition.Length, coinsCount);
         // Clones copy the template, so it is made active with a trigger collider before any clone
         // is made.
         coinObject.SetActive(true);
@@ -124,7 +124,7 @@ public class PickupManager : MonoBehaviour
     /// Caps the clone count at the number of positions, e.g. 10 requested with 6 placed gives 6, so
     /// MakeCoinsQueue never reads past the array.
     /// </summary>
-    int SetkMaxNumberOfCoins(int coinsPositionCount, int maxCoinsValue)
+    int SetMaxNumberOfCoins(int coinsPositionCount, int maxCoinsValue)
     {
         if (coinsPositionCount < maxCoinsValue)
         {

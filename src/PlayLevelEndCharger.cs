@@ -31,7 +31,7 @@ public class PlayLevelEndCharger : MonoBehaviour
         Invoke("StartMyCoroutine", delay);
     }
 
-    private IEnumerator Play_Corouytine()
+    private IEnumerator Play_Coroutine()
     {
         soundPlayer.PlaySoundLooped();
 
@@ -54,6 +54,6 @@ public class PlayLevelEndCharger : MonoBehaviour
 
     private void StartMyCoroutine()
     {
-        StartCoroutine(Play_Corouytine());
+        StartCoroutine(Play_Coroutine());
     }
 }

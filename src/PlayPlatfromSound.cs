@@ -5,7 +5,7 @@ public class PlayPlatfromSound : MonoBehaviour , IVisualizable
 {
     AudioSource source;
     SoundPlayerSimple soundPlayer;
-    PlatformMove platfromMove;
+    PlatformMove platformMove;
     Set3DSounds set3Dsounds;
     MovingEnemy movingEnemy;
     bool isVisible;
@@ -24,7 +24,7 @@ public class PlayPlatfromSound : MonoBehaviour , IVisualizable
     {
         source = GetComponent<AudioSource>();
         soundPlayer = GetComponent<SoundPlayerSimple>();
-        platfromMove = transform.parent.GetComponent<PlatformMove>();
+        platformMove = transform.parent.GetComponent<PlatformMove>();
         movingEnemy = transform.parent.GetComponent<MovingEnemy>();
         AddToTheVisibleList ();
     }
@@ -56,22 +56,22 @@ public class PlayPlatfromSound : MonoBehaviour , IVisualizable
         while (isVisible)
         {
             // Tall and high pitch sound
-            if(!sound01Played && platfromMove.platformMoveState == PlatformMove.PlatformMoveState.MovingAfterJump)
+            if(!sound01Played && platformMove.platformMoveState == PlatformMove.PlatformMoveState.MovingAfterJump)
             {
                 float lerpTime = 0f;
-                float halfTime = platfromMove.speed * 0.5f;
+                float halfTime = platformMove.speed * 0.5f;
                 while(lerpTime < halfTime)
                 {
                     lerpTime += Time.deltaTime;
-                    float pecentage = lerpTime / halfTime;
-                    source.pitch = Mathf.Lerp(1f, pitchRange1, pecentage);
+                    float percentage = lerpTime / halfTime;
+                    source.pitch = Mathf.Lerp(1f, pitchRange1, percentage);
                     yield return null;
                 }
-                while(lerpTime < platfromMove.speed)
+                while(lerpTime < platformMove.speed)
                 {
                     lerpTime += Time.deltaTime;
-                    float pecentage = lerpTime / platfromMove.speed;
-                    source.pitch = Mathf.Lerp(pitchRange1, 1f, pecentage);
+                    float percentage = lerpTime / platformMove.speed;
+                    source.pitch = Mathf.Lerp(pitchRange1, 1f, percentage);
                     yield return null;
                 }
                 sound01Played = true;
@@ -84,15 +84,15 @@ public class PlayPlatfromSound : MonoBehaviour , IVisualizable
                 while(lerpTime < halfTime)
                 {
                     lerpTime += Time.deltaTime;
-                    float pecentage = lerpTime / halfTime;
-                    source.pitch = Mathf.Lerp(1f, pitchRange2, pecentage);
+                    float percentage = lerpTime / halfTime;
+                    source.pitch = Mathf.Lerp(1f, pitchRange2, percentage);
                     yield return null;
                 }
                 while(lerpTime < movingEnemy.moveDuration)
                 {
                     lerpTime += Time.deltaTime;
-                    float pecentage = lerpTime / movingEnemy.moveDuration;
-                    source.pitch = Mathf.Lerp(pitchRange2, 1f, pecentage);
+                    float percentage = lerpTime / movingEnemy.moveDuration;
+                    source.pitch = Mathf.Lerp(pitchRange2, 1f, percentage);
                     yield return null;
                 }
                 sound02Played = true;

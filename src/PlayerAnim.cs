@@ -56,7 +56,7 @@ public class PlayerAnim : MonoBehaviour
         Jump
     }
 
-    bool playerIsOnWehicle = false;
+    bool playerIsOnVehicle = false;
 
     void OnEnable()
     {
@@ -78,12 +78,12 @@ public class PlayerAnim : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(PlayerAnimantion_Coroutine());
+        StartCoroutine(PlayerAnimation_Coroutine());
 
         inputManager = GetComponentInParent<InputManager>();
     }
 
-    IEnumerator PlayerAnimantion_Coroutine()
+    IEnumerator PlayerAnimation_Coroutine()
     {
         playerState = PlayerState.Running;
 
@@ -103,7 +103,7 @@ public class PlayerAnim : MonoBehaviour
         Quaternion toRotationConst = toRotation;
 
         Quaternion backLegStartRotation = backLegRight.transform.localRotation;
-        Quaternion fronLegStartRotation = frontLegRight.transform.localRotation;
+        Quaternion frontLegStartRotation = frontLegRight.transform.localRotation;
         Quaternion legFromRotation = Quaternion.Euler(0f, 0f, -legsRotationSize);
         Quaternion legToRotation = Quaternion.Euler(0f, 0f, legsRotationSize);
 
@@ -238,7 +238,7 @@ public class PlayerAnim : MonoBehaviour
                     RotateLegsToStartPosition();
 					RotatePlayerToStartPosition();
                     ScalePlayerToStartPosition();
-                    ScalseFallingTransformToStartPosition();
+                    ScaleFallingTransformToStartPosition();
                     break;
 
                 case PlayerState.Idle:
@@ -248,7 +248,7 @@ public class PlayerAnim : MonoBehaviour
                     RotateLegsToStartPosition();
 					RotatePlayerToStartPosition();
                     ScalePlayerToStartPosition();
-                    ScalseFallingTransformToStartPosition();
+                    ScaleFallingTransformToStartPosition();
                     break;
             }
 
@@ -285,7 +285,7 @@ public class PlayerAnim : MonoBehaviour
         ResetLerpTimes();
 
 
-        if (!inputManager.input && !playerIsOnWehicle)
+        if (!inputManager.input && !playerIsOnVehicle)
         {
             playerState = PlayerState.Running;
         }
@@ -296,7 +296,7 @@ public class PlayerAnim : MonoBehaviour
     {
         ResetLerpTimes();
 
-        playerIsOnWehicle = onBoat;
+        playerIsOnVehicle = onBoat;
 
         if (onBoat)
         {
@@ -451,7 +451,7 @@ public class PlayerAnim : MonoBehaviour
         }
     }
 
-    void ScalseFallingTransformToStartPosition()
+    void ScaleFallingTransformToStartPosition()
     {
         if (lerpTime_FallingScale < fallingScaleDurration)
         {

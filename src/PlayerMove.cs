@@ -56,7 +56,7 @@ public class PlayerMove : MonoBehaviour
         groundColliders = GameObject.FindWithTag("GroundColliders").transform;
         inputManager = GetComponent<InputManager>();
 
-        InicalizePlayer();
+        InitializePlayer();
         FillAllPlatforms();
         RightPoints();
         StartCoroutine(SwitchRightPointFirstTime());
@@ -278,7 +278,7 @@ public class PlayerMove : MonoBehaviour
                 else
                 {
                     //destination of the jump and jump shape
-                    Vector2 jumpMiddlePoint = CalcualteJumpMiddlePoint(2, -1, rightEndPoint);
+                    Vector2 jumpMiddlePoint = CalculateJumpMiddlePoint(2, -1, rightEndPoint);
                     Vector3 jumpEndPoint = CalculateFallingPoints(jumpMiddlePoint, 20);
 
                     Vector3 startPosition = transform.position;
@@ -313,7 +313,7 @@ public class PlayerMove : MonoBehaviour
 
                             if (transform.position.x > rightEndPoint.x)
                             {
-                                jumpMiddlePoint = CalcualteJumpMiddlePoint(2, -1, rightEndPoint);
+                                jumpMiddlePoint = CalculateJumpMiddlePoint(2, -1, rightEndPoint);
                                 jumpEndPoint = CalculateFallingPoints(jumpMiddlePoint, 20);
 
                                 startPosition = transform.position;
@@ -344,7 +344,7 @@ public class PlayerMove : MonoBehaviour
                 float jumpSize = CalculateJumpHigh(jumpHigh, bigJumpSize);
                 Vector2 jumpEnd = CalculateJumpEnd(jumpNumbers, bigJumpSize);
 
-                Vector2 jumpMiddlePoint = CalcualteJumpMiddlePoint(jumpEnd.x, jumpEnd.y, transform.position);
+                Vector2 jumpMiddlePoint = CalculateJumpMiddlePoint(jumpEnd.x, jumpEnd.y, transform.position);
                 Vector3 jumpEndPoint = CalculateFallingPoints(jumpMiddlePoint, 20);
 
                 Vector3 startPosition = transform.position;
@@ -391,7 +391,7 @@ public class PlayerMove : MonoBehaviour
                             magicNumber = CalculateMagicNum(sinNumberJump, bigJumpSize);
                             jumpSize = CalculateJumpHigh(jumpHigh, bigJumpSize);
                             jumpEnd = CalculateJumpEnd(jumpNumbers, bigJumpSize);
-                            jumpMiddlePoint = CalcualteJumpMiddlePoint(jumpEnd.x, jumpEnd.y, jumpEndPoint);
+                            jumpMiddlePoint = CalculateJumpMiddlePoint(jumpEnd.x, jumpEnd.y, jumpEndPoint);
                             jumpEndPoint = CalculateFallingPoints(jumpMiddlePoint, 20);
 
                             SwitchRightPointWhenJumping(jumpEndPoint);//is player jumps over some next platforms
@@ -520,23 +520,23 @@ public class PlayerMove : MonoBehaviour
     #endregion
 
     #region Jump_Helper_Methods
-    Vector2 CalcualteJumpMiddlePoint(float xJumpPos, float yJumpPos, Vector2 from)
+    Vector2 CalculateJumpMiddlePoint(float xJumpPos, float yJumpPos, Vector2 from)
     {
         float middlePointX = from.x + xJumpPos;
         float middlePointY = from.y + yJumpPos;
         Vector2 endPoint = new Vector2(middlePointX, middlePointY);
         return endPoint;
     }
-    Vector2 CalculateJumpEndPoin(float jumpLenght, Vector2 from)
+    Vector2 CalculateJumpEndPoint(float jumpLength, Vector2 from)
     {
-        float endX = from.x + jumpLenght;
+        float endX = from.x + jumpLength;
         Vector2 endPoint = new Vector2(endX, from.y);
         return endPoint;
     }
-    Vector2 CalculateJumpEndPoinDown(float jumpLenght, Vector2 from)
+    Vector2 CalculateJumpEndPointDown(float jumpLength, Vector2 from)
     {
-        float endX = from.x + jumpLenght;
-        float endY = from.y - jumpLenght;
+        float endX = from.x + jumpLength;
+        float endY = from.y - jumpLength;
         Vector2 endPoint = new Vector2(endX, endY);
         return endPoint;
     }
@@ -592,10 +592,10 @@ public class PlayerMove : MonoBehaviour
         point.y -= playerSize.y;
         return point;
     }
-    Vector3 CalculateFallingPoints(Vector3 startPoint, float rayLenght)
+    Vector3 CalculateFallingPoints(Vector3 startPoint, float rayLength)
     {
         Vector3 from = startPoint;
-        Vector3 to = new Vector3(from.x + rayLenght, from.y - rayLenght);
+        Vector3 to = new Vector3(from.x + rayLength, from.y - rayLength);
 
         bool fallDown = false;
         int index = currentPlatform.index;
@@ -650,7 +650,7 @@ public class PlayerMove : MonoBehaviour
     #endregion
 
     #region FillPlatformsAndPoints
-    void InicalizePlayer()
+    void InitializePlayer()
     {
         playerBounds = GetComponent<Collider2D>().bounds;
         playerHalfSize = playerBounds.size * 0.5f;

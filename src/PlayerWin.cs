@@ -1,15 +1,15 @@
 using UnityEngine;
 
 public class PlayerWin : MonoBehaviour {
-    Collider2D colliderr;
-    EnemyCollision enemyCollistion;
+    Collider2D playerCollider;
+    EnemyCollision enemyCollision;
     PlatformCollision platformCollision;
     MeshRenderer[] meshRenderer;
 
     void Awake()
     {
-        colliderr = GetComponent<Collider2D>();
-        enemyCollistion = GetComponent<EnemyCollision>();
+        playerCollider = GetComponent<Collider2D>();
+        enemyCollision = GetComponent<EnemyCollision>();
         platformCollision = GetComponent<PlatformCollision>();
         meshRenderer = GetComponentsInChildren<MeshRenderer>();
     }
@@ -25,8 +25,8 @@ public class PlayerWin : MonoBehaviour {
     }
     void OnPlayerWin(OnWin onWin)
     {
-        colliderr.enabled = false;
-        enemyCollistion.enabled = false;
+        playerCollider.enabled = false;
+        enemyCollision.enabled = false;
         platformCollision.enabled = false;
     }
     void HidePlayer()

@@ -12,7 +12,7 @@ public class WinManager : MonoBehaviour
 	public static bool newLevelUnlocked;
 	public static bool hardUnlocked;
 	public static bool insaneUnlocked; 
-	AttemptCounter attempCounter;
+	AttemptCounter attemptCounter;
 
 
 
