@@ -65,7 +65,7 @@ public class CamWinAnim : MonoBehaviour
         float lerpTime = 0f;
         float sensitivity = 0.2f;
         float random = 0.02f;
-        int one = 1;
+        int direction = 1;
         while (lerpTime < duration)
         {
             if(Time.timeScale == 0f)
@@ -75,20 +75,20 @@ public class CamWinAnim : MonoBehaviour
                     yield return null;
                 }
             }
-            if (one == 1)
+            if (direction == 1)
             {
-                one = -1;
+                direction = -1;
             }
             else
             {
-                one = 1;
+                direction = 1;
             }
             lerpTime += Time.deltaTime;
             float perc = lerpTime / duration;
             Vector3 pos = transform.position;
-            pos.y += sensitivity * perc * one;
-            pos.x += sensitivity * perc * one;
-            pos.z += sensitivity * perc * one;
+            pos.y += sensitivity * perc * direction;
+            pos.x += sensitivity * perc * direction;
+            pos.z += sensitivity * perc * direction;
             pos.y += UnityEngine.Random.Range(-random, random);
             pos.x += UnityEngine.Random.Range(-random, random);
             pos.z += UnityEngine.Random.Range(-random, random);

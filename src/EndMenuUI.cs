@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 public class EndMenuUI : MonoBehaviour {
-    private float loadWinScene = 6.8f;
+    private float endScreenDelay = 6.8f;
 
     private void OnEnable() {
         EventManager.onPlayerWin += PlayerWin;
@@ -13,7 +13,7 @@ public class EndMenuUI : MonoBehaviour {
     }
 
     private void PlayerWin(OnWin onWin) {
-        Invoke("LoadEndScreen", loadWinScene);
+        Invoke("LoadEndScreen", endScreenDelay);
     }
 
     private void LoadEndScreen() {

@@ -599,9 +599,9 @@ public class PlayerMove : MonoBehaviour
 
         bool fallDown = false;
         int index = currentPlatform.index;
-        int tempIndex = 7;
+        int platformsToCheck = 7;
         float playerX = 0.1f; 
-        for(int i = 0; i < tempIndex; i++)
+        for(int i = 0; i < platformsToCheck; i++)
         {
             Vector3 platformTopLeft = new Vector3(platforms[index].topLeft.x - (playerHalfSize.x-playerX), platforms[index].topLeft.y);
             Vector3 platformTopRight = new Vector3(platforms[index].topRight.x + playerHalfSize.x*2, platforms[index].topRight.y);
@@ -665,13 +665,13 @@ public class PlayerMove : MonoBehaviour
         platforms = new Platform[allColliders.Length];//array of all groundColliders on the scene + some more things
         for (int i = 0; i < allColliders.Length; i++)
         {
-            Platform currentCollider = new Platform();
-            currentCollider.collider = allColliders[i];
-            currentCollider.index = allColliders.IndexOf(allColliders[i]);
-            currentCollider.topLeft = new Vector3(currentCollider.collider.bounds.min.x, currentCollider.collider.bounds.max.y, currentCollider.collider.transform.position.z);
-            currentCollider.topRight = new Vector3(currentCollider.collider.bounds.max.x, currentCollider.collider.bounds.max.y, currentCollider.collider.transform.position.z);
+            Platform platform = new Platform();
+            platform.collider = allColliders[i];
+            platform.index = allColliders.IndexOf(allColliders[i]);
+            platform.topLeft = new Vector3(platform.collider.bounds.min.x, platform.collider.bounds.max.y, platform.collider.transform.position.z);
+            platform.topRight = new Vector3(platform.collider.bounds.max.x, platform.collider.bounds.max.y, platform.collider.transform.position.z);
 
-            platforms[i] = currentCollider;
+            platforms[i] = platform;
         }
     }
 

@@ -27,11 +27,11 @@ public class PlayerSpeed : MonoBehaviour {
     }
     void SetSpeed()
     {
-        float sariality = Mathf.Abs(minMaxSpeed.x - minMaxSpeed.y);
-        sariality /= levelWithMaxSpeed;
-        sariality *= currentBuild;
+        float levelSpeedBonus = Mathf.Abs(minMaxSpeed.x - minMaxSpeed.y);
+        levelSpeedBonus /= levelWithMaxSpeed;
+        levelSpeedBonus *= currentBuild;
         _speed = minMaxSpeed.x;
-        _speed += sariality;
+        _speed += levelSpeedBonus;
         _speed += (currentDifficult-1) * difficultIncrements;//for difficult
         if(_speed > minMaxSpeed.y)
         {

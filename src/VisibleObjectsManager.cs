@@ -51,8 +51,8 @@ public class VisibleObjectsManager : MonoBehaviour
     }
 
 
-     public void Add(IVisualizable go)
+     public void Add(IVisualizable visualizable)
      {
-         iVisualizable.Add(go);
+         iVisualizable.Add(visualizable);
      }
 }
