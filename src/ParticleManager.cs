@@ -38,17 +38,15 @@ public class ParticleManager : MonoBehaviour {
 	}
 	GameObject SetUpParticleOnStart(GameObject particle)
 	{
-		GameObject particleObject = (GameObject)Instantiate(particle);
+		GameObject particleObject = Instantiate(particle);
 		return particleObject;
 	}
 	MyParticle MakeParticle(MyParticle myParticle, GameObject myGameObject)
 	{
 		GameObject newGameObject = SetUpParticleOnStart(myGameObject);
 		myParticle = new MyParticle();
-		MyParticle tempPart = myParticle;
-		tempPart.myObject = newGameObject;
-		tempPart.particleSystem = newGameObject.GetComponent<ParticleSystem>();
-		myParticle = tempPart;
+		myParticle.myObject = newGameObject;
+		myParticle.particleSystem = newGameObject.GetComponent<ParticleSystem>();
 		return myParticle;
 		
 	}
