@@ -27,17 +27,17 @@ public class GilotinaEnemyMove : MonoBehaviour {
         Vector3 position = Vector3.zero;
         while (PlayerInfo.position.x < transform.position.x + visibleFromTo.y)
         {
-            float numberFloat = GetNormalizedPlayerPos();
-            int nubmerInt = GetCountOfRepeat();
-            bool moveDown = killMe ? CountMoveDown(nubmerInt - 1) : CountMoveDown(nubmerInt);
+            float normalizedPos = GetNormalizedPlayerPos();
+            int repeatCount = GetCountOfRepeat();
+            bool moveDown = killMe ? IsMovingDown(repeatCount - 1) : IsMovingDown(repeatCount);
             if (moveDown)
             {
-                float percentage = Tweener.Interpolation(numberFloat, downMoveType);
+                float percentage = Tweener.Interpolation(normalizedPos, downMoveType);
                 position = Vector3.Lerp(to, from, percentage);
             }
             else
             {
-                float percentage = Tweener.Interpolation(numberFloat, upMoveType);
+                float percentage = Tweener.Interpolation(normalizedPos, upMoveType);
                 position = Vector3.Lerp(from, to, percentage);
             }
             transform.position = position;
@@ -48,25 +48,23 @@ public class GilotinaEnemyMove : MonoBehaviour {
 
     float GetNormalizedPlayerPos()
     {
-        float val = transform.position.x - PlayerInfo.position.x + offset;
-        val %= distance;
-        float absVal = Mathf.Abs(val / distance);
-        absVal = transform.position.x + offset > PlayerInfo.position.x ? 1 - absVal : absVal;
-        return absVal;
+        float distanceToPlayer = transform.position.x - PlayerInfo.position.x + offset;
+        distanceToPlayer %= distance;
+        float normalizedPos = Mathf.Abs(distanceToPlayer / distance);
+        normalizedPos = transform.position.x + offset > PlayerInfo.position.x ? 1 - normalizedPos : normalizedPos;
+        return normalizedPos;
     }
 
     int GetCountOfRepeat()
     {
-        float val = transform.position.x - PlayerInfo.position.x + offset;
-        int absVal = (int)(val / distance);
-        absVal = Mathf.Abs(transform.position.x + offset > PlayerInfo.position.x ? absVal - 100000 : absVal - 100001);
-        return absVal;
+        float distanceToPlayer = transform.position.x - PlayerInfo.position.x + offset;
+        int repeatCount = (int)(distanceToPlayer / distance);
+        repeatCount = Mathf.Abs(transform.position.x + offset > PlayerInfo.position.x ? repeatCount - 100000 : repeatCount - 100001);
+        return repeatCount;
     }
 
-    bool CountMoveDown(int number)
+    bool IsMovingDown(int repeatCount)
     {
-        int val = number % 2;
-        bool absVal = val == 0 ? false : true;
-        return absVal;
+        return repeatCount % 2 != 0;
     }
 }
