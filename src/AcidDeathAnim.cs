@@ -10,7 +10,7 @@ public class AcidDeathAnim : MonoBehaviour, IDeath
     private Renderer bloodyStain02Renderer;
     public Mesh[] stains;
     private MeshFilter bloodMeshFilter;
-    private float onGroudPos;
+    private float onGroundPos;
     private bool onGround;
     private Vector3 enemyPos;
     private int index;
@@ -138,7 +138,7 @@ public class AcidDeathAnim : MonoBehaviour, IDeath
                     bloodyStain01Renderer.enabled = true;
                     bloodyStain02Renderer.enabled = true;
                     blodyStain02.position = new Vector3(PlayerInfo.position.x, enemyPos.y - .49f);
-                    onGroudPos = PlayerInfo.position.x;
+                    onGroundPos = PlayerInfo.position.x;
                     onGround = true;
                 }
 
@@ -163,9 +163,9 @@ public class AcidDeathAnim : MonoBehaviour, IDeath
 
     private void ShowStain()
     {
-        if (acidMesh.position.x - 0.3f > onGroudPos + 1)
+        if (acidMesh.position.x - 0.3f > onGroundPos + 1)
         {
-            onGroudPos++;
+            onGroundPos++;
             index++;
             if (index < stains.Length)
             {

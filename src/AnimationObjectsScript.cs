@@ -8,7 +8,7 @@ public class AnimationObjectsScript : MonoBehaviour
     private int frameIndex;
     private float _time;
     private WaitForSeconds _waitForSecond;
-    private bool _corutineIsRunning;
+    private bool _coroutineIsRunning;
     #endregion
 
     public float fps = 30;
@@ -47,7 +47,7 @@ public class AnimationObjectsScript : MonoBehaviour
 
     IEnumerator PlayAnimation_Coroutine()
     {
-        _corutineIsRunning = true;
+        _coroutineIsRunning = true;
         frameIndex = 0;
         bool loop = true;
         while (loop)
@@ -65,13 +65,13 @@ public class AnimationObjectsScript : MonoBehaviour
             yield return WaitForSecond;
         }
         //reset animation to zero
-        _corutineIsRunning = false;
+        _coroutineIsRunning = false;
         display.mesh = null;
     }
 
     public void PlayAnimation()
     {
-        if (_corutineIsRunning == false)
+        if (_coroutineIsRunning == false)
         {
             if (_sequence.Length > -1)
             {

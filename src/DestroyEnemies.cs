@@ -4,7 +4,7 @@ public class DestroyEnemies : MonoBehaviour, IEnemy {
 
     public GameObject[] enemies;
     Collider2D[] enemiesColliders;
-    Renderer[] enemiesRendrers;
+    Renderer[] enemiesRenderers;
 
     public Vector3 Position
     {
@@ -15,7 +15,7 @@ public class DestroyEnemies : MonoBehaviour, IEnemy {
     void Awake ()
     {
         enemiesColliders = new Collider2D[enemies.Length];
-        enemiesRendrers = new Renderer[enemies.Length];
+        enemiesRenderers = new Renderer[enemies.Length];
 
         for (int i = 0; i < enemies.Length; i++)
         {
@@ -24,7 +24,7 @@ public class DestroyEnemies : MonoBehaviour, IEnemy {
 
         for (int i = 0; i < enemies.Length; i++)
         {
-            enemiesRendrers[i] = enemies[i].GetComponent<Renderer>();
+            enemiesRenderers[i] = enemies[i].GetComponent<Renderer>();
         }
     }
 
@@ -33,7 +33,7 @@ public class DestroyEnemies : MonoBehaviour, IEnemy {
 
         for (int i = 0; i < enemies.Length; i++)
         {
-            enemiesRendrers[i].enabled = false;
+            enemiesRenderers[i].enabled = false;
             enemiesColliders[i].enabled = false;
         }
     }

@@ -12,14 +12,14 @@ public class FadeOutImage : MonoBehaviour {
     private void OnEnable() {
         EventManager.onPlayerDeath += OnPlayerDeath;
         EventManager.onStartWinAnim += OnAnim;
-        EventManager.onReloadAfterSec += GetRealodTime;
+        EventManager.onReloadAfterSec += GetReloadTime;
         EventManager.onFadeImage += OnFadeImage;
     }
 
     private void OnDisable() {
         EventManager.onPlayerDeath -= OnPlayerDeath;
         EventManager.onStartWinAnim -= OnAnim;
-        EventManager.onReloadAfterSec -= GetRealodTime;
+        EventManager.onReloadAfterSec -= GetReloadTime;
         EventManager.onFadeImage -= OnFadeImage;
     }
 
@@ -28,7 +28,7 @@ public class FadeOutImage : MonoBehaviour {
         StartCoroutine(MoveToX(fadeIn, time, ease, color, fromValue));
     }
 
-    private void GetRealodTime(float time) {
+    private void GetReloadTime(float time) {
         fadeTime = time - 0.2f;
         Invoke("FadeToBlack", fadeTime);
     }

@@ -20,7 +20,7 @@ public class GilotinaDeathAnim : MonoBehaviour, IDeath
         StartCoroutine(Anim_Coroutine());
     }
 
-    private void OnEnemyPositon(Vector3 number)
+    private void OnEnemyPosition(Vector3 number)
     {
 
     }
@@ -45,7 +45,7 @@ public class GilotinaDeathAnim : MonoBehaviour, IDeath
         }
     }
 
-    IEnumerator MoveBackToGround_Coroutie()
+    IEnumerator MoveBackToGround_Coroutine()
     {
         while (true)
         {

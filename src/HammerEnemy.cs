@@ -28,7 +28,7 @@ public class HammerEnemy : MonoBehaviour, IEnemy {
     public void StartDeathAction()
     {
         deathTrigger.isTrigger = true;
-        StartCoroutine(MoveHammber_Coroutine(time));
+        StartCoroutine(MoveHammer_Coroutine(time));
     }
 
     public int DeathNumber()
@@ -36,7 +36,7 @@ public class HammerEnemy : MonoBehaviour, IEnemy {
         return deathNumber;
     }
 
-    private IEnumerator MoveHammber_Coroutine(float time)
+    private IEnumerator MoveHammer_Coroutine(float time)
     {
         float currentLerpTime = 0;
         Vector3 startPos = hammer.position;

@@ -31,7 +31,7 @@ public class LaserDeathAnim : MonoBehaviour, IDeath
     {
         transform.position = PlayerInfo.position;
         StartCoroutine(Move_Coroutine());
-        StartCoroutine(Blick_Coroutine());
+        StartCoroutine(Blink_Coroutine());
     }
 
     private void OnEnemyPos(Vector3 position)
@@ -39,20 +39,20 @@ public class LaserDeathAnim : MonoBehaviour, IDeath
         enemyPos = position;
     }
 
-    private IEnumerator Blick_Coroutine()
+    private IEnumerator Blink_Coroutine()
     {
-        int blickCount = 9;
+        int blinkCount = 9;
         float time = 0.8f;
-        float blickTime = time / blickCount;
+        float blinkTime = time / blinkCount;
         _projector.enabled = true;
 
-        for (int i = 0; i < blickCount / 3; i++)
+        for (int i = 0; i < blinkCount / 3; i++)
         {
             _sceleton.enabled = true;
             _player.enabled = false;
-            while (blickTime > 0)
+            while (blinkTime > 0)
             {
-                blickTime -= Time.deltaTime;
+                blinkTime -= Time.deltaTime;
                 yield return null;
             }
 
@@ -61,14 +61,14 @@ public class LaserDeathAnim : MonoBehaviour, IDeath
             _sceleton.enabled = false;
             _player.enabled = true;
 
-            blickTime = time / blickCount;
-            while (blickTime > 0)
+            blinkTime = time / blinkCount;
+            while (blinkTime > 0)
             {
-                blickTime -= Time.deltaTime;
+                blinkTime -= Time.deltaTime;
                 yield return null;
             }
 
-            blickTime = time / blickCount;
+            blinkTime = time / blinkCount;
             yield return null;
         }
 

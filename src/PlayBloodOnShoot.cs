@@ -10,7 +10,7 @@ public class PlayBloodOnShoot : MonoBehaviour {
     public Transform[] cahracterParts;
     public Transform[] bloodyMeshes;
 
-    MeshRenderer[] bloodyMeshRenderes;
+    MeshRenderer[] bloodyMeshRenderers;
 
     IAnimated[] animated;
 
@@ -51,12 +51,12 @@ public class PlayBloodOnShoot : MonoBehaviour {
             animated[i] = animatedObjects[i].GetComponent<IAnimated>();
         }
 
-        bloodyMeshRenderes = new MeshRenderer[bloodyMeshes.Length];
+        bloodyMeshRenderers = new MeshRenderer[bloodyMeshes.Length];
         for (int i = 0; i < bloodyMeshes.Length; i++)
         {
-            bloodyMeshRenderes[i] = bloodyMeshes[i].GetComponent<MeshRenderer>();
+            bloodyMeshRenderers[i] = bloodyMeshes[i].GetComponent<MeshRenderer>();
 
-            bloodyMeshRenderes[i].enabled = false;
+            bloodyMeshRenderers[i].enabled = false;
         }
     }
 
@@ -105,7 +105,7 @@ public class PlayBloodOnShoot : MonoBehaviour {
             animated[index].PlayAnimation();
 
             //Blood mesh
-            bloodyMeshRenderes[index].enabled = true;
+            bloodyMeshRenderers[index].enabled = true;
             PlaceMashToEnemyPos(bloodyMeshes[index]);
 
             index++;

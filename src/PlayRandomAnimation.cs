@@ -21,10 +21,10 @@ public class PlayRandomAnimation : MonoBehaviour, IDeath {
 
     public void PlayAnimation ()
     {
-        PlayRandomeAnimFromArray(animations);
+        PlayRandomAnimFromArray(animations);
 	}
 
-    void PlayRandomeAnimFromArray (IAnimated[] animated)
+    void PlayRandomAnimFromArray (IAnimated[] animated)
     {
         index = Random.Range(0, animated.Length);
         animatedObjects[index].transform.position = PlayerInfo.position;

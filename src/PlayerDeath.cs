@@ -4,28 +4,28 @@ public class PlayerDeath : MonoBehaviour {
 
     public GameObject mesh;
     public Projector projector;
-    Collider2D colliderr;
+    Collider2D playerCollider;
     Renderer[] meshRenderer;
 
-    EnemyCollision enemyCollistion;
+    EnemyCollision enemyCollision;
     PlatformCollision platformCollision;
 
     void Awake()
     {
-        colliderr = GetComponent<Collider2D>();
+        playerCollider = GetComponent<Collider2D>();
         meshRenderer = mesh.GetComponentsInChildren<Renderer>();
-        enemyCollistion = GetComponent<EnemyCollision>();
+        enemyCollision = GetComponent<EnemyCollision>();
         platformCollision = GetComponent<PlatformCollision>();
     }
     void OnEnable()
     {
         EventManager.onPlayerDeath += OnPlayerDeath;
-        EventManager.onReloadAfterSec += ChangeRealoadTime;
+        EventManager.onReloadAfterSec += ChangeReloadTime;
     }
     void OnDisable()
     {
         EventManager.onPlayerDeath -= OnPlayerDeath;
-        EventManager.onReloadAfterSec -= ChangeRealoadTime;
+        EventManager.onReloadAfterSec -= ChangeReloadTime;
     }
     void OnPlayerDeath(int number)
     {
@@ -35,8 +35,8 @@ public class PlayerDeath : MonoBehaviour {
             {
                 item.enabled = false;
             }
-            colliderr.enabled = false;
-            enemyCollistion.enabled = false;
+            playerCollider.enabled = false;
+            enemyCollision.enabled = false;
             platformCollision.enabled = false;
             projector.enabled = false;
         }
@@ -50,7 +50,7 @@ public class PlayerDeath : MonoBehaviour {
     {
         EventManager.OnFireVideoAd(true);
     }
-    void ChangeRealoadTime(float time)
+    void ChangeReloadTime(float time)
     {
         float delayFromVideoToDeath = 0.15f;
         if(time < delayFromVideoToDeath)

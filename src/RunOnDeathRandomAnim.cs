@@ -35,7 +35,7 @@ public class RunOnDeathRandomAnim : MonoBehaviour, IDeath
         transform.position = PlayerInfo.position;
         if (fallowPlayer)
         {
-            StartCoroutine(FallowPlayer_Coroutine());
+            StartCoroutine(FollowPlayer_Coroutine());
         }
         Invoke("Animation", delay);
     }
@@ -46,7 +46,7 @@ public class RunOnDeathRandomAnim : MonoBehaviour, IDeath
         anim.SetInteger("Random", number);
     }
 
-    IEnumerator FallowPlayer_Coroutine()
+    IEnumerator FollowPlayer_Coroutine()
     {
         while (true)
         {

@@ -40,10 +40,10 @@ public class TrapDoorTrigger : MonoBehaviour, IVisualizable {
         if (lerpTime < time)
         {
             lerpTime += Time.deltaTime;
-            float percetnage = (lerpTime / time);
-            percetnage = Tweener.Interpolation(percetnage, ease);
+            float percentage = (lerpTime / time);
+            percentage = Tweener.Interpolation(percentage, ease);
             Quaternion rot = door.rotation;
-            rot = Quaternion.LerpUnclamped(startRotation, endRotation, percetnage);
+            rot = Quaternion.LerpUnclamped(startRotation, endRotation, percentage);
             door.rotation = rot;
         }
         else

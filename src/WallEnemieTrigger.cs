@@ -51,10 +51,10 @@ public class WallEnemieTrigger : MonoBehaviour, IEnemy {
         while (lerpTime < time)
         {
             lerpTime += Time.deltaTime;
-            float percetnage = lerpTime / time;
-            percetnage = Tweener.Interpolation(percetnage, ease);
+            float percentage = lerpTime / time;
+            percentage = Tweener.Interpolation(percentage, ease);
             Vector3 pos = wall.position;
-            pos.y = Mathf.LerpUnclamped(startPos, endPos, percetnage);
+            pos.y = Mathf.LerpUnclamped(startPos, endPos, percentage);
             wall.position = pos;
             yield return null;
         }
