@@ -38,7 +38,7 @@ public class AnimationObjectsScript : MonoBehaviour
 
     void Start()
     {
-        TmpFrameSetUp();
+        ScaleFpsToFrames();
         _time = 1 / fps;
         _waitForSecond = new WaitForSeconds(_time);
         display = GetComponent<MeshFilter>();
@@ -56,7 +56,7 @@ public class AnimationObjectsScript : MonoBehaviour
             {
                 display.mesh = _sequence[frameIndex];//show frames
                 frameIndex++;
-                TmpFrameSetUp02();
+                SkipExtraFrames();
                 yield return WaitForSecond;
             }
             //end animation checker
@@ -80,7 +80,7 @@ public class AnimationObjectsScript : MonoBehaviour
         }
     }
 
-    void TmpFrameSetUp()
+    void ScaleFpsToFrames()
     {
         switch (frames)
         {
@@ -97,7 +97,7 @@ public class AnimationObjectsScript : MonoBehaviour
         }
     }
 
-    void TmpFrameSetUp02()
+    void SkipExtraFrames()
     {
         switch (frames)
         {

@@ -35,20 +35,20 @@ public class CrusherDeathAnim : MonoBehaviour, IDeath
     {
         transform.position = PlayerInfo.position;
         deathMeshRenderer.enabled = true;
-        StartCoroutine(GEtVectorPosition());
+        StartCoroutine(ExplodeOnEnemy());
     }
 
-    private void EnemyPosition(Vector3 number)
+    private void EnemyPosition(Vector3 position)
     {
-        enemyPos = number;
+        enemyPos = position;
     }
 
-    private void LinkToEnemy(Transform transform)
+    private void LinkToEnemy(Transform enemy)
     {
-        StartCoroutine(Link(transform));
+        StartCoroutine(Link(enemy));
     }
 
-    IEnumerator GEtVectorPosition()
+    IEnumerator ExplodeOnEnemy()
     {
         while (deathMesh.position.y - offset > enemyPos.y)
         {
@@ -58,9 +58,9 @@ public class CrusherDeathAnim : MonoBehaviour, IDeath
         explosion.PlayAnimation(deathMesh.position, deathMesh.rotation, new Vector3(enemyPos.x + explositonPower, enemyPos.y - explositonPower));
     }
 
-    IEnumerator Link(Transform transform)
+    IEnumerator Link(Transform parent)
     {
         yield return null;
-        deathMesh.parent = transform;
+        deathMesh.parent = parent;
     }
 }

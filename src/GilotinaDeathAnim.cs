@@ -20,7 +20,7 @@ public class GilotinaDeathAnim : MonoBehaviour, IDeath
         StartCoroutine(Anim_Coroutine());
     }
 
-    private void OnEnemyPosition(Vector3 number)
+    private void OnEnemyPosition(Vector3 position)
     {
 
     }

@@ -34,20 +34,20 @@ public class GunEnemyTrigger : MonoBehaviour, IEnemy {
         return 0;
     }
 
-    IEnumerator FollowPlayer_Coroutine(Transform transform)
+    IEnumerator FollowPlayer_Coroutine(Transform gun)
     {
         while (true)
         {
-            FollowPlayer(transform);
+            FollowPlayer(gun);
             yield return null;
         }
     }
 
-    void FollowPlayer(Transform transform)
+    void FollowPlayer(Transform gun)
     {
-        Vector3 pos = PlayerInfo.position - transform.position;
+        Vector3 pos = PlayerInfo.position - gun.position;
         Quaternion rot = Quaternion.LookRotation(-pos);
-        Quaternion startRot = transform.localRotation;
-        transform.localRotation = Quaternion.Slerp(startRot, rot, gunsSpeed * Time.deltaTime);
+        Quaternion startRot = gun.localRotation;
+        gun.localRotation = Quaternion.Slerp(startRot, rot, gunsSpeed * Time.deltaTime);
     }
 }

@@ -20,12 +20,12 @@ public class PlaceMeshToEnemyPosition : MonoBehaviour, IDeath {
 
     void OnEnable()
     {
-        EventManager.onEnemyPosition += OnPlayerPosition;
+        EventManager.onEnemyPosition += OnEnemyPos;
     }
 
     void OnDisable()
     {
-        EventManager.onEnemyPosition -= OnPlayerPosition;
+        EventManager.onEnemyPosition -= OnEnemyPos;
     }
 
     void Awake()
@@ -45,9 +45,9 @@ public class PlaceMeshToEnemyPosition : MonoBehaviour, IDeath {
         Invoke("Animation", delay);
 	}
 
-    void OnPlayerPosition(Vector3 number)
+    void OnEnemyPos(Vector3 enemyPosition)
     {
-        enemyPos = number;
+        enemyPos = enemyPosition;
     }
 
     void RandomRotation ()

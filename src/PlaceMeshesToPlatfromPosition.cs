@@ -39,10 +39,10 @@ public class PlaceMeshesToPlatfromPosition : MonoBehaviour, IDeath {
         threeGridBloodRenderer.enabled = false;
     }
 
-    void OnEnemyPos(Vector3 number)
+    void OnEnemyPos(Vector3 enemyPosition)
     {
-        position = new Vector3(number.x, number.y);
-        size = number.z - number.x;
+        position = new Vector3(enemyPosition.x, enemyPosition.y);
+        size = enemyPosition.z - enemyPosition.x;
     }
 
     public void PlayAnimation ()

@@ -106,7 +106,7 @@ public class PlayBloodOnShoot : MonoBehaviour {
 
             //Blood mesh
             bloodyMeshRenderers[index].enabled = true;
-            PlaceMashToEnemyPos(bloodyMeshes[index]);
+            PlaceMeshUnderPlayer(bloodyMeshes[index]);
 
             index++;
             if (index >= animated.Length)
@@ -146,7 +146,7 @@ public class PlayBloodOnShoot : MonoBehaviour {
         }
     }
 
-    void PlaceMashToEnemyPos (Transform bloodyMesh)
+    void PlaceMeshUnderPlayer (Transform bloodyMesh)
     {
         bloodyMesh.parent = null;
         Vector3 position = PlayerInfo.position;

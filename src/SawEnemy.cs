@@ -21,9 +21,9 @@ public class SawEnemy : MonoBehaviour, IEnemy {
 
     public void StartDeathAction()
     {
-        foreach (var par in brokenEnemies)
+        foreach (var brokenEnemy in brokenEnemies)
         {
-            par.ShowRandom();
+            brokenEnemy.ShowRandom();
         }
         StartCoroutine(Pitch_Coroutine());
     }

@@ -59,9 +59,9 @@ public class TrapDoorTrigger : MonoBehaviour, IVisualizable {
 
     public void AddToTheVisibleList()
     {
-        GameObject man = GameObject.FindGameObjectWithTag("VisibleManager");
-        VisibleObjectsManager scr = man.GetComponent<VisibleObjectsManager>();
-        scr.Add(this);
+        GameObject visibleManager = GameObject.FindGameObjectWithTag("VisibleManager");
+        VisibleObjectsManager visible = visibleManager.GetComponent<VisibleObjectsManager>();
+        visible.Add(this);
     }
 
 }
