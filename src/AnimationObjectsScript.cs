@@ -60,7 +60,7 @@ public class AnimationObjectsScript : MonoBehaviour
                 yield return WaitForSecond;
             }
             //end animation checker
-            loop = _loopAnimation ? true : false;
+            loop = _loopAnimation;
             frameIndex = 0;
             yield return WaitForSecond;
         }

@@ -21,7 +21,6 @@ public class CameraShake : MonoBehaviour
     }
     System.Collections.IEnumerator Shake_Coroutine(float amount, float time)
     {
-        Vector3 startPos = transform.position;
         while (time > 0)
         {
             time -= Time.deltaTime;

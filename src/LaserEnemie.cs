@@ -41,8 +41,7 @@ public class LaserEnemie : MonoBehaviour, IEnemy {
             time -= Time.deltaTime;
             for (int i = 0; i < laserParticles.Length; i++)
             {
-                Vector3 pos = laserParticles[i].position;
-                pos = UnityEngine.Random.insideUnitSphere * time;
+                Vector3 pos = UnityEngine.Random.insideUnitSphere * time;
                 pos *= amount;
                 pos += startPositions[i];
                 pos.x = startPositions[i].x;

@@ -22,7 +22,7 @@ public class loopScript : MonoBehaviour {
 
     IEnumerator EffectLoop()
     {
-        GameObject effectPlayer = Instantiate(chosenEffect, transform.position, transform.rotation) as GameObject;
+        GameObject effectPlayer = Instantiate(chosenEffect, transform.position, transform.rotation);
         yield return new WaitForSeconds(loopTimeLimit);
         Destroy(effectPlayer);
         PlayEffect();

@@ -141,8 +141,6 @@ public class MovingEnemy : MonoBehaviour
     {
         float distance = to - from - offset;
 
-        float res = distance / speed;
-
-        return res;
+        return distance / speed;
     }
 }

@@ -42,9 +42,7 @@ public class TrapDoorTrigger : MonoBehaviour, IVisualizable {
             lerpTime += Time.deltaTime;
             float percentage = (lerpTime / time);
             percentage = Tweener.Interpolation(percentage, ease);
-            Quaternion rot = door.rotation;
-            rot = Quaternion.LerpUnclamped(startRotation, endRotation, percentage);
-            door.rotation = rot;
+            door.rotation = Quaternion.LerpUnclamped(startRotation, endRotation, percentage);
         }
         else
         {
