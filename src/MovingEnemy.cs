@@ -23,8 +23,8 @@ public class MovingEnemy : MonoBehaviour
     [HideInInspector]
     public bool movingToEndPos;
 
-    private float optimizeTime = 1f;
-    private float optimizeTime2 = 5f;
+    private float pollInterval = 1f;
+    private float longPollInterval = 5f;
     WaitForSeconds _waitForSeconds;
     WaitForSeconds _waitForFiveSeconds;
 
@@ -54,8 +54,8 @@ public class MovingEnemy : MonoBehaviour
             renderer.enabled = false;
         }
 
-        _waitForSeconds = new WaitForSeconds(optimizeTime);
-        _waitForFiveSeconds = new WaitForSeconds(optimizeTime2);
+        _waitForSeconds = new WaitForSeconds(pollInterval);
+        _waitForFiveSeconds = new WaitForSeconds(longPollInterval);
     }
 
     void OnDestroy()
@@ -74,7 +74,7 @@ public class MovingEnemy : MonoBehaviour
             // 40, offset 10 and speed 5 give 10 s, which is below 15, so the 5-second polling
             // stops.
             playerTime = GetPlayerTime(PlayerInfo.position.x, endPoint.position.x, PlayerMove.speed, offset);
-            if (playerTime < optimizeTime2 * 3)
+            if (playerTime < longPollInterval * 3)
             {
                 break;
             }
@@ -82,7 +82,7 @@ public class MovingEnemy : MonoBehaviour
         }
 
         // The second phase polls once a second until arrival is within 3 s.
-        while (playerTime > optimizeTime * 3)
+        while (playerTime > pollInterval * 3)
         {
             yield return _waitForSeconds;
             playerTime = GetPlayerTime(PlayerInfo.position.x, endPoint.position.x, PlayerMove.speed, offset);
