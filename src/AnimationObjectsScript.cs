@@ -8,7 +8,7 @@ public class AnimationObjectsScript : MonoBehaviour
     private int frameIndex;
     private float _time;
     private WaitForSeconds _waitForSecond;
-    private bool _corutineIsRunning;
+    private bool _coroutineIsRunning;
     #endregion
 
     public float fps = 30;
@@ -38,7 +38,7 @@ public class AnimationObjectsScript : MonoBehaviour
 
     void Start()
     {
-        TmpFrameSetUp();
+        ScaleFpsToFrames();
         _time = 1 / fps;
         _waitForSecond = new WaitForSeconds(_time);
         display = GetComponent<MeshFilter>();
@@ -47,7 +47,7 @@ public class AnimationObjectsScript : MonoBehaviour
 
     IEnumerator PlayAnimation_Coroutine()
     {
-        _corutineIsRunning = true;
+        _coroutineIsRunning = true;
         frameIndex = 0;
         bool loop = true;
         while (loop)
@@ -56,22 +56,22 @@ public class AnimationObjectsScript : MonoBehaviour
             {
                 display.mesh = _sequence[frameIndex];//show frames
                 frameIndex++;
-                TmpFrameSetUp02();
+                SkipExtraFrames();
                 yield return WaitForSecond;
             }
             //end animation checker
-            loop = _loopAnimation ? true : false;
+            loop = _loopAnimation;
             frameIndex = 0;
             yield return WaitForSecond;
         }
         //reset animation to zero
-        _corutineIsRunning = false;
+        _coroutineIsRunning = false;
         display.mesh = null;
     }
 
     public void PlayAnimation()
     {
-        if (_corutineIsRunning == false)
+        if (_coroutineIsRunning == false)
         {
             if (_sequence.Length > -1)
             {
@@ -80,7 +80,7 @@ public class AnimationObjectsScript : MonoBehaviour
         }
     }
 
-    void TmpFrameSetUp()
+    void ScaleFpsToFrames()
     {
         switch (frames)
         {
@@ -97,7 +97,7 @@ public class AnimationObjectsScript : MonoBehaviour
         }
     }
 
-    void TmpFrameSetUp02()
+    void SkipExtraFrames()
     {
         switch (frames)
         {

@@ -10,7 +10,7 @@ public class PlayBloodOnShoot : MonoBehaviour {
     public Transform[] cahracterParts;
     public Transform[] bloodyMeshes;
 
-    MeshRenderer[] bloodyMeshRenderes;
+    MeshRenderer[] bloodyMeshRenderers;
 
     IAnimated[] animated;
 
@@ -51,12 +51,12 @@ public class PlayBloodOnShoot : MonoBehaviour {
             animated[i] = animatedObjects[i].GetComponent<IAnimated>();
         }
 
-        bloodyMeshRenderes = new MeshRenderer[bloodyMeshes.Length];
+        bloodyMeshRenderers = new MeshRenderer[bloodyMeshes.Length];
         for (int i = 0; i < bloodyMeshes.Length; i++)
         {
-            bloodyMeshRenderes[i] = bloodyMeshes[i].GetComponent<MeshRenderer>();
+            bloodyMeshRenderers[i] = bloodyMeshes[i].GetComponent<MeshRenderer>();
 
-            bloodyMeshRenderes[i].enabled = false;
+            bloodyMeshRenderers[i].enabled = false;
         }
     }
 
@@ -105,8 +105,8 @@ public class PlayBloodOnShoot : MonoBehaviour {
             animated[index].PlayAnimation();
 
             //Blood mesh
-            bloodyMeshRenderes[index].enabled = true;
-            PlaceMashToEnemyPos(bloodyMeshes[index]);
+            bloodyMeshRenderers[index].enabled = true;
+            PlaceMeshUnderPlayer(bloodyMeshes[index]);
 
             index++;
             if (index >= animated.Length)
@@ -146,7 +146,7 @@ public class PlayBloodOnShoot : MonoBehaviour {
         }
     }
 
-    void PlaceMashToEnemyPos (Transform bloodyMesh)
+    void PlaceMeshUnderPlayer (Transform bloodyMesh)
     {
         bloodyMesh.parent = null;
         Vector3 position = PlayerInfo.position;

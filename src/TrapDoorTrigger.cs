@@ -40,11 +40,9 @@ public class TrapDoorTrigger : MonoBehaviour, IVisualizable {
         if (lerpTime < time)
         {
             lerpTime += Time.deltaTime;
-            float percetnage = (lerpTime / time);
-            percetnage = Tweener.Interpolation(percetnage, ease);
-            Quaternion rot = door.rotation;
-            rot = Quaternion.LerpUnclamped(startRotation, endRotation, percetnage);
-            door.rotation = rot;
+            float percentage = (lerpTime / time);
+            percentage = Tweener.Interpolation(percentage, ease);
+            door.rotation = Quaternion.LerpUnclamped(startRotation, endRotation, percentage);
         }
         else
         {
@@ -59,9 +57,9 @@ public class TrapDoorTrigger : MonoBehaviour, IVisualizable {
 
     public void AddToTheVisibleList()
     {
-        GameObject man = GameObject.FindGameObjectWithTag("VisibleManager");
-        VisibleObjectsManager scr = man.GetComponent<VisibleObjectsManager>();
-        scr.Add(this);
+        GameObject visibleManager = GameObject.FindGameObjectWithTag("VisibleManager");
+        VisibleObjectsManager visible = visibleManager.GetComponent<VisibleObjectsManager>();
+        visible.Add(this);
     }
 
 }
