@@ -71,13 +71,13 @@ public class AdColonyManager: MonoBehaviour
             // played is the one that reloads.
             EventManager.OnChangeSceneIndex(SceneManager.GetActiveScene().buildIndex);
             EventManager.OnLoadScene();
-            EventManager.OnResetAdverTimer();
+            EventManager.OnResetAdvertTimer();
         }
         else
         {
             //Advert was not shown... 
             //Reset the countdown here... 
-            EventManager.OnResetAdverTimer();
+            EventManager.OnResetAdvertTimer();
             // Without a video the game resumes in place instead of reloading.
             EventManager.OnPauseGame(false);
         }

@@ -75,7 +75,7 @@ public class AdMobInterstitialManager : MonoBehaviour
         // EventManager the same reset-and-reload sequence that a watched video triggers.
         UM_AdManager.ResetActions();
         LoadAd();
-        EventManager.OnResetAdverTimer();
+        EventManager.OnResetAdvertTimer();
         EventManager.OnSetPauseAfterReload();
         EventManager.OnChangeSceneIndex(SceneManager.GetActiveScene().buildIndex);
         EventManager.OnLoadScene();

@@ -1,7 +1,7 @@
 /*
  * Counts down real time until the next video advert may play and exposes the result as
  * readyToPlayAd, which other scripts read. The first delay is 30.6 s on a tutorial run and 60 s
- * otherwise. An onResetAdverTimer event restarts the countdown at 90 s.
+ * otherwise. An onResetAdvertTimer event restarts the countdown at 90 s.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -27,12 +27,12 @@ public class AdvertTimer : MonoBehaviour
 
     void OnEnable()
     {
-        EventManager.onResetAdverTimer += ResetTimer;
+        EventManager.onResetAdvertTimer += ResetTimer;
     }
 
     void OnDisable()
     {
-        EventManager.onResetAdverTimer -= ResetTimer;
+        EventManager.onResetAdvertTimer -= ResetTimer;
     }
 
 

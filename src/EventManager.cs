@@ -278,7 +278,7 @@ public static class EventManager
     public static event Action onShowDisableAdsScreen;
     public static event Action<bool> onShowAdMobBanner;
     public static event Action<bool> onFireVideoAd;
-    public static event Action onResetAdverTimer;
+    public static event Action onResetAdvertTimer;
 
     public static void OnShopingMenu(bool open, ShowInAppScreen.Screen screen)
     {
@@ -320,9 +320,9 @@ public static class EventManager
         if (onFireVideoAd != null) onFireVideoAd(fire);
     }
 
-    public static void OnResetAdverTimer()
+    public static void OnResetAdvertTimer()
     {
-        if (onResetAdverTimer != null) onResetAdverTimer();
+        if (onResetAdvertTimer != null) onResetAdvertTimer();
     }
     #endregion
 

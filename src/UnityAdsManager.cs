@@ -47,13 +47,13 @@ public class UnityAdsManager : MonoBehaviour
             EventManager.OnSetPauseAfterReload();
             EventManager.OnChangeSceneIndex(SceneManager.GetActiveScene().buildIndex);
             EventManager.OnLoadScene();
-            EventManager.OnResetAdverTimer();
+            EventManager.OnResetAdvertTimer();
         }
         else
         {
             //Advert was not shown... 
             //Reset the countdown here... 
-            EventManager.OnResetAdverTimer();
+            EventManager.OnResetAdvertTimer();
             EventManager.OnPauseGame(false);
         }
     }

@@ -52,7 +52,7 @@ public class J22_VideoAdTests : GameTest
         StartSector();
         Time.timeScale = 0;
         Check(30.6f);
-        EventManager.OnResetAdverTimer();
+        EventManager.OnResetAdvertTimer();
         Check(90);
 
         GlobalPrefs.Instance.PlayTutorial = false;
@@ -102,7 +102,7 @@ public class J22_VideoAdTests : GameTest
         int resets = 0;
         StartSector();
         EventManager.onPauseGame += pauses.Add;
-        EventManager.onResetAdverTimer += () => resets++;
+        EventManager.onResetAdvertTimer += () => resets++;
         UnityHost.Run(1.1f);
         Assert.True(ads.adColonyManager.IsReady());
 
