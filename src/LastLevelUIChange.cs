@@ -7,9 +7,9 @@ public class LastLevelUIChange : MonoBehaviour, IChangeUI {
     public void ChangeUI()
     {
         int currentlyIndex = WinManager.sceneID;
-        int lastLevelindex = LevelsList.Instance.lastLevelIndex;
+        int lastLevelIndex = LevelsList.Instance.lastLevelIndex;
 
-        if (lastLevelindex == currentlyIndex)
+        if (lastLevelIndex == currentlyIndex)
         {
             nextLevelButton.SetActive(false);
         }

@@ -20,8 +20,7 @@ public class Win_Debug : MonoBehaviour {
 	}
 
 	public void PrintAch(){
-		AchPrefs achPrefs;
-		achPrefs = new AchPrefs(2);
+		AchPrefs achPrefs = new AchPrefs(2);
 
 		for (int i = 0; i < achPrefs.allLevels.Length; i++) {
 			print(achPrefs.allLevels[i]);
